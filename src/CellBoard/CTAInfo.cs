@@ -1,0 +1,15 @@
+using Belsavel.Core;
+using Belsavel.Core.GameContext;
+using Belsavel.DataLoading;
+
+namespace Belsavel.CellBoard {
+	public class CTAInfo : GameContextModel<CTAInfoMessage, CTAInfo> {
+	
+		public string PrefabNameForState(string stateName) {
+			string prefabName = null;
+			// An unknown state leaves prefabName null, which means no CTA is shown.
+			Data.data.TryGetValue(stateName, out prefabName);
+			return prefabName;
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using Belsavel.Core;
+
+namespace Belsavel.Core
+{
+    /// <summary>
+    /// Packages yields an empty list rather than null while the model data is not available.
+    /// </summary>
+    public class ContentPackages : GameContextModel<ContentPackagesMessage, ContentPackages>
+    {
+        public List<PackageMessage> Packages
+        {
+            get {
+                if (!IsAvailable()) {
+                    return new List<PackageMessage>();
+                }
+
+                // This returns the message's own list, so changes made by callers alter the stored
+                // data.
+                return Data.packages;
+            }
+        }
+    }
+
+    [ProtoBuf.ProtoContract]
+    public class ContentPackagesMessage : Belsavel.Core.Protobuf.ProtobufMessage
+    {
+        [ProtoBuf.ProtoMember(1)]
+        public List<PackageMessage> packages;
+    }
+}

@@ -1,0 +1,50 @@
+using Belsavel.Core;
+using Belsavel.CellBoard;
+using Belsavel.CellBoard.Matching;
+using Belsavel.CellBoard.Units;
+using Belsavel.CellBoard.Characters;
+using Belsavel.CellBoard.Collections;
+using Belsavel.CellBoard.Customization;
+
+namespace Belsavel.Game
+{
+	using System;
+
+	/// <summary>
+	/// Game implementation of the main board
+	/// </summary>
+	public class AppBoard : Board<AppCellMessage, AppBoard>
+	{
+		/// <summary>
+		/// The int is cast to ApplianceType. Cells whose item is missing or has no appliance part
+		/// never match.
+		/// </summary>
+		public static Func<AppCellMessage, bool> FilterByApplianceType(int applianceType)
+		{
+			Func<AppCellMessage, bool> filter = new Func<AppCellMessage, bool>(
+				cellMessage =>
+				{
+					// The item is looked up again for every cell tested.
+					var itemMessage = Singleton<AppItemList>.Instance.LoadById(cellMessage.BaseCell.itemId);
+				
+					if (itemMessage != null && itemMessage.ApplianceItem != null )
+					{
+						return itemMessage.ApplianceItem.ApplianceType == (ApplianceType)applianceType;
+					}
+					return false;
+				});
+
+			return filter;
+		}
+		
+		public AppCellMessage[] GetCellsWithApplianceType(int applianceType)
+		{
+			return GetCellsFilteredByCondition(FilterByApplianceType(applianceType));
+		}
+
+		public AppCellMessage GetCellWithApplianceType(int applianceType)
+		{
+			return GetCellsWithApplianceType(applianceType).GetFirst();
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Belsavel.Game
+{
+	/// <summary>
+	/// Holds no fields or behaviour.
+	/// </summary>
+	public class StarRatingView : MonoBehaviour
+	{
+    }
+}

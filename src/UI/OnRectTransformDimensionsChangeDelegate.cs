@@ -1,0 +1,7 @@
+namespace Belsavel.UI
+{
+	/// <summary>
+	/// Callback for a change in RectTransform dimensions.
+	/// </summary>
+	public delegate void OnRectTransformDimensionsChangeDelegate();
+}
