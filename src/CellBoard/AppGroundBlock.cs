@@ -1,8 +1,6 @@
 using Belsavel.UI;
 using Belsavel.Shop;
 using Belsavel.CellBoard;
-using Belsavel.Core.Storage;
-using Belsavel.BoardStorage;
 using Belsavel.InputHandling;
 
 using UnityEngine;

@@ -4,7 +4,6 @@ using UnityEngine;
 using TypeReferences;
 using Belsavel.Core;
 using Belsavel.Core.GameContext;
-using Belsavel.DataLoading;
 using Belsavel.Events;
 using Belsavel.Items;
 using Belsavel.Shop;

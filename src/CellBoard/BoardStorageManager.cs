@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Raccoon.Core;
 using Belsavel.Core;
 using Belsavel.Game.ChangeEvents;
 using Belsavel.Items;

@@ -1,6 +1,5 @@
 using Belsavel.Core;
 using Belsavel.Core.GameContext;
-using Belsavel.DataLoading;
 
 namespace Belsavel.CellBoard {
 	public class CTAInfo : GameContextModel<CTAInfoMessage, CTAInfo> {

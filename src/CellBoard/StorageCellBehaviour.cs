@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Raccoon.Core;
 using Belsavel.CellBoard;
 using Belsavel.Core;
 using Belsavel.Core.ChangeEvents;

@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Belsavel.Core.Initialization;
-using Belsavel.Core.UtilityLibrary;
 using Belsavel.Core.GameContext;
 
 namespace Belsavel.Core {

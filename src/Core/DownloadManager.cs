@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using UnityEngine;
 using Belsavel.Core.Initialization;
-using Belsavel.Core.UtilityLibrary;
 
 namespace Belsavel.Core
 {
@@ -33,7 +32,7 @@ public class DownloadManager : Singleton<DownloadManager>
 			string os = DeviceUtils.Instance.OSName;
 
 			string contentUrl = string.Empty;
-			if (config.Environment == AppConfig.BuildEnvironment.DEBUG)
+			if (config.Environment == AppConfig.BuildEnvironment.WORKING_QA)
 			{
 				contentUrl = config.GameName + ".working.qa.studio.example/images/";
 			}

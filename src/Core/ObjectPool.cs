@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Belsavel.Core.Interfaces;
 using UnityEngine;
 
 namespace Belsavel.Core

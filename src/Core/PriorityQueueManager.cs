@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Belsavel.Core.Interfaces;
 
 namespace Belsavel.Core
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Belsavel.Core.Interfaces;
 
 namespace Belsavel.Core
 {

@@ -119,7 +119,7 @@ namespace Belsavel.Expansion
                 {
                     if (task.GetTaskType() == QuestTaskType.QuestTaskSpendInventoryItems)
                     {
-                        var data = (GameContext.QuestTaskMessage)task.GetData();
+                        var data = (Belsavel.Core.GameContext.QuestTaskMessage)task.GetData();
                         var itemId = 0;
                         var numItems = data.value;
                         if (data.criteria.Length > 0)

@@ -1,10 +1,5 @@
 using Belsavel.Core;
 using Belsavel.CellBoard;
-using Belsavel.CellBoard.Matching;
-using Belsavel.CellBoard.Units;
-using Belsavel.CellBoard.Characters;
-using Belsavel.CellBoard.Collections;
-using Belsavel.CellBoard.Customization;
 
 namespace Belsavel.Game
 {

@@ -8,7 +8,7 @@ namespace Belsavel.Game
     /// Shows a tap prompt over a finished building and completes it when the prompt or the building
     /// is tapped.
     /// </summary>
-    public class AppCellBuildingReadyToFinishStateMachineBehaviour : AppCellBuildingStateMachineBehaviour, Belsavel.CellBoard.ICTATap
+    public class AppCellBuildingReadyToFinishStateMachineBehaviour : AppCellBuildingStateMachineBehaviour, Belsavel.Game.ICTATap
     {
         public GameObject       buildingCompleteEffect = null;
 

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 
 using Belsavel.Core;
 using Belsavel.Core.AppConstants;
-using Belsavel.Core.Season;
 using Belsavel.Core.Protobuf;
-using Belsavel.Core.Serialization;
 
 using ProtoBuf;
 using UnityEngine;

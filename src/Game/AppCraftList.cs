@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using S = Belsavel.Core;
 using Belsavel.CellBoard;
-using Belsavel.Configuration;
 using Belsavel.Crafting;
 using Belsavel.Loot;
-using Belsavel.Network;
 using ProtoBuf;
 
 namespace Belsavel.Game {

@@ -1,16 +1,10 @@
 using System;
 
 using Belsavel.Game;
-using Belsavel.Ads;
 using Belsavel.UI;
 using Belsavel.CellBoard;
-using Belsavel.CellBoard.Units;
 using Belsavel.Tutorials;
-using Belsavel.BoardStorage;
 using Belsavel.InputHandling;
-using Belsavel.Core.Folder;
-using Belsavel.Core.Audio;
-using Belsavel.Core.Commerce;
 using Belsavel.Core.Initialization;
 using Belsavel.Shop;
 
@@ -19,7 +13,6 @@ using Belsavel.CameraTools;
 using UnityEngine;
 using Belsavel.Core;
 using Belsavel.Audio;
-using Belsavel.Storage;
 using Belsavel.Items;
 
 namespace Belsavel.Game

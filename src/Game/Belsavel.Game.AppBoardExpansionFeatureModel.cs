@@ -72,7 +72,7 @@ namespace Belsavel.Game
                 }
                 else if (task.GetTaskType() == QuestTaskType.QuestTaskSpendInventoryItems)
                 {
-                    var data = (GameContext.QuestTaskMessage)task.GetData();
+                    var data = (Belsavel.Core.GameContext.QuestTaskMessage)task.GetData();
                     var numItems = data.value;
                     if (data.criteria.Length > 0)
                     {

@@ -1,4 +1,3 @@
-using Belsavel.Animation;
 using Belsavel.CellBoard;
 using Belsavel.Core;
 using Belsavel.Core.ChangeEvents;

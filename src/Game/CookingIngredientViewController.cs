@@ -1,6 +1,5 @@
 using System;
 using Belsavel.CellBoard;
-using Belsavel.Configuration;
 using Belsavel.Core;
 using Belsavel.Crafting;
 using Belsavel.UI;

@@ -3,8 +3,6 @@ using Belsavel.Core;
 using System.Collections.Generic;
 using Belsavel.Shop;
 using Belsavel.UI;
-using Belsavel.UI.Animation;
-using Belsavel.Animation;
 
 namespace Belsavel.Game
 {

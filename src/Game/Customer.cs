@@ -6,7 +6,6 @@ using Belsavel.Core;
 using Belsavel.Events;
 using Belsavel.Game.ChangeEvents;
 using Belsavel.Items;
-using Belsavel.Resources;
 using Belsavel.Shop;
 using Belsavel.UI;
 using ProtoBuf;

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Belsavel.Core;
 using Belsavel.Events;
-using Belsavel.Extension.System;
 using Belsavel.CellBoard;
 using Belsavel.Items;
 using Belsavel.Shop;

@@ -1,6 +1,5 @@
 using Belsavel.Core;
 using Belsavel.UI;
-using Belsavel.Server;
 using Belsavel.Quests;
 using Belsavel.Actions;
 using Belsavel.Social;

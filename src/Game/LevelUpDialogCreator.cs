@@ -1,5 +1,4 @@
 using UnityEngine;
-using Belsavel.Core.Scene;
 using Belsavel.Core;
 
 namespace Belsavel.Game

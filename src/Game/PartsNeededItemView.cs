@@ -4,7 +4,6 @@ using UnityEngine.UI;
 
 using Belsavel.UI;
 using Belsavel.Core;
-using Belsavel.DataStorage;
 using Belsavel.Items;
 
 namespace Belsavel.Game

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Belsavel.Quests;
 using Belsavel.UI;
-using Belsavel.Quests.Characters;
 using Belsavel.Core;
 using Belsavel.Rewards;
 

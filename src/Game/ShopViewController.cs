@@ -9,7 +9,6 @@ using Belsavel.CellBoard;
 using Belsavel.GameModes;
 using Belsavel.CameraTools;
 
-using Belsavel.Game.Items.ShopFeatures;
 using Belsavel.Actions;
 
 namespace Belsavel.Game

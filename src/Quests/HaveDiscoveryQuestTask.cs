@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Belsavel.Core;
 using Belsavel.Core.GameContext;
-using Belsavel.Core.StaticConfig;
 using Belsavel.Events;
 using Belsavel.Game;
 

@@ -12,7 +12,7 @@ namespace Belsavel.Quests
         /// </summary>
         public NotImplementedQuestTask() : this(null, null) { }
 
-        public NotImplementedQuestTask(GameContext.QuestTaskMessage message, IQuest quest)  : base(message, quest) {}
+        public NotImplementedQuestTask(Belsavel.Core.GameContext.QuestTaskMessage message, IQuest quest)  : base(message, quest) {}
 
         public override bool IsComplete()
         {

@@ -1,5 +1,4 @@
 using Belsavel.Core.GameContext;
-using Belsavel.Core.StaticConfig;
 using Belsavel.Events;
 using Belsavel.Game;
 

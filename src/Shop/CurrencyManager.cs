@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using Belsavel.Core;
-using Belsavel.Core.Transactions;
 using Belsavel.Core.GameContext;
 using Belsavel.Items;
 using TypeReferences;

@@ -6,7 +6,6 @@ using Belsavel.Core.API;
 using Belsavel.Core.AppConstants;
 using Belsavel.Core.GameContext;
 using Belsavel.Core.Protobuf;
-using Belsavel.Core.UI;
 
 namespace Belsavel.Shop
 {

@@ -5,7 +5,6 @@ using Belsavel.Core.GameContext;
 using Belsavel.Items;
 using Belsavel.UI;
 using Belsavel.Game;
-using Belsavel.Core.Services;
 
 namespace Belsavel.Social
 {

@@ -1,4 +1,3 @@
-using Horde.Core;
 using Belsavel.Core;
 using System.Collections;
 using System.Collections.Generic;

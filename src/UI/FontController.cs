@@ -1,4 +1,3 @@
-using Horde.Core;
 using Belsavel.Core;
 using Belsavel.Core.Styles;
 using TMPro;

@@ -3,7 +3,6 @@ using UnityEngine;
 
 using Belsavel.Core.API;
 using Belsavel.Core.Protobuf;
-using Belsavel.Core.Debugging;
 
 
 namespace Belsavel.Core.ChangeEvents {

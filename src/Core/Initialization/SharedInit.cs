@@ -9,7 +9,6 @@ using Belsavel.Core.Protobuf;
 using global::ProtoBuf;
 using ProtoBuf.Meta;
 using Belsavel.Quests;
-using Belsavel.PlatformShare;
 using Belsavel.PerformanceTracking;
 
 /// <summary>
@@ -49,9 +48,6 @@ namespace Belsavel.Core.Initialization {
 		static SharedInit()
         {
             ProtobufTemplateManager.InitSerialization();
-            // This is very important else data won't be serialized if it hasn't been modified.
-            // Without this, the server will give bad errors if the data isn't sent like data[0] = null.
-            RuntimeTypeModel.Default.UseImplicitZeroDefaults = false;
 
 		}
 		#endregion

@@ -1,0 +1,9 @@
+namespace Belsavel.Core
+{
+	/// <summary>
+	/// Something a requirement matcher can test, such as a game event.
+	/// </summary>
+	public interface IMatchable
+	{
+	}
+}

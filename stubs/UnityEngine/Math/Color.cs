@@ -1,0 +1,51 @@
+// Unity engine stand-in: Color.
+namespace UnityEngine
+{
+	/// <summary>
+	/// An RGBA colour with components from 0 to 1.
+	/// </summary>
+	public struct Color
+	{
+		public float r;
+		public float g;
+		public float b;
+		public float a;
+
+		public Color(float r, float g, float b, float a)
+		{
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = a;
+		}
+
+		public static Color black
+		{
+			get { return new Color(0f, 0f, 0f, 1f); }
+		}
+
+		public static Color gray
+		{
+			get { return new Color(0.5f, 0.5f, 0.5f, 1f); }
+		}
+
+		public static Color red
+		{
+			get { return new Color(1f, 0f, 0f, 1f); }
+		}
+
+		public static Color green
+		{
+			get { return new Color(0f, 1f, 0f, 1f); }
+		}
+
+		/// <summary>
+		/// t is clamped to [0, 1].
+		/// </summary>
+		public static Color Lerp(Color a, Color b, float t)
+		{
+			t = Mathf.Clamp(t, 0f, 1f);
+			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+		}
+	}
+}
