@@ -2,7 +2,7 @@ using Belsavel.Core.GameContext;
 
 namespace Belsavel.Core
 {
-	public class AppStrings : GameContextModel<AppStringsMessage,AppStrings>
+	public class AppStrings : GameContextModel<Protobuf.StringToStringDictionaryMessage,AppStrings>
 	{
 		public string StringForKey (string key) {
 			return StringForKey (key, null);

@@ -12,7 +12,7 @@ namespace Game.Tests
 		{
 			EngineLoop.Reset();
 			ResetSingletons();
-			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "GameTests", Guid.NewGuid().ToString("N"));
+			Application.persistentDataPath = NewDataPath();
 			Resources.RootPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 		}
 
@@ -23,14 +23,24 @@ namespace Game.Tests
 
 		public void Dispose() { EngineLoop.Reset(); }
 
+		/// <summary>A new start of the game, as the Player makes it, with its own data folder.</summary>
+		public static Player.Session StartGame(string dataPath = null)
+		{
+			EngineLoop.Reset();
+			ResetSingletons();
+			return new Player.Session(dataPath ?? NewDataPath());
+		}
+
+		public static string NewDataPath() { return Path.Combine(Path.GetTempPath(), "GameTests", Guid.NewGuid().ToString("N")); }
+
 		/// <summary>Forgets the game's singletons of an earlier test (each test is a new start of the game).</summary>
-		static void ResetSingletons()
+		public static void ResetSingletons()
 		{
 			foreach (Type t in typeof(Singleton<>).Assembly.GetTypes())
 			{
 				for (Type b = t.BaseType; b != null; b = b.BaseType)
 				{
-					if (!b.IsGenericType || b.GetGenericTypeDefinition() != typeof(Singleton<>)) continue;
+					if (!b.IsGenericType || b.ContainsGenericParameters || b.GetGenericTypeDefinition() != typeof(Singleton<>)) continue;
 					foreach (var f in b.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
 						f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 				}

@@ -16,7 +16,8 @@ namespace Game.Tests
 		{
 			using (new Engine())
 			{
-				ProtobufTemplateManager.InitSerialization();
+				// The game registers its protobuf templates in SharedInit's static constructor.
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Belsavel.Core.Initialization.SharedInit).TypeHandle);
 				var original = new IntToIntDictionaryMessage(new Dictionary<int, int> { { 1, 10 }, { 7, 70 } });
 
 				var copy = ProtobufMessage.Deserialize<IntToIntDictionaryMessage>(original.Serialize());

@@ -303,13 +303,12 @@ namespace Belsavel.Core.ChangeEvents {
 		}
 
 		public void DebugAddChangeEvents() {
-			var perfEvent = new DevicePerformanceStatsChangeEventMessage();
-			perfEvent.averageFrameRate = 24;
-			perfEvent.frameRateDeviation = 0;
-			perfEvent.numberOfSamples = 5;
-			perfEvent.zoomLevel = 50;
+			var fpsSample = new Belsavel.PerformanceTracking.ChangeEvents.FPSSampleMessage();
+			fpsSample.fpsAvg = 24;
+			fpsSample.fpsStdDeviation = 0;
+			var perfEvent = new Belsavel.PerformanceTracking.ChangeEvents.PerformanceTrackingChangeEventMessage(fpsSample, null);
 
-			var tapEvent = new TapOnCellChangeEventMessage(1);
+			var tapEvent = new Belsavel.Game.ChangeEvents.TapOnConstructedCellChangeEventMessage(1, 0);
 			AddChangeEvent(tapEvent);
 			AddChangeEvent(perfEvent);
 		}

@@ -86,7 +86,7 @@ namespace Belsavel.Core.ChangeEvents {
 		public void SetNextChangeEventVersion (uint givenVersion) {
 			// The placeholder is appended after any existing events, and the base is set to the
 			// first event's version, which equals givenVersion only when the queue was empty.
-			var firstEvent = new DevicePerformanceStatsChangeEventMessage();
+			var firstEvent = new Belsavel.PerformanceTracking.ChangeEvents.PerformanceTrackingChangeEventMessage(null, null);
 			firstEvent.ChangeEventMessage.version = givenVersion;
 			_queue.Add(firstEvent);
 			BaseChangeEventVersion = _queue.GetFirst().ChangeEventMessage.version;

@@ -105,8 +105,8 @@ namespace Belsavel.Core.Protobuf
 		}
 
 		/// <summary>
-		/// Copies every protobuf member of the patch that is set: null references and value-type
-		/// defaults (0, false, the first enum value) are left out, so a patch carries only what it
+		/// Copies every protobuf member of the patch that is set: null references, empty lists and
+		/// value-type defaults (0, false, the first enum value) are left out, so a patch carries only what it
 		/// changes. A nested message is patched in place when this message already holds one of a
 		/// compatible type; any other value replaces the current one. The patch must be of this
 		/// message's type (or derived from it).
@@ -128,7 +128,7 @@ namespace Belsavel.Core.Protobuf
 				{
 					MetaFieldInfo field = new MetaFieldInfo(member);
 					object value = field.GetValue(patchMessage);
-					if (value == null)
+					if (value == null || (value is System.Collections.ICollection && ((System.Collections.ICollection)value).Count == 0))
 					{
 						continue;
 					}

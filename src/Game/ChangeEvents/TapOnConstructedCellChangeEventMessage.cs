@@ -1,4 +1,5 @@
 using ProtoBuf;
+using Belsavel.Core;
 using Belsavel.Core.ChangeEvents;
 using Belsavel.Core.Protobuf;
 

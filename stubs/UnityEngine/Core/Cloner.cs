@@ -84,6 +84,7 @@ namespace UnityEngine
 					else if ((f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false)) yield return f;
 				}
 			}
+			if (typeof(MonoBehaviour).IsAssignableFrom(type)) yield return typeof(Behaviour).GetField("_enabled", Fields);
 		}
 
 		/// <summary>As the engine's serializer does for a new script: null fields of serializable classes, lists and arrays get empty values.</summary>

@@ -25,6 +25,8 @@ namespace UnityEngine
 
 		internal IEnumerator Routine { get; private set; }
 
+		internal string MethodName { get; set; }
+
 		internal bool IsDone { get; set; }
 
 		internal bool WaitsForEndOfFrame { get { return _waitingOn is WaitForEndOfFrame; } }

@@ -200,6 +200,16 @@ namespace UnityEngine
 			}
 		}
 
+		internal static void StopCoroutine(MonoBehaviour owner, string methodName)
+		{
+			foreach (Coroutine c in _coroutines.ToArray())
+			{
+				if (c.Owner != owner || c.MethodName != methodName) continue;
+				c.IsDone = true;
+				_coroutines.Remove(c);
+			}
+		}
+
 		static void ResumeCoroutines(bool endOfFrame)
 		{
 			foreach (Coroutine c in _coroutines.ToArray())
@@ -244,6 +254,7 @@ namespace UnityEngine
 		/// <summary>Runs one frame: Start, Update, coroutines, Invoke, LateUpdate, end of frame, destruction, scene loads.</summary>
 		public static void Frame()
 		{
+			Time.Advance();
 			for (int pass = 0; pass < 10; pass++)
 			{
 				MonoBehaviour[] unstarted = _behaviours.Where(b => !b._started && b.isActiveAndEnabled).ToArray();
@@ -268,7 +279,12 @@ namespace UnityEngine
 				DestroyNow(entry.Key);
 			}
 			LoadPendingScenes();
-			Time.Advance();
+		}
+
+		/// <summary>Waits (in real time, at most the given milliseconds) until no web request is on its way, so that a host's runs repeat.</summary>
+		public static bool WaitForPendingIO(int milliseconds)
+		{
+			return System.Threading.SpinWait.SpinUntil(() => System.Threading.Volatile.Read(ref WWW.Pending) == 0, milliseconds);
 		}
 
 		/// <summary>Runs frames until the given simulated seconds have passed.</summary>

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public sealed class GameObject : Object
+	public sealed partial class GameObject : Object
 	{
 		internal readonly List<Component> ComponentList = new List<Component>();
 		internal bool _dontDestroyOnLoad;
@@ -17,7 +17,8 @@ namespace UnityEngine
 
 		public GameObject(string name) : this(name, new Type[0]) { }
 
-		public GameObject(string name, params Type[] components) : this(name, typeof(Transform), components) { }
+		public GameObject(string name, params Type[] components)
+			: this(name, components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform), components.Where(t => t != typeof(RectTransform)).ToArray()) { }
 
 		internal GameObject(string name, Type transformType, Type[] components)
 		{

@@ -7,11 +7,18 @@ namespace UnityEngine
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)MessageInvoker.Call(this, methodName, null)); }
+		public Coroutine StartCoroutine(string methodName)
+		{
+			Coroutine coroutine = StartCoroutine((IEnumerator)MessageInvoker.Call(this, methodName, null));
+			coroutine.MethodName = methodName;
+			return coroutine;
+		}
 
 		public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutine(this, routine, null); }
 
 		public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutine(this, null, routine); }
+
+		public void StopCoroutine(string methodName) { EngineLoop.StopCoroutine(this, methodName); }
 
 		public void StopAllCoroutines() { EngineLoop.StopCoroutine(this, null, null); }
 

@@ -6,15 +6,19 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
 	/// <summary>
-	/// A definition is a list of lines: "object PATH [inactive]" makes an object (the first is the root, a path is
-	/// "Root/Child/..."); "component TYPE" adds a component to the last object; "FIELD = VALUE" sets a field of the last
+	/// A definition is a list of lines: "object PATH [inactive] [ui]" makes an object (the first is the root, a path is
+	/// "Root/Child/..."; "ui" gives it a RectTransform); "component TYPE" adds a component to the last object; "FIELD = VALUE" sets a field of the last
 	/// component (FIELD may be "a.b" or "list[0].c"); "FIELD += VALUE" appends to a list or array. A VALUE is text, a number,
 	/// an enum name, "x,y[,z]" for vectors, "r,g,b,a" for colours, "@PATH" for an object of the prefab (or its component
-	/// of the field's type), "res:NAME" for another resource. "#" starts a comment line.
+	/// of the field's type), "res:NAME" for another resource. "EVENT += @PATH:TYPE.METHOD" adds a persistent listener to a
+	/// UnityEvent field or property of the component (onClick, onValueChanged, ...): the method of that name of the component
+	/// TYPE (full or short name) on the object PATH, taking no argument or the event's arguments; Instantiate keeps it,
+	/// pointed at the clone's component. "#" starts a comment line.
 	/// </summary>
 	internal static class PrefabDefinition
 	{
@@ -42,7 +46,8 @@ namespace UnityEngine
 						string[] words = line.Substring(7).Trim().Split(' ');
 						string path = words[0];
 						int slash = path.LastIndexOf('/');
-						current = new GameObject(slash < 0 ? path : path.Substring(slash + 1));
+						string name = slash < 0 ? path : path.Substring(slash + 1);
+						current = words.Contains("ui") ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
 						if (prefab == null) { prefab = current; prefab._isPrefab = true; }
 						else current.transform.SetParent(objects[path.Substring(0, slash)].transform, false);
 						if (words.Contains("inactive")) current._activeSelf = false;
@@ -61,7 +66,12 @@ namespace UnityEngine
 						string field = line.Substring(0, op).Trim();
 						string value = line.Substring(op + (append ? 2 : 1)).Trim();
 						object target = component;
-						deferred.Add(() => Assign(target, field, value, append, objects));
+						int at = lineNumber;
+						deferred.Add(() =>
+						{
+							try { Assign(target, field, value, append, objects); }
+							catch (Exception e) { throw new FormatException(file + ":" + at + ": " + e.Message, e); }
+						});
 					}
 				}
 				catch (Exception e)
@@ -107,6 +117,13 @@ namespace UnityEngine
 					target = inner;
 					continue;
 				}
+				if (last && typeof(UnityEventBase).IsAssignableFrom(type))
+				{
+					var unityEvent = (UnityEventBase)(GetValue(member, target) ?? Activator.CreateInstance(type, true));
+					SetValue(member, target, unityEvent);
+					AddPersistentCall(unityEvent, text, objects);
+					return;
+				}
 				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
 				var list = new ArrayList((ICollection)GetValue(member, target) ?? new object[0]);
 				if (index < 0) index = list.Count;
@@ -123,6 +140,19 @@ namespace UnityEngine
 				if (last) return;
 				target = item;
 			}
+		}
+
+		/// <summary>Adds the listener "@PATH:TYPE.METHOD" to the event.</summary>
+		static void AddPersistentCall(UnityEventBase unityEvent, string text, Dictionary<string, GameObject> objects)
+		{
+			int colon = text.LastIndexOf(':');
+			string handler = text.Substring(colon + 1);
+			int dot = handler.LastIndexOf('.');
+			GameObject go = objects[text.Substring(0, colon).TrimStart('@')];
+			Type type = FindType(handler.Substring(0, dot));
+			Component component = go.GetComponent(type);
+			if (component == null) throw new ArgumentException(go.name + " has no " + type.FullName);
+			unityEvent.AddPersistentCall(component, handler.Substring(dot + 1));
 		}
 
 		static MemberInfo FindMember(Type type, string name)

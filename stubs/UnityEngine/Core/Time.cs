@@ -12,7 +12,10 @@ namespace UnityEngine
 
 		public static float unscaledDeltaTime { get { return FrameStep; } }
 
-		public static float realtimeSinceStartup { get; private set; }
+		/// <summary>The seconds since the app started: the engine's start-up (splash screen) takes StartupSeconds before the first scene.</summary>
+		public static float realtimeSinceStartup { get; private set; } = StartupSeconds;
+
+		const float StartupSeconds = 2f;
 
 		public static int frameCount { get; private set; }
 
@@ -28,7 +31,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			time = 0;
-			realtimeSinceStartup = 0;
+			realtimeSinceStartup = StartupSeconds;
 			frameCount = 0;
 			timeScale = 1f;
 		}

@@ -23,7 +23,9 @@ namespace UnityEngine.Events
 		{
 			foreach (var call in PrepareInvoke())
 			{
-				((UnityAction<T0>)call)(arg0);
+				var withArgument = call as UnityAction<T0>;
+				if (withArgument != null) withArgument(arg0);
+				else ((UnityAction)call)();
 			}
 		}
 	}

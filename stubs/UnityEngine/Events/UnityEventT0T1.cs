@@ -23,7 +23,9 @@ namespace UnityEngine.Events
 		{
 			foreach (var call in PrepareInvoke())
 			{
-				((UnityAction<T0, T1>)call)(arg0, arg1);
+				var withArguments = call as UnityAction<T0, T1>;
+				if (withArguments != null) withArguments(arg0, arg1);
+				else ((UnityAction)call)();
 			}
 		}
 	}

@@ -1,0 +1,10 @@
+namespace Belsavel.Game
+{
+	/// <summary>
+	/// Protobuf field numbers of AppLootDropMessage.
+	/// </summary>
+	public enum AppLootDropField
+	{
+		kBaseLootDrop = 1
+	}
+}

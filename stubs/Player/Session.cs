@@ -1,0 +1,66 @@
+// The start's running game: the game server stand-in, the registered scenes, the frame loop.
+using System;
+using System.IO;
+using Belsavel.Core.Initialization;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>One run of the game from its first scene, as the device would start it, against the server stand-in.</summary>
+	public sealed class Session : IDisposable
+	{
+		GameServer.GameServer _server;
+
+		/// <summary>Starts the server stand-in where the game's settings point, and loads the login scene.</summary>
+		public Session(string dataPath)
+		{
+			EngineLoop.Reset();
+			Application.persistentDataPath = dataPath;
+			Resources.RootPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+			StartServer();
+			Scenes.Register();
+			EngineLoop.LoadSceneNow(Scenes.Login, false);
+		}
+
+		public GameServer.GameServer Server { get { return _server; } }
+
+		public bool HasQuit { get { return Application.HasQuit; } }
+
+		/// <summary>Starts the server stand-in at the game's API address (AppConfig: LOCAL with a custom connect URL).</summary>
+		public void StartServer()
+		{
+			if (_server == null) _server = new GameServer.GameServer(AppConfig.Instance.ApiConnectUrl, Path.Combine(AppContext.BaseDirectory, "ServerData.json"));
+		}
+
+		/// <summary>Stops the server stand-in, as a lost connection would.</summary>
+		public void StopServer()
+		{
+			if (_server != null) _server.Dispose();
+			_server = null;
+		}
+
+		/// <summary>Runs frames; between frames a web request on its way is waited for, so that runs repeat.</summary>
+		public void Frames(int count)
+		{
+			for (int i = 0; i < count && !HasQuit; i++)
+			{
+				EngineLoop.Frame();
+				EngineLoop.WaitForPendingIO(10000);
+			}
+		}
+
+		public void Wait(float seconds) { Frames(Mathf.CeilToInt(seconds / Time.FrameStep)); }
+
+		/// <summary>Pauses the app (as the device's home button does) and resumes it.</summary>
+		public void Pause(bool paused) { EngineLoop.SendToAll("OnApplicationPause", paused); }
+
+		public void Quit() { Application.Quit(); }
+
+		public void Dispose()
+		{
+			if (!HasQuit) Quit();
+			EngineLoop.Reset();
+			StopServer();
+		}
+	}
+}

@@ -1,0 +1,10 @@
+// Unity engine stand-in: TrailRenderer.
+namespace UnityEngine
+{
+	/// <summary>
+	/// Draws a trail behind its moving object.
+	/// </summary>
+	public class TrailRenderer : Renderer
+	{
+	}
+}
