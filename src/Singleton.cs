@@ -7,12 +7,13 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
 	private static T _instance;
 	private static bool _destroyed;
+	private static int _destroyedFrame;
 
 	/// <summary>
 	/// The live instance. On first use it is the one found in the scene, or else a new one on a
-	/// new GameObject named after the type, kept across scene loads. Once the instance has been destroyed (scene teardown,
-	/// quitting) this is null and nothing new is created, unless another live one is found in the
-	/// scene.
+	/// new GameObject named after the type, kept across scene loads. In the frame its instance is
+	/// destroyed (scene teardown, quitting) this is null and nothing new is created, unless another
+	/// live one is found in the scene; a later frame creates a new one on first use.
 	/// </summary>
 	public static T Instance
 	{
@@ -21,15 +22,12 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 			if (_instance == null)
 			{
 				_instance = FindObjectOfType<T>();
-				if (_instance != null)
-				{
-					_destroyed = false;
-				}
-				else if (_destroyed)
+				if (_instance == null && _destroyed && _destroyedFrame == Time.frameCount)
 				{
 					return null;
 				}
-				else
+				_destroyed = false;
+				if (_instance == null)
 				{
 					_instance = new GameObject(typeof(T).Name).AddComponent<T>();
 					DontDestroyOnLoad(_instance.gameObject);
@@ -49,6 +47,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 		if (ReferenceEquals(_instance, null) || ReferenceEquals(_instance, this))
 		{
 			_destroyed = true;
+			_destroyedFrame = Time.frameCount;
 		}
 	}
 }

@@ -33,6 +33,7 @@ namespace GameServer
 		readonly List<IChangeEvent> _received = new List<IChangeEvent>();
 		readonly List<string> _methods = new List<string>();
 		readonly HashSet<string> _failing = new HashSet<string>();
+		uint _changeEventVersion;
 
 		/// <summary>Starts answering at the game's API address (for example http://127.0.0.1:8888/api.php).</summary>
 		public GameServer(string apiUrl, string dataFile)
@@ -105,11 +106,17 @@ namespace GameServer
 				foreach (SelfDescribingProtobufMessage e in header.changeEvents ?? new SelfDescribingProtobufMessage[0])
 				{
 					var changeEvent = e.GetContainedMessage() as IChangeEvent;
-					if (changeEvent != null) _received.Add(changeEvent);
+					if (changeEvent == null) continue;
+					if (_failing.Contains(header.method)) continue;
+					_received.Add(changeEvent);
+					_changeEventVersion = Math.Max(_changeEventVersion, changeEvent.ChangeEventMessage.version);
 				}
 				if (_failing.Contains(header.method))
 				{
+					// The server keeps its own data: the client is told to drop its local changes.
 					response.ErrorMessage = new ErrorMessage { code = 409, message = "Rejected: " + header.method, errorType = ErrorMessage.ErrorType.CallResultError };
+					response.callResult.clearLocalData = true;
+					response.gameContext = ReadGameContext().Serialize();
 					return response.Serialize();
 				}
 			}
@@ -132,8 +139,7 @@ namespace GameServer
 		{
 			using (JsonDocument data = JsonDocument.Parse(File.ReadAllText(_dataFile)))
 			{
-				var gameContext = (GameContextMessage)JsonBinder.Read(data.RootElement.GetProperty("gameContext"), typeof(GameContextMessage));
-				response.gameContext = gameContext.Serialize();
+				response.gameContext = ReadGameContext().Serialize();
 				var keys = new List<string>();
 				var values = new List<byte[]>();
 				foreach (JsonElement model in data.RootElement.GetProperty("models").EnumerateArray())
@@ -147,6 +153,21 @@ namespace GameServer
 				}
 				response.modelKeys = keys.ToArray();
 				response.modelValues = values.ToArray();
+			}
+		}
+
+		/// <summary>The data file's game context, with the last change event version the server has applied.</summary>
+		GameContextMessage ReadGameContext()
+		{
+			using (JsonDocument data = JsonDocument.Parse(File.ReadAllText(_dataFile)))
+			{
+				var gameContext = (GameContextMessage)JsonBinder.Read(data.RootElement.GetProperty("gameContext"), typeof(GameContextMessage));
+				lock (_received)
+				{
+					_changeEventVersion = Math.Max(_changeEventVersion, gameContext.ChangeEventVersion);
+					gameContext.ChangeEventVersion = _changeEventVersion;
+				}
+				return gameContext;
 			}
 		}
 

@@ -16,12 +16,14 @@ namespace Player
 		public const string Login = "LoginScene";
 		public const string Game = "GameScene";
 		public const string ConnectionError = "ConnectionErrorScene";
+		public const string Loading = "LoadingScene";
 
 		public static void Register()
 		{
 			EngineLoop.RegisterScene(Login, BuildLogin);
 			EngineLoop.RegisterScene(Game, BuildGame);
 			EngineLoop.RegisterScene(ConnectionError, BuildConnectionError);
+			EngineLoop.RegisterScene(Loading, () => new GameObject("Loading"));
 		}
 
 		/// <summary>The first scene: SharedInit and the managers it finds under it, kept for the whole run, and the performance tracker (which keeps itself).</summary>
@@ -31,6 +33,8 @@ namespace Player
 			root.AddComponent<DontDestroyOnLoad>();
 			var init = root.AddComponent<SharedInit>();
 			init.postLoginScene = Game;
+			init.shouldLoginControllerUseAsync = true;
+			Child<SceneLoader>(root).loadingScene = Loading;
 			Child<StormAPI>(root);
 			GameContextController gameContext = Child<GameContextController>(root);
 			Child<ChangeEventController>(root).gameContext = gameContext;

@@ -28,6 +28,8 @@ namespace Game.Tests
 		{
 			EngineLoop.Reset();
 			ResetSingletons();
+			// A new process starts with no connection error stored.
+			Belsavel.Core.ConnectionErrorHandler.lastErrorMessage = null;
 			return new Player.Session(dataPath ?? NewDataPath());
 		}
 

@@ -1,26 +1,119 @@
-using System;
-using System.IO;
 using System.Linq;
 using Belsavel.Core;
-using Belsavel.Game;
+using Belsavel.Core.ChangeEvents;
 using Player;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
+	/// <summary>The start of the game against the server stand-in, as the Player runs it.</summary>
 	[Collection("Engine")]
 	public class StartTests
 	{
 		[Fact]
 		public void StartLogsInFillsTheModelsAndOpensTheGameScene()
 		{
-			using (var session = Engine.StartGame())
+			using (Session session = Engine.StartGame())
 			{
 				session.Wait(3);
 				Assert.Contains("login", session.Server.ReceivedMethods);
 				Assert.Equal(500, UserInfo.Instance.Cash);
-				Assert.Equal("GameScene", Application.loadedLevelName);
+				Assert.Equal(3, UserInfo.Instance.Level);
+				Assert.Equal(600, Belsavel.Core.AppConstants.SharedConstants.Instance.TimedOutLoginDelay);
+				Assert.Equal(Scenes.Game, Application.loadedLevelName);
+			}
+		}
+
+		[Fact]
+		public void SecondStartOpensTheGameFromTheOfflineCacheBeforeLoginAnswers()
+		{
+			string data = Engine.NewDataPath();
+			using (Session first = Engine.StartGame(data))
+			{
+				first.Frames(1);
+				Assert.Equal(Scenes.Login, Application.loadedLevelName);
+				first.Wait(3);
+			}
+			using (Session second = Engine.StartGame(data))
+			{
+				second.Frames(1);
+				Assert.Equal(Scenes.Game, Application.loadedLevelName);
+				Assert.Equal(500, UserInfo.Instance.Cash);
+			}
+		}
+
+		[Fact]
+		public void ChangeEventsAreCachedAtQuitRestoredAtTheNextStartAndFlushedOnTheTimer()
+		{
+			string data = Engine.NewDataPath();
+			using (Session first = Engine.StartGame(data))
+			{
+				first.Wait(3);
+				first.StopServer();
+				new BuyItemChangeEventMessage(7).QueueEvent();
+				first.Quit();
+			}
+			using (Session second = Engine.StartGame(data))
+			{
+				second.Wait(3);
+				Assert.DoesNotContain(second.Server.ReceivedChangeEvents, e => e is BuyItemChangeEventMessage);
+				second.Wait(21);
+				var sent = second.Server.ReceivedChangeEvents.OfType<BuyItemChangeEventMessage>().Single();
+				Assert.Equal(7, sent.itemId);
+				Assert.True(sent.ChangeEventMessage.version > 1);
+			}
+		}
+
+		[Fact]
+		public void ALostConnectionShowsTheErrorSceneAndRetryLogsInAgainAndReportsIt()
+		{
+			using (Session session = Engine.StartGame())
+			{
+				session.Wait(3);
+				session.StopServer();
+				session.Wait(600);
+				Assert.Equal(Scenes.ConnectionError, Application.loadedLevelName);
+				Assert.Equal("0: Connection refused", Player.Screen.Find("Canvas/ConnectionErrorDialog(Clone)/Message").GetComponent<UnityEngine.UI.Text>().text);
+
+				session.StartServer();
+				Player.Screen.Click("Canvas/ConnectionErrorDialog(Clone)/RetryButton");
+				session.Wait(3);
+				Assert.Equal(Scenes.Game, Application.loadedLevelName);
+				session.Pause(true);
+				session.Frames(1);
+				var reported = session.Server.ReceivedChangeEvents.OfType<ConnectionErrorChangeEventMessage>().Single();
+				Assert.Equal("connectionError:0", reported.message);
+			}
+		}
+
+		[Fact]
+		public void ASyncErrorOnAppliedChangesReloadsTheGameScene()
+		{
+			using (Session session = Engine.StartGame())
+			{
+				session.Wait(3);
+				var loaded = new System.Collections.Generic.List<string>();
+				EngineLoop.SceneLoaded += loaded.Add;
+				session.Server.Reject("applyChanges", true);
+				new BuyItemChangeEventMessage(7).QueueEvent();
+				session.Pause(true);
+				session.Wait(1);
+				Assert.Equal(new[] { Scenes.Loading, Scenes.Game }, loaded);
+				Assert.Empty(session.Server.ReceivedChangeEvents.OfType<BuyItemChangeEventMessage>());
+			}
+		}
+
+		[Fact]
+		public void TheGameLogsInAgainOnceTheServersLoginDelayHasPassed()
+		{
+			using (Session session = Engine.StartGame())
+			{
+				session.Wait(3);
+				Assert.Single(session.Server.ReceivedMethods, m => m == "login");
+				session.Wait(600);
+				Assert.Equal(2, session.Server.ReceivedMethods.Count(m => m == "login"));
+				Assert.Equal(Scenes.Game, Application.loadedLevelName);
 			}
 		}
 	}

@@ -46,6 +46,7 @@ namespace UnityEngine
 			_pendingAwake.Clear();
 			_pendingScenes.Clear();
 			_sceneBuilders.Clear();
+			SceneLoaded = null;
 			_deferDepth = 0;
 			PrefabDefinition.Forget();
 			Time.Reset();
@@ -325,6 +326,9 @@ namespace UnityEngine
 			_pendingScenes.Add(new KeyValuePair<string, bool>(name, additive));
 		}
 
+		/// <summary>Tells the host that a scene was loaded (its name).</summary>
+		public static event Action<string> SceneLoaded;
+
 		/// <summary>Loads a registered scene at once (the host's first scene).</summary>
 		public static void LoadSceneNow(string name, bool additive)
 		{
@@ -340,6 +344,7 @@ namespace UnityEngine
 			_sceneBuilders[name]();
 			EndDefer();
 			SendToAll("OnLevelWasLoaded", SceneIndex(name));
+			SceneLoaded?.Invoke(name);
 		}
 
 		static void LoadPendingScenes()

@@ -1,0 +1,57 @@
+// The start's screen: prints the active objects as a person would see them, and presses buttons.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+	public static class Screen
+	{
+		/// <summary>Prints the active hierarchy (under a path) with each object's texts, toggles and buttons.</summary>
+		public static void Tree(TextWriter output, string path)
+		{
+			var roots = string.IsNullOrEmpty(path)
+				? UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).ToArray()
+				: new[] { Find(path) };
+			foreach (Transform root in roots) Print(output, root, 0);
+		}
+
+		static void Print(TextWriter output, Transform t, int depth)
+		{
+			if (!t.gameObject.activeInHierarchy) return;
+			string line = new string(' ', depth * 2) + t.name;
+			var text = t.GetComponent<Text>();
+			if (text != null && !string.IsNullOrEmpty(text.text)) line += " \"" + text.text + "\"";
+			var tmp = t.GetComponent<TMPro.TMP_Text>();
+			if (tmp != null && !string.IsNullOrEmpty(tmp.text)) line += " \"" + tmp.text + "\"";
+			var toggle = t.GetComponent<Toggle>();
+			if (toggle != null) line += toggle.isOn ? " [x]" : " [ ]";
+			var button = t.GetComponent<Button>();
+			if (button != null) line += button.interactable ? " (button)" : " (button, disabled)";
+			output.WriteLine(line);
+			foreach (Transform child in t) Print(output, child, depth + 1);
+		}
+
+		/// <summary>The active object at a path of names from a root, such as "Canvas/Dialog/OkButton".</summary>
+		public static Transform Find(string path)
+		{
+			string[] parts = path.Split(new[] { '/' }, 2);
+			foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null && t.name == parts[0]))
+			{
+				Transform found = parts.Length == 1 ? root : root.Find(parts[1]);
+				if (found != null && found.gameObject.activeInHierarchy) return found;
+			}
+			throw new ArgumentException("No active object at " + path);
+		}
+
+		/// <summary>Presses the button at a path: its persistent and runtime listeners run.</summary>
+		public static void Click(string path)
+		{
+			var button = Find(path).GetComponent<Button>();
+			if (button == null || !button.interactable) throw new ArgumentException(path + " is not a button that can be pressed");
+			button.onClick.Invoke();
+		}
+	}
+}
