@@ -136,6 +136,7 @@ namespace Belsavel.Audio
         #region Asset Loading
         public void GetAsycAudioAsset(string filename, OnRetrieveAudioAsset callback)
         {
+            if (!filename.Contains(".")) filename += ".wav";
             if (_cacheClips.ContainsKey(filename))
             {
                 // Clips already cached come back through the callback at once, on the same call

@@ -1,6 +1,10 @@
+using System;
+using System.Collections.Generic;
+
 using UnityEngine;
 
 using Belsavel.Core;
+using Belsavel.Items;
 
 namespace Belsavel.CellBoard
 {
@@ -9,6 +13,9 @@ namespace Belsavel.CellBoard
 	/// under the pivot, and the edit actions the edit views call. It asks its data source about the
 	/// board and its listener to add, store or sell it. The message must be given with
 	/// InitWithMessage before any other member is used.
+	/// A placed cell (one of the board's) also gets the cell behaviours its item's data names
+	/// (CellBoardItemMessage.cellBehaviours); one marked [ShouldAttachWhileBuilding(false)] waits
+	/// until the cell is fully built. A cell being placed gets none until it is added.
 	/// </summary>
 	public class Cell : MonoBehaviour, IEditableItem
 	{
@@ -45,6 +52,11 @@ namespace Belsavel.CellBoard
 
 		ICellDataSource _dataSource;
 		ICellListener _listener;
+
+		/// <summary>
+		/// The behaviours this cell added for its item, so those of an earlier item can go.
+		/// </summary>
+		readonly List<Component> _attachedBehaviours = new List<Component>();
 
 		/// <summary>
 		/// The cell's message. A placed cell shares it with the board's model, so a change here is a
@@ -86,7 +98,8 @@ namespace Belsavel.CellBoard
 		/// <summary>
 		/// Gives the cell its message, board and listener: the cell goes on the cell layer, to the
 		/// message's position and rotation in the board, gets its item, and is registered under its
-		/// id.
+		/// id. A placed cell gets its behaviours here, before this returns; the item's model loads
+		/// after, and its outcome is raised as CellItemLoaded, CellItemLoadFailed or CellItemCulled.
 		/// </summary>
 		public void InitWithMessage(ICellMessage cellMessage, ICellDataSource dataSource, ICellListener listener)
 		{
@@ -104,7 +117,140 @@ namespace Belsavel.CellBoard
 			}
 
 			CellRegistry.Instance.Register(this);
+
+			AttachCellBehaviours();
+			item.LoadModel();
 		}
+
+		/// <summary>
+		/// Brings the cell in step with its message after a change: the behaviours its item and
+		/// state call for (a cell just added to the board gets its behaviours; one just fully built
+		/// gets those that wait for it), and the model, loaded again when the item changed or when
+		/// forceReload is set. Behaviours added while the model is already in place hear
+		/// CellItemLoaded again, since they missed it.
+		/// </summary>
+		public void RefreshCellItem(bool forceReload)
+		{
+			bool behavioursAdded = AttachCellBehaviours();
+
+			if (forceReload || item.ModelItemId != ItemId)
+			{
+				item.LoadModel();
+			}
+			else if (behavioursAdded && item.IsModelLoaded)
+			{
+				CellItemLoaded(this);
+			}
+		}
+
+		/// <summary>
+		/// Turns the cell's item into its upgrade when the data source allows it: the delegate
+		/// hears before and after, the message takes the new item id (so the board's model does),
+		/// and the new item's behaviours and model replace the old ones.
+		/// </summary>
+		public void Upgrade(ICellBoardItemUpgradeDataSource dataSource, ICellBoardItemUpgradeDelegate upgradeDelegate)
+		{
+			if (!dataSource.CanUpgrade(this))
+			{
+				return;
+			}
+
+			int upgradedItemId = dataSource.UpgradedItemId(this);
+			upgradeDelegate.CellItemWillUpgrade(this);
+
+			CellInfo.BaseCell.itemId = upgradedItemId;
+			RefreshCellItem(false);
+
+			upgradeDelegate.CellItemUpgraded(this);
+		}
+
+		#region Item model
+		internal void ItemModelLoaded()
+		{
+			CellItemLoaded(this);
+		}
+
+		internal void ItemModelLoadFailed()
+		{
+			CellItemLoadFailed(this);
+		}
+
+		internal void ItemModelCulled()
+		{
+			CellItemCulled(this);
+		}
+		#endregion
+
+		#region Cell behaviours
+		/// <summary>
+		/// Removes the behaviours added for an earlier item that the current one does not name,
+		/// and, on a placed cell, adds those of the current item that are missing and allowed in
+		/// the cell's state. True when any was added.
+		/// </summary>
+		bool AttachCellBehaviours()
+		{
+			ICellBoardItemMessage itemInfo = item.ItemInfo;
+			List<string> typeNames = (itemInfo != null && itemInfo.CellBoardItem != null && itemInfo.CellBoardItem.cellBehaviours != null)
+				? itemInfo.CellBoardItem.cellBehaviours
+				: new List<string>();
+
+			for (int i = _attachedBehaviours.Count - 1; i >= 0; i--)
+			{
+				Component behaviour = _attachedBehaviours[i];
+				if (behaviour == null || !typeNames.Contains(behaviour.GetType().FullName))
+				{
+					if (behaviour != null)
+					{
+						Destroy(behaviour);
+					}
+					_attachedBehaviours.RemoveAt(i);
+				}
+			}
+
+			if (!_dataSource.IsAlreadyPurchasedCell(this))
+			{
+				return false;
+			}
+
+			bool fullyBuilt = IsFullyBuilt();
+			bool added = false;
+			foreach (string typeName in typeNames)
+			{
+				Type type = FindComponentType(typeName);
+				if (type == null)
+				{
+					Debug.LogWarning("Item " + ItemId + " names an unknown cell behaviour: " + typeName);
+					continue;
+				}
+				if (GetComponent(type) != null || (!fullyBuilt && !ShouldAttachWhileBuilding(type)))
+				{
+					continue;
+				}
+				_attachedBehaviours.Add(gameObject.AddComponent(type));
+				added = true;
+			}
+			return added;
+		}
+
+		static Type FindComponentType(string typeName)
+		{
+			foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type type = assembly.GetType(typeName, false);
+				if (type != null && typeof(Component).IsAssignableFrom(type))
+				{
+					return type;
+				}
+			}
+			return null;
+		}
+
+		static bool ShouldAttachWhileBuilding(Type type)
+		{
+			var attribute = (ShouldAttachWhileBuildingAttribute)Attribute.GetCustomAttribute(type, typeof(ShouldAttachWhileBuildingAttribute), true);
+			return attribute == null || attribute.ShouldAttach;
+		}
+		#endregion
 
 		/// <summary>
 		/// The cell with this id, or null.
@@ -171,11 +317,11 @@ namespace Belsavel.CellBoard
 
 		#region IEditableItem
 		/// <summary>
-		/// Only a placed cell that is fully built can go to storage.
+		/// Only a placed cell that is fully built, of a storable item, can go to storage.
 		/// </summary>
 		public bool CanStoreEditableItem()
 		{
-			return _dataSource.IsAlreadyPurchasedCell(this) && IsFullyBuilt();
+			return _dataSource.IsAlreadyPurchasedCell(this) && IsFullyBuilt() && HasItemFlag(ItemFlags.FLAG_STORABLE);
 		}
 
 		public bool CanRotateEditableItem()
@@ -184,11 +330,11 @@ namespace Belsavel.CellBoard
 		}
 
 		/// <summary>
-		/// Only a placed cell can be sold.
+		/// Only a placed cell of an item not flagged unsellable can be sold.
 		/// </summary>
 		public bool CanSellEditableItem()
 		{
-			return _dataSource.IsAlreadyPurchasedCell(this);
+			return _dataSource.IsAlreadyPurchasedCell(this) && !HasItemFlag(ItemFlags.FLAG_NONSELLABLE);
 		}
 
 		/// <summary>
@@ -219,5 +365,14 @@ namespace Belsavel.CellBoard
 			return _listener.AddCell(this);
 		}
 		#endregion
+
+		/// <summary>
+		/// False for an item missing from the item list.
+		/// </summary>
+		bool HasItemFlag(int flag)
+		{
+			ICellBoardItemMessage itemInfo = item.ItemInfo;
+			return itemInfo != null && itemInfo.CellBoardItem != null && (itemInfo.CellBoardItem.flags & flag) != 0;
+		}
 	}
 }

@@ -12,7 +12,7 @@ namespace Belsavel.Game
 	/// Supplies the quest-complete reward list to the collection view; each element is a RewardView
 	/// sized like the grid layout cell.
 	/// </summary>
-	public class QuestCompleteCollectionViewController : ICollectionElementDataProvider<IReward>, ICollectionElementCallbackSubscriber
+	public class QuestCompleteCollectionViewController : ICollectionElementDataProvider<IReward>, ICollectionElementCallbackSubscriber, ICollectionViewDataProvider
 	{
 		
 		private QuestCompleteCollectionView _questCompleteCollectionView;

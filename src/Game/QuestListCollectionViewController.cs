@@ -8,7 +8,7 @@ namespace Belsavel.Game
 	/// <summary>
 	/// Lists the active quests of the owning QuestViewController and forwards taps to it.
 	/// </summary>
-	public class QuestListCollectionViewController : ICollectionElementDataProvider<IQuest>, ICollectionElementCallbackSubscriber
+	public class QuestListCollectionViewController : ICollectionElementDataProvider<IQuest>, ICollectionElementCallbackSubscriber, ICollectionViewDataProvider
 	{		
 		private QuestViewController _questViewController;
 		private QuestListCollectionView _collectionView;

@@ -12,7 +12,7 @@ namespace Belsavel.Game
 	/// <summary>
 	/// Shows the selected quest's tasks and handles skip and action buttons by index.
 	/// </summary>
-	public class QuestTaskCollectionViewController : ICollectionElementDataProvider<IQuestTask>, ICollectionElementCallbackSubscriber
+	public class QuestTaskCollectionViewController : ICollectionElementDataProvider<IQuestTask>, ICollectionElementCallbackSubscriber, ICollectionViewDataProvider
 	{
 		
 		private QuestViewController _questViewController;

@@ -191,6 +191,21 @@ namespace Belsavel.UI
 			return views.ToArray();
 		}
 
+		public T[] GetViewComponents<T>() where T : Component
+		{
+			// The T of each attached view that has one, in sibling order, from bottom to top.
+			List<T> components = new List<T>();
+			foreach (GameObject view in GetAttachedViews())
+			{
+				T component = view.GetComponent<T>();
+				if (component != null)
+				{
+					components.Add(component);
+				}
+			}
+			return components.ToArray();
+		}
+
 		public bool IsViewAttached(GameObject viewObjectInstance)
 		{
 			// This checks the view's own active flag, not whether it is a child of this manager.

@@ -32,5 +32,22 @@ namespace Belsavel.Core.GameContext
 		/// </summary>
 		[ProtoMember(7)]
 		public string action;
+		/// <summary>
+		/// The task kind's wire number (see QuestTaskType and AppQuestTaskType); QuestManager
+		/// makes the task class from it.
+		/// </summary>
+		[ProtoMember(8)]
+		public int taskType;
+		/// <summary>
+		/// What the task counts: an event or an item matches when any criterion matches it, and
+		/// every one does when there is none. Empty rather than null when the data has none.
+		/// </summary>
+		[ProtoMember(9)]
+		public QuestTaskCriterionMessage[] criteria = new QuestTaskCriterionMessage[0];
+		/// <summary>
+		/// The favor points (gems) that skipping the task costs.
+		/// </summary>
+		[ProtoMember(10)]
+		public int skipCost;
 	}
 }

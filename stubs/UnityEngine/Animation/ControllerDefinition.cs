@@ -18,12 +18,14 @@ namespace UnityEngine
 	/// "behaviour TYPE" attaches a StateMachineBehaviour class (full or short name) to the last state or machine, or, before
 	/// the first of them, to the layer. A machine's or the layer's behaviours hear OnStateEnter/Update/Exit of every state in
 	/// it; a machine's also OnStateMachineEnter/Exit when the current state comes into it or leaves it. "FIELD = VALUE" and
-	/// "FIELD += VALUE" after it set the behaviour's fields as a prefab definition does. Each Animator gets its own instances.
+	/// "FIELD += VALUE" after it set the behaviour's fields as a prefab definition does ("res:NAME" for an asset; there are no
+	/// "@PATH" objects). Each Animator gets its own instances.
 	/// "transition FROM -> TO[; when COND, COND...][; exit TIME][; self]": FROM is a state, a machine (any state in it) or
 	/// "*" (any state); TO is a state or a machine (its default state). A COND is "NAME" (the trigger is set, or the bool is
 	/// true), "!NAME" (the bool is false) or "NAME OP VALUE" with OP one of &gt; &lt; == != (int, float). "exit TIME": only
 	/// once the state's normalizedTime reaches TIME; a transition with no condition waits for exit time 1 unless given.
-	/// "*" transitions are tried first, in file order, then those of the current state; a "*" transition does not re-enter
+	/// "*" transitions are tried first, then those that leave the current state (or a machine around it), in file order; a "*"
+	/// transition does not re-enter
 	/// the state it leads to unless "self" is given. At most one transition fires per frame; it is instant; the triggers of
 	/// its conditions are reset when it fires. "#" starts a comment line.
 	/// Example:
@@ -153,6 +155,7 @@ namespace UnityEngine
 							else if (option.StartsWith("length ")) current.Length = float.Parse(option.Substring(7), CultureInfo.InvariantCulture);
 							else throw new FormatException("unknown option '" + option + "'");
 						}
+						if (!(current.Length > 0f)) throw new FormatException("a state's length must be more than 0");
 					}
 					else if (line.StartsWith("behaviour "))
 					{

@@ -99,6 +99,7 @@ namespace UnityEngine
 			{
 				c._onEnableCalled = false;
 				if (c is MonoBehaviour) MessageInvoker.Invoke(c, "OnDisable", null);
+				(c as Animator)?.Disabled();
 			}
 		}
 
@@ -168,6 +169,7 @@ namespace UnityEngine
 				if (c._awoken) MessageInvoker.Invoke(c, "OnDestroy", null);
 				_behaviours.Remove(mb);
 			}
+			(c as Animator)?.Destroyed();
 			c._destroyed = true;
 		}
 
@@ -252,7 +254,7 @@ namespace UnityEngine
 
 		#region Frames
 
-		/// <summary>Runs one frame: Start, Update, coroutines, Invoke, LateUpdate, end of frame, destruction, scene loads.</summary>
+		/// <summary>Runs one frame: Start, Update, coroutines, Invoke, animators, LateUpdate, end of frame, destruction, scene loads.</summary>
 		public static void Frame()
 		{
 			Time.Advance();
@@ -271,6 +273,7 @@ namespace UnityEngine
 			SendToStarted("Update");
 			ResumeCoroutines(false);
 			RunInvocations();
+			Animator.UpdateAll();
 			SendToStarted("LateUpdate");
 			ResumeCoroutines(true);
 			foreach (KeyValuePair<Object, float> entry in _destroyQueue.ToArray())

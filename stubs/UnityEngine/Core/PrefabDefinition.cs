@@ -86,6 +86,14 @@ namespace UnityEngine
 
 		internal static void Forget() { _loaded.Clear(); }
 
+		/// <summary>Applies one "FIELD = VALUE" or "FIELD += VALUE" line to an object outside a prefab (an animator state's behaviour).</summary>
+		internal static void AssignLine(object target, string line)
+		{
+			bool append = line.Contains("+=");
+			int op = line.IndexOf(append ? "+=" : "=");
+			Assign(target, line.Substring(0, op).Trim(), line.Substring(op + (append ? 2 : 1)).Trim(), append, new Dictionary<string, GameObject>());
+		}
+
 		public static Type FindType(string name)
 		{
 			Type[] all = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } }).ToArray();

@@ -23,6 +23,8 @@ namespace UnityEngine
 			if (!Directory.Exists(folder)) return null;
 			string prefab = Path.Combine(folder, name + ".prefab");
 			if (File.Exists(prefab) && type.IsAssignableFrom(typeof(GameObject))) return PrefabDefinition.Load(prefab);
+			string controller = Path.Combine(folder, name + ".controller");
+			if (File.Exists(controller) && type.IsAssignableFrom(typeof(RuntimeAnimatorController))) return RuntimeAnimatorController.Load(controller, name);
 			string file = Directory.GetFiles(folder).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name && TextExtensions.Contains(Path.GetExtension(f)));
 			if (file == null || !type.IsAssignableFrom(typeof(TextAsset))) return null;
 			return new TextAsset(File.ReadAllBytes(file)) { name = name };
