@@ -7,10 +7,8 @@ namespace UnityEngine.SocialPlatforms
 	/// The player on the device's social platform. Nobody is signed in and sign-in does not succeed:
 	/// <see cref="Authenticate"/> answers false at once.
 	/// </summary>
-	public class LocalUser : ILocalUser
+	internal class LocalUser : ILocalUser
 	{
-		internal LocalUser() { }
-
 		public bool authenticated { get { return false; } }
 
 		public void Authenticate(Action<bool> callback)
