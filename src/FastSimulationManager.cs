@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Belsavel.Core;
 using Belsavel.Core.ChangeEvents;
 using Belsavel.CellBoard;
 using Belsavel.CellBoard.NPCs;

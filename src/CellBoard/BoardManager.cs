@@ -118,6 +118,7 @@ namespace Belsavel.CellBoard
 			// With no cell list the old counters and highest id are left untouched and no
 			// initial-cells event fires.
 			if( Model.Cells == null ) {
+				ProgressUpdatedEvent(this, 1); ProgressCompleteEvent(this);
 				return;
 			}
 			
@@ -153,6 +154,7 @@ namespace Belsavel.CellBoard
 			// Fires before items finish loading; completion is reported separately through
 			// ProgressCompleteEvent.
 			OnInitialCellsAddedToBoard(cells);
+			if(_totalCellsToLoad == 0) { ProgressUpdatedEvent(this, 1); ProgressCompleteEvent(this); }
 		}
 
 		void HandleCellItemLoadFailed(Cell sender) {

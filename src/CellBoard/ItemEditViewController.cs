@@ -77,6 +77,7 @@ namespace Belsavel.CellBoard
 			
 			_reusableView.UnsubscribeToViewEvents(this);
 			_reusableView = null;
+			ConfirmSellViewController.OnConfirmSell -= ConfirmSell;
 			
 			if(_itemEditView != null)
 			{
@@ -149,7 +150,7 @@ namespace Belsavel.CellBoard
 			
 			// Subscribes to the shared static event before showing the dialog; the handler removes
 			// itself when the sale is confirmed.
-			ConfirmSellViewController.OnConfirmSell += ConfirmSell;
+			ConfirmSellViewController.OnConfirmSell -= ConfirmSell; ConfirmSellViewController.OnConfirmSell += ConfirmSell;
 			ConfirmSellViewController.Present(controller, ViewPresentation.Immediate);
 		}
 

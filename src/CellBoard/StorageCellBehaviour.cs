@@ -248,7 +248,13 @@ namespace Belsavel.CellBoard
         }
 
         protected virtual void OnItemListChanged() { }
-        protected virtual void OnStorageChanged() { }
+        protected virtual void OnStorageChanged()
+        {
+            _storageItems = new List<StorageSourceItem>();
+            foreach (int itemId in BoardStorageManager.Instance.GetItemsFromStorageType(_storageTypeId))
+                _storageItems.Add(new StorageSourceItem { itemId = itemId });
+            HandleOnStorageUpdated();
+        }
 
         private void HandleOnGameContextUpdated(Dictionary<string, object> updatedKeys)
         {

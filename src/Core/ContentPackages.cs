@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Belsavel.Core;
 
 namespace Belsavel.Core
@@ -6,7 +7,7 @@ namespace Belsavel.Core
     /// <summary>
     /// Packages yields an empty list rather than null while the model data is not available.
     /// </summary>
-    public class ContentPackages : GameContextModel<ContentPackagesMessage, ContentPackages>
+    public class ContentPackages : GameContextModel<ContentPackagesMessage, ContentPackages>, IPackageReporter
     {
         public List<PackageMessage> Packages
         {
@@ -19,6 +20,11 @@ namespace Belsavel.Core
                 // data.
                 return Data.packages;
             }
+        }
+
+        IDictionary<string, IPackage> IPackageReporter.Packages
+        {
+            get { return Packages.ToDictionary(p => p.name, p => (IPackage)new Package(p)); }
         }
     }
 

@@ -92,6 +92,7 @@ namespace Belsavel.Core
                 // issuing a request.
                 if (!IsDownloaded(package)) {
                     BatchAsyncRequest request = StartDownloadingPackage(package);
+                    ActiveRequests[package.Name] = request;
                     yield return StartCoroutine(request);
                     // A failed package is logged and still counted as completed, so progress
                     // always reaches the end.

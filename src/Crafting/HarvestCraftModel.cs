@@ -85,13 +85,13 @@ namespace Belsavel.Crafting {
       EventManager.BroadcastEvent(new HarvestCraftEvent(CraftId));
 
       // The product moves into secondaryItemId, which blocks a new craft until it is cleared.
-      _cellMessage.BaseCell.craftId = 0;
       _cellMessage.BaseCell.startTime = 0L;
       _cellMessage.BaseCell.secondaryItemId = productItemId;
       _cellMessage.BaseCell.IsFertilized = false;
 
-      // Runs after craftId has been reset to 0, so its own CraftList lookup uses id 0.
+      // Runs before craftId is reset to 0, so its own CraftList lookup finds the craft.
       StoreProductIfNecessary();
+      _cellMessage.BaseCell.craftId = 0;
 
       return true;
     }

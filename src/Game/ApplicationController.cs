@@ -75,6 +75,10 @@ namespace Belsavel.Game
 
             // Let the quest UI initialize by hooking into controlled game events.
             _questUIDisposer = Singleton<QuestUIManager>.Instance.Initialize();
+
+            PackageManager.Instance.RegisterPackageReporter(ContentPackages.Instance);
+            PackageManager.Instance.RegisterPackageManagerAssistant(new DefaultPackageManagerAssistant());
+            PackageManager.Instance.StartDownloading();
 		}
 	}
 }

@@ -155,7 +155,6 @@ namespace Belsavel.Game
                 quickSellView.Configure (this);
 
                 quickSellView.SellFavorTapped += OnFavorSell;
-                quickSellView.SellSocialTapped += OnSocialSell;
 
                 dialog.SubscribeToViewEvents (this);
                 dialog.Show ();

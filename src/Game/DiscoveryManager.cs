@@ -28,7 +28,7 @@ namespace Belsavel.Game
 		{
 			// Only a change to the craft list key rebuilds the map; other context updates are
 			// ignored.
-			if (updatedKeys.ContainsKey("CraftList")) {
+			if (updatedKeys.ContainsKey("Crafts")) {
 				RefreshCraftList();
 			}
 		}

@@ -5,7 +5,7 @@ using Belsavel.Core;
 
 namespace Belsavel.Game
 {
-    public class HelpViewController
+    public class HelpViewController : IViewEventSubscriber, IViewDismissSubscriber
     {
 
     	/// <summary>
@@ -18,10 +18,19 @@ namespace Belsavel.Game
     	
     	private void ShowView()
     	{
-            // Registers no dismiss handler, so it pushes no HUD state and pops nothing.
             ViewManagerRegistry.MainViewManager.Create<Dialog>("HelpDialog", dialog => {
+    			dialog.SubscribeToViewEvents(this);
     			dialog.Show();
     		});
+    	}
+
+    	public void OnViewDismiss(GameObject view)
+    	{
+    		if (Singleton<ViewPresentationManager>.Instance != null)
+    		{
+    			Singleton<ViewPresentationManager>.Instance.Pop();
+    		}
+    		view.GetComponent<Dialog>().UnsubscribeToViewEvents(this);
     	}
     }
 }

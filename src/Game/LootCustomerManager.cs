@@ -41,7 +41,7 @@ namespace Belsavel.Game {
 			// Unity's integer Range excludes the maximum, so the roll falls between 1 and total
 			// minus 1. With weights 3 and 7 (total 10), a roll of 1 or 2 picks the first entry and
 			// 3 to 9 picks the second.
-			var randomProbability = UnityEngine.Random.Range(1, totalProbabilityWeight);
+			var randomProbability = UnityEngine.Random.Range(0, totalProbabilityWeight);
 			var runningProbabilityWeight = 0;
 
 			foreach(var customerItemIdWeightPair in spawnProbabilityWeightFromCustomerItemId) {

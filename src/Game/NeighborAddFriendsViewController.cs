@@ -115,7 +115,7 @@ namespace Belsavel.Game
 				}
 			}
 			
-			RefreshSelectAll();
+			RefreshView();
 		}
 		
 		public void ContactsFailed(string message)
@@ -260,7 +260,7 @@ namespace Belsavel.Game
 			if(_selectedFriendIds.Count >= FBRequestLimit) {
 				string message = string.Format(AppSharedStrings.FailMessageBodyTooManyFBFriends, FBRequestLimit);
 				MessageViewController messageViewController = new MessageViewController(AppSharedStrings.FailMessageTitle, message);
-				MessageViewController.Present(messageViewController);
+				MessageViewController.Present(messageViewController, ViewPresentation.Immediate);
 			} else {
 				_selectedFriendIds.Add(friendId);
 				
@@ -283,7 +283,7 @@ namespace Belsavel.Game
 		public void FBConnectTapped()
 		{
 			if(!IsFBConnected()) {
-				FBLoginViewController.Present(new FBLoginViewController());
+				FBLoginViewController.Present(new FBLoginViewController(), ViewPresentation.Immediate);
 			} else {
 				RefreshView();
 			}

@@ -233,7 +233,7 @@ namespace Belsavel.Game
 		
 		public void OnCleanupElement(ICollectionViewElement element)
 		{
-			if(!FacebookHelper.Instance.IsConnected && element.Index == 0) {
+			if(element is NeighborFBConnectView) {
 				NeighborFBConnectView view = element as NeighborFBConnectView;
 				view.CleanUp();
 			} else {

@@ -38,7 +38,7 @@ namespace Belsavel.Game
             _versionLabel.text = string.Format(AppSharedStrings.AppVersionFormat, controller.AppVersionNumber);
             
             //Don't touch fb text if there's no fb button
-            if (_fbConnectButtonText.gameObject.activeInHierarchy)
+            if (_fbConnectButtonText.gameObject.activeSelf)
             {
                 _fbConnectButtonText.text = controller.FBConnectButtonText;
             }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Belsavel.Game
 {
-    public class StarRatingViewController
+    public class StarRatingViewController : IViewEventSubscriber, IViewDismissSubscriber
     {
         /// <summary>
         /// Queues the dialog on the shared presentation manager rather than creating it directly,
@@ -20,8 +20,18 @@ namespace Belsavel.Game
             // created.
             ViewManagerRegistry.MainViewManager.Create<Dialog>("5StarComingSoonDialog", delegate(Dialog dialog)
             {
+                dialog.SubscribeToViewEvents(this);
                 dialog.Show();
             });
+        }
+
+        public void OnViewDismiss(GameObject view)
+        {
+            if (Singleton<ViewPresentationManager>.Instance != null)
+            {
+                Singleton<ViewPresentationManager>.Instance.Pop();
+            }
+            view.GetComponent<Dialog>().UnsubscribeToViewEvents(this);
         }
     }
 }

@@ -6,7 +6,7 @@ namespace Belsavel.Game
     /// <summary>
     /// Confirm-discard dialog for one item id and a fixed amount captured at tap time.
     /// </summary>
-    public class StorageDiscardViewController : IViewEventSubscriber
+    public class StorageDiscardViewController : IViewEventSubscriber, IViewDismissSubscriber
     {
         private StorageCollectionViewController _collectionController;
         private StorageDiscardView _view;

@@ -8,7 +8,7 @@ namespace Belsavel.Game
     /// <summary>
     /// Slider notice that closes itself after a delay once it starts showing.
     /// </summary>
-    public class StorageFullView : MonoBehaviour, IConfigurable<StorageFullViewController>, IViewEventSubscriber, IViewShowBeginSubscriber
+    public class StorageFullView : MonoBehaviour, IConfigurable<StorageFullViewController>, IViewEventSubscriber, IViewDismissSubscriber, IViewShowBeginSubscriber
     {
         private StorageFullViewController _controller;
         [SerializeField]

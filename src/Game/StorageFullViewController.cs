@@ -8,7 +8,7 @@ namespace Belsavel.Game
     /// Drives the storage-full slider; the dismiss action passed in runs every time the slider is
     /// dismissed.
     /// </summary>
-    public class StorageFullViewController : IViewEventSubscriber
+    public class StorageFullViewController : IViewEventSubscriber, IViewDismissSubscriber
     {
         private ReusableView _reusableSliderView;
         private System.Action _onDismissAction;

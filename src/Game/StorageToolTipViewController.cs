@@ -6,7 +6,7 @@ namespace Belsavel.Game
     /// <summary>
     /// Popup for one item id; followTarget is accepted but not stored.
     /// </summary>
-    public class StorageToolTipViewController : IViewEventSubscriber
+    public class StorageToolTipViewController : IViewEventSubscriber, IViewDismissSubscriber
     {
         private StorageToolTipView _view;
         private int _itemId;

@@ -8,7 +8,7 @@ namespace Belsavel.Game
     /// Owns the pantry dialog, its parts pool and item grid, all reading from one storage cell
     /// behaviour.
     /// </summary>
-    public class StorageViewController : IViewEventSubscriber, IViewHideBeginSubscriber, IViewControllerPoolDelegate<PartsNeededItemViewController>
+    public class StorageViewController : IViewEventSubscriber, IViewDismissSubscriber, IViewHideBeginSubscriber, IViewControllerPoolDelegate<PartsNeededItemViewController>
     {
         private StorageView _storageView;
         private StorageCellBehaviour _behaviour;

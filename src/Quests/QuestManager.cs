@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Belsavel.Core;
 using Belsavel.Core.ChangeEvents;
 using Belsavel.Core.GameContext;
+using UnityEngine;
 
 namespace Belsavel.Quests
 {
@@ -181,6 +181,11 @@ namespace Belsavel.Quests
 		{
 			StopActiveQuests();
 			_questMap = new Dictionary<int, IQuest>();
+			if (QuestConstructor == null)
+			{
+				Debug.LogWarning("The game has no quest class; quests are not loaded");
+				return;
+			}
 			foreach (KeyValuePair<int, QuestMessage> definition in _questDefinitions)
 			{
 				IQuest quest = (IQuest)QuestConstructor.Invoke(new object[] { definition.Value });
@@ -239,7 +244,8 @@ namespace Belsavel.Quests
 		}
 
 		/// <summary>
-		/// The quest class of the game: the IQuest whose constructor takes a QuestMessage.
+		/// The quest class of the game: the IQuest whose constructor takes a QuestMessage; null
+		/// when there is none.
 		/// </summary>
 		private ConstructorInfo QuestConstructor
 		{
@@ -250,7 +256,7 @@ namespace Belsavel.Quests
 					_questConstructor = typeof(IQuest).Assembly.GetTypes()
 						.Where(type => typeof(IQuest).IsAssignableFrom(type) && !type.IsAbstract)
 						.Select(type => type.GetConstructor(new[] { typeof(QuestMessage) }))
-						.First(constructor => constructor != null);
+						.FirstOrDefault(constructor => constructor != null);
 				}
 				return _questConstructor;
 			}

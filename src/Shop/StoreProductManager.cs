@@ -101,10 +101,15 @@ namespace Belsavel.Shop
         private void ReloadStoreProducts()
         {
             var storeProducts = _productList.Products;
-            // An empty server list clears the cache without querying Google Play.
+            // An empty server list clears the cache without querying Google Play, and answers the
+            // queued callers with the empty list, so none of them waits for a reply that never
+            // comes.
             if(storeProducts.IsEmpty())
             {
                 _storeProducts = new StoreProduct[0];
+                ProductListRequestSuccess(_storeProducts);
+                ProductListRequestSuccess = (StoreProduct[] productList) => { };
+                ProductListRequestError = () => { };
                 return;
             }
             // While this is set, RequestStoreProductList queues callers instead of starting a

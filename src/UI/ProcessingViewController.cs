@@ -60,6 +60,8 @@ namespace Belsavel.UI
                 {
                     // Dismissed before the dialog was created
                     _instance = null;
+                    Singleton<ViewPresentationManager>.Instance.Pop();
+                    Object.Destroy(dialog.gameObject);
                 }
             });
         }

@@ -1,7 +1,9 @@
 // The game server stand-in: not a rebuilt server. It listens where the game's settings point (AppConfig.ApiConnectUrl),
 // reads the game's RequestMessage-based requests, answers login with a game context and one model value per key from
-// its plain data file (ServerData.json), records the change events it receives, and answers an unknown method with a
-// call-result error.
+// its plain data file (ServerData.json), records the change events it receives (rejecting a batch with one it cannot
+// apply), verifies the Android purchases the game reports, resets the user, and answers an unknown method with a
+// call-result error. As the content server it serves the asset bundle
+// files of its Bundles folder (Bundles/OS/...) at /images/OS/..., where DownloadManager's base URL points.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,8 +30,24 @@ namespace GameServer
 			public RequestMessage requestMessage;
 		}
 
+		/// <summary>The game's GooglePlayTransactionMessage as the server reads it: the product id, the store's order data (JSON) and its signature.</summary>
+		[ProtoContract]
+		class AndroidMarketTransaction : ProtobufMessage
+		{
+			[ProtoMember(2)]
+			public string id;
+			[ProtoMember(3)]
+			public string data;
+			[ProtoMember(4)]
+			public string signature;
+		}
+
+		const string kContentPath = "/images/";
+
 		readonly HttpListener _listener = new HttpListener();
 		readonly string _dataFile;
+		readonly string _bundleFolder;
+		readonly List<string> _downloads = new List<string>();
 		readonly List<IChangeEvent> _received = new List<IChangeEvent>();
 		readonly List<string> _methods = new List<string>();
 		readonly HashSet<string> _failing = new HashSet<string>();
@@ -39,6 +57,7 @@ namespace GameServer
 		public GameServer(string apiUrl, string dataFile)
 		{
 			_dataFile = dataFile;
+			_bundleFolder = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(dataFile)), "Bundles");
 			var uri = new Uri(apiUrl);
 			_listener.Prefixes.Add(uri.GetLeftPart(UriPartial.Authority) + "/");
 			_listener.Start();
@@ -50,6 +69,9 @@ namespace GameServer
 
 		/// <summary>The methods called, oldest first.</summary>
 		public IList<string> ReceivedMethods { get { lock (_received) return _methods.ToList(); } }
+
+		/// <summary>The content paths (under /images/) of the bundle files served, oldest first.</summary>
+		public IList<string> ReceivedDownloads { get { lock (_received) return _downloads.ToList(); } }
 
 		/// <summary>Makes the next calls of a method answer a call-result error (as the game's server does when it rejects changes).</summary>
 		public void Reject(string method, bool reject)
@@ -91,6 +113,7 @@ namespace GameServer
 
 		byte[] Answer(HttpListenerRequest request)
 		{
+			if (request.HttpMethod == "GET" && request.Url.AbsolutePath.StartsWith(kContentPath)) return ReadBundle(Uri.UnescapeDataString(request.Url.AbsolutePath.Substring(kContentPath.Length)));
 			if (request.HttpMethod != "POST" || !request.Url.AbsolutePath.EndsWith("/api.php")) return null;
 			byte[] body;
 			using (var memory = new MemoryStream())
@@ -103,15 +126,17 @@ namespace GameServer
 			lock (_received)
 			{
 				_methods.Add(header.method);
-				foreach (SelfDescribingProtobufMessage e in header.changeEvents ?? new SelfDescribingProtobufMessage[0])
+				SelfDescribingProtobufMessage[] changeEvents = header.changeEvents ?? new SelfDescribingProtobufMessage[0];
+				bool rejected = _failing.Contains(header.method) || changeEvents.Any(e => CannotApply(e.GetContainedMessage()));
+				foreach (SelfDescribingProtobufMessage e in changeEvents)
 				{
 					var changeEvent = e.GetContainedMessage() as IChangeEvent;
 					if (changeEvent == null) continue;
-					if (_failing.Contains(header.method)) continue;
+					if (rejected) continue;
 					_received.Add(changeEvent);
 					_changeEventVersion = Math.Max(_changeEventVersion, changeEvent.ChangeEventMessage.version);
 				}
-				if (_failing.Contains(header.method))
+				if (rejected)
 				{
 					// The server keeps its own data: the client is told to drop its local changes.
 					response.ErrorMessage = new ErrorMessage { code = 409, message = "Rejected: " + header.method, errorType = ErrorMessage.ErrorType.CallResultError };
@@ -127,11 +152,37 @@ namespace GameServer
 					break;
 				case "applyChanges":
 					break;
+				case "resetUser":
+					// The user's data is the data file's again: the stand-in keeps only the change event version it applied.
+					lock (_received) _changeEventVersion = 0;
+					break;
+				case "processProtobufAndroidMarketTransactions":
+					string refusal = VerifyAndroidPurchase(ProtobufMessage.Deserialize<AndroidMarketTransaction>(body));
+					if (refusal != null)
+						response.ErrorMessage = new ErrorMessage { code = 403, message = "We could not verify this purchase: " + refusal, errorType = ErrorMessage.ErrorType.CallResultError };
+					break;
 				default:
 					response.ErrorMessage = new ErrorMessage { code = 404, message = "Unknown method: " + header.method, errorType = ErrorMessage.ErrorType.CallResultError };
 					break;
 			}
 			return response.Serialize();
+		}
+
+		/// <summary>A change event the server cannot apply: skipping a task of a quest that does not exist (DebugActions' sync
+		/// sends quest -1 to force a sync error).</summary>
+		static bool CannotApply(object changeEvent)
+		{
+			var skip = changeEvent as SkipQuestTaskChangeEventMessage;
+			return skip != null && skip.questId < 0;
+		}
+
+		/// <summary>A bundle file of the Bundles folder; null (404) for a path that names none.</summary>
+		byte[] ReadBundle(string path)
+		{
+			string file = Path.GetFullPath(Path.Combine(_bundleFolder, path));
+			if (!file.StartsWith(_bundleFolder + Path.DirectorySeparatorChar) || !File.Exists(file)) return null;
+			lock (_received) _downloads.Add(path);
+			return File.ReadAllBytes(file);
 		}
 
 		/// <summary>The game context and every model of the data file.</summary>
@@ -154,6 +205,44 @@ namespace GameServer
 				response.modelKeys = keys.ToArray();
 				response.modelValues = values.ToArray();
 			}
+		}
+
+		/// <summary>
+		/// Checks a purchase the store has charged and consumed; null when it holds, else why not. The stand-in's rule: the
+		/// product is one of its store products (the data file's StoreProductListMessage) and the store's order data names
+		/// that product as purchased. The game's server would also check the store's signature of the order data against
+		/// the app's key; the billing stand-in signs nothing (its purchases carry an empty signature), so this stand-in
+		/// cannot check one. A verified purchase is granted by answering success: the game adds the product's gems itself
+		/// when this request succeeds (FavorPackage through StoreProduct), so the answer carries no UserInfo model, which
+		/// would count them twice.
+		/// </summary>
+		string VerifyAndroidPurchase(AndroidMarketTransaction transaction)
+		{
+			bool sold;
+			using (JsonDocument data = JsonDocument.Parse(File.ReadAllText(_dataFile)))
+			{
+				sold = data.RootElement.GetProperty("models").EnumerateArray()
+					.Where(m => m.GetProperty("type").GetString() == typeof(Belsavel.Shop.StoreProductListMessage).FullName)
+					.Select(m => (Belsavel.Shop.StoreProductListMessage)JsonBinder.Read(m.GetProperty("value"), typeof(Belsavel.Shop.StoreProductListMessage)))
+					.Any(list => list.products != null && list.products.Any(p => p.productId == transaction.id));
+			}
+			if (!sold) return "no store product " + transaction.id;
+			try
+			{
+				using (JsonDocument order = JsonDocument.Parse(transaction.data ?? ""))
+				{
+					JsonElement productId, state;
+					if (!order.RootElement.TryGetProperty("productId", out productId) || productId.GetString() != transaction.id)
+						return "the order is not for " + transaction.id;
+					if (!order.RootElement.TryGetProperty("purchaseState", out state) || state.GetInt32() != 0)
+						return "the order is not paid";
+				}
+			}
+			catch (Exception e) when (e is JsonException || e is InvalidOperationException)
+			{
+				return "unreadable order data";
+			}
+			return null;
 		}
 
 		/// <summary>The data file's game context, with the last change event version the server has applied.</summary>

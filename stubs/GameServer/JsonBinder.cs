@@ -1,5 +1,6 @@
 // The game server stand-in: fills the game's message objects from the plain data file, member by member (fields of
-// any visibility, or properties), as the real server would fill them from its database.
+// any visibility, or properties), as the real server would fill them from its database; an object naming "$type" is
+// built as that class of the game.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -47,8 +48,16 @@ namespace GameServer
 				foreach (JsonElement e in json.EnumerateArray()) list.Add(Read(e, type.GetGenericArguments()[0]));
 				return list;
 			}
+			// An object-valued member (e.g. a ProtobufDictionary<int, object> value) names its class: "$type": "Full.Type.Name".
+			JsonElement named;
+			if (json.ValueKind == JsonValueKind.Object && json.TryGetProperty("$type", out named))
+			{
+				type = typeof(Belsavel.Core.API.ResponseMessage).Assembly.GetType(named.GetString());
+				if (type == null) throw new InvalidOperationException("ServerData.json names an unknown $type " + named.GetString());
+				existing = null;
+			}
 			object target = existing ?? Activator.CreateInstance(type, true);
-			foreach (JsonProperty p in json.EnumerateObject()) Assign(target, p.Name, p.Value);
+			foreach (JsonProperty p in json.EnumerateObject()) if (p.Name != "$type") Assign(target, p.Name, p.Value);
 			return target;
 		}
 

@@ -1,4 +1,4 @@
-// The start's screen: prints the active objects as a person would see them, and presses buttons.
+// The start's screen: prints the active objects as a person would see them, presses buttons, sets toggles and types text.
 using System;
 using System.IO;
 using System.Linq;
@@ -9,7 +9,7 @@ namespace Player
 {
 	public static class Screen
 	{
-		/// <summary>Prints the active hierarchy (under a path) with each object's texts, toggles and buttons.</summary>
+		/// <summary>Prints the active hierarchy (under a path) with each object's texts, input fields, bars, toggles, sounds and buttons.</summary>
 		public static void Tree(TextWriter output, string path)
 		{
 			var roots = string.IsNullOrEmpty(path)
@@ -26,8 +26,14 @@ namespace Player
 			if (text != null && !string.IsNullOrEmpty(text.text)) line += " \"" + text.text + "\"";
 			var tmp = t.GetComponent<TMPro.TMP_Text>();
 			if (tmp != null && !string.IsNullOrEmpty(tmp.text)) line += " \"" + tmp.text + "\"";
+			var input = t.GetComponent<InputField>();
+			if (input != null) line += " [input \"" + input.text + "\"]";
+			var slider = t.GetComponent<Slider>();
+			if (slider != null) line += " [bar " + slider.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "]";
 			var toggle = t.GetComponent<Toggle>();
 			if (toggle != null) line += toggle.isOn ? " [x]" : " [ ]";
+			var sound = t.GetComponent<AudioSource>();
+			if (sound != null && sound.clip != null) line += " [sound " + sound.clip.name + (sound.isPlaying ? ", playing" : ", stopped") + ", volume " + sound.volume.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "]";
 			var button = t.GetComponent<Button>();
 			if (button != null) line += button.interactable ? " (button)" : " (button, disabled)";
 			output.WriteLine(line);
@@ -52,6 +58,22 @@ namespace Player
 			var button = Find(path).GetComponent<Button>();
 			if (button == null || !button.interactable) throw new ArgumentException(path + " is not a button that can be pressed");
 			button.onClick.Invoke();
+		}
+
+		/// <summary>Sets the toggle at a path on or off, as a tap on it would: its listeners hear the change.</summary>
+		public static void Toggle(string path, bool on)
+		{
+			var toggle = Find(path).GetComponent<Toggle>();
+			if (toggle == null || !toggle.interactable) throw new ArgumentException(path + " is not a toggle that can be set");
+			toggle.isOn = on;
+		}
+
+		/// <summary>Types text into the input field at a path (in place of its text): its listeners hear the change.</summary>
+		public static void Type(string path, string text)
+		{
+			var input = Find(path).GetComponent<InputField>();
+			if (input == null || !input.interactable) throw new ArgumentException(path + " is not an input field that can be typed in");
+			input.text = text;
 		}
 	}
 }

@@ -12,13 +12,19 @@ using Belsavel.Core;
 /// AssetMetaInfo: Manifest/resourceManifest.bytes lists every file of the Resources folder (the Manifest folder and
 /// the bootstrap bundle manifest aside) under its file name, served by the "Resources" loader from its path without
 /// extension; Manifest/androidAssetBundleManifest.bytes, the assets held in asset bundles, is empty (no bundles yet).
-/// Usage: dotnet run --project stubs/Tools/ManifestGen [RESOURCES-FOLDER] (default src/Resources).
+/// It also writes the two manifest bundles the content server holds beside its asset bundles (BUNDLES-FOLDER/OS/VERSION/,
+/// the files AssetManager.InternalInitialize downloads): "OS", the dependency manifest listing each bundle of the folder
+/// with the MD5 of its file as its hash, and "assetBundleManifest", holding assetBundleManifest.bytes, the location
+/// manifest of every asset of those bundles (key and path its name in the bundle, location "VERSION/BUNDLE").
+/// Usage: dotnet run --project stubs/Tools/ManifestGen [RESOURCES-FOLDER [BUNDLES-FOLDER]] (default src/Resources and
+/// stubs/GameServer/Bundles).
 /// </summary>
 static class Program
 {
 	const string kResourceLoader = "Resources";
 	const string kManifestFolder = "Manifest";
 	const string kBootstrapManifest = "androidBootstrapDependencyManifest";
+	const string kLocationManifest = "assetBundleManifest";
 
 	static int Main(string[] args)
 	{
@@ -51,7 +57,43 @@ static class Program
 		Write(Path.Combine(root, kManifestFolder, "resourceManifest.bytes"), resources);
 		Write(Path.Combine(root, kManifestFolder, "androidAssetBundleManifest.bytes"), new Dictionary<string, AssetMetaInfo>());
 		Console.WriteLine("Wrote " + resources.Count + " resource keys to " + Path.Combine(root, kManifestFolder));
+
+		string bundles = Path.GetFullPath(args.Length > 1 ? args[1] : Path.Combine("stubs", "GameServer", "Bundles"));
+		foreach (string versionFolder in Directory.Exists(bundles) ? Directory.GetDirectories(bundles).SelectMany(Directory.GetDirectories) : new string[0])
+		{
+			WriteBundleManifests(versionFolder);
+		}
 		return 0;
+	}
+
+	/// <summary>Writes the dependency and location manifest bundles of the asset bundles in OS/VERSION.</summary>
+	static void WriteBundleManifests(string versionFolder)
+	{
+		string os = Path.GetFileName(Path.GetDirectoryName(versionFolder));
+		string version = Path.GetFileName(versionFolder);
+		var dependencies = new List<string> { "# The dependency manifest of the bundles in this folder (written by stubs/Tools/ManifestGen).", "assetbundle", "manifest" };
+		var locations = new Dictionary<string, AssetMetaInfo>();
+		foreach (string file in Directory.GetFiles(versionFolder).OrderBy(f => f, StringComparer.Ordinal))
+		{
+			string bundle = Path.GetFileName(file);
+			if (bundle == os || bundle == kLocationManifest || bundle.StartsWith(".")) continue;
+			dependencies.Add("bundle " + bundle + " " + Convert.ToHexString(MD5.HashData(File.ReadAllBytes(file))).ToLowerInvariant());
+			foreach (string[] words in File.ReadAllLines(file).Select(l => l.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries)))
+			{
+				if (words.Length != 3 || words[0] != "text") continue;
+				locations[words[1]] = new AssetMetaInfo(words[1], words[1], bundle, version + "/" + bundle, MD5.HashData(Convert.FromBase64String(words[2])));
+			}
+		}
+		File.WriteAllLines(Path.Combine(versionFolder, os), dependencies);
+		using (var stream = new MemoryStream())
+		{
+			new BinaryFormatter().Serialize(stream, locations);
+			File.WriteAllLines(Path.Combine(versionFolder, kLocationManifest), new[] {
+				"# The location manifest of the bundles in this folder (written by stubs/Tools/ManifestGen).",
+				"assetbundle",
+				"text " + kLocationManifest + ".bytes " + Convert.ToBase64String(stream.ToArray()) });
+		}
+		Console.WriteLine("Wrote the manifest bundles of " + locations.Count + " bundle assets to " + versionFolder);
 	}
 
 	static void Write(string path, Dictionary<string, AssetMetaInfo> manifest)

@@ -71,6 +71,13 @@ namespace UnityEngine
 
 		public void SetFloat(string name, float value) { SetValue(name, value); }
 
+		/// <summary>This Animator's own instances of the controller's behaviours of type T (of its states, machines and layer).</summary>
+		public T[] GetBehaviours<T>() where T : StateMachineBehaviour
+		{
+			Playback p = GetPlayback();
+			return p == null ? new T[0] : p.Behaviours.Values.SelectMany(b => b).OfType<T>().ToArray();
+		}
+
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			Playback p = GetPlayback();

@@ -40,11 +40,11 @@ namespace UnityEngine
 			return all.ToArray();
 		}
 
-		/// <summary>The bundle's hash; all zeros for a bundle the manifest does not list.</summary>
+		/// <summary>The bundle's hash; all zeros for a bundle the manifest does not list (or no name).</summary>
 		public Hash128 GetAssetBundleHash(string assetBundleName)
 		{
-			Hash128 hash;
-			_hashes.TryGetValue(assetBundleName, out hash);
+			Hash128 hash = default(Hash128);
+			if (assetBundleName != null) _hashes.TryGetValue(assetBundleName, out hash);
 			return hash;
 		}
 	}

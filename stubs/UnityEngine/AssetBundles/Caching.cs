@@ -17,7 +17,8 @@ namespace UnityEngine
 			return Path.Combine(Application.persistentDataPath, "AssetBundleCache", Uri.EscapeDataString(file), hash.ToString());
 		}
 
-		public static bool IsVersionCached(string url, Hash128 hash) { return File.Exists(PathOf(url, hash)); }
+		/// <summary>False for no URL (an asset that no manifest lists has no bundle).</summary>
+		public static bool IsVersionCached(string url, Hash128 hash) { return url != null && File.Exists(PathOf(url, hash)); }
 
 		/// <summary>The cached bytes of this version of the bundle, or null.</summary>
 		internal static byte[] Read(string url, Hash128 hash)

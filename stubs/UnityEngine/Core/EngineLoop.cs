@@ -50,6 +50,7 @@ namespace UnityEngine
 			_deferDepth = 0;
 			PrefabDefinition.Forget();
 			Time.Reset();
+			Input.Reset();
 			Application.Reset();
 		}
 
@@ -138,11 +139,13 @@ namespace UnityEngine
 			var go = obj as GameObject;
 			if (go != null)
 			{
-				foreach (GameObject g in Subtree(go).ToArray())
-				{
-					foreach (Component c in g.ComponentList.ToArray()) DestroyComponent(c);
-					g._destroyed = true;
-				}
+				// As in the engine, every script of the hierarchy gets OnDisable and OnDestroy while the others are still there.
+				GameObject[] all = Subtree(go).ToArray();
+				Component[] components = all.SelectMany(g => g.ComponentList).ToArray();
+				foreach (Component c in components) Deactivate(c);
+				foreach (Component c in components) DestroyComponent(c, false);
+				foreach (Component c in components) c._destroyed = true;
+				foreach (GameObject g in all) g._destroyed = true;
 				if (go.transform.parent != null) go.transform.parent.Children.Remove(go.transform);
 				_gameObjects.RemoveAll(g => g._destroyed);
 				return;
@@ -157,7 +160,7 @@ namespace UnityEngine
 			obj._destroyed = true;
 		}
 
-		static void DestroyComponent(Component c)
+		static void DestroyComponent(Component c, bool markDestroyed = true)
 		{
 			if (c._destroyed) return;
 			Deactivate(c);
@@ -170,7 +173,7 @@ namespace UnityEngine
 				_behaviours.Remove(mb);
 			}
 			(c as Animator)?.Destroyed();
-			c._destroyed = true;
+			if (markDestroyed) c._destroyed = true;
 		}
 
 		#endregion

@@ -8,6 +8,8 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly string[] TextExtensions = { ".txt", ".bytes", ".json", ".xml", ".csv", ".pb" };
+		static readonly string[] ImageExtensions = { ".png", ".jpg" };
+		static readonly string[] AudioExtensions = { ".ogg", ".wav", ".mp3" };
 
 		/// <summary>The folder that holds the resources; by default "Resources" beside the program.</summary>
 		public static string RootPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -25,9 +27,15 @@ namespace UnityEngine
 			if (File.Exists(prefab) && type.IsAssignableFrom(typeof(GameObject))) return PrefabDefinition.Load(prefab);
 			string controller = Path.Combine(folder, name + ".controller");
 			if (File.Exists(controller) && type.IsAssignableFrom(typeof(RuntimeAnimatorController))) return RuntimeAnimatorController.Load(controller, name);
-			string file = Directory.GetFiles(folder).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name && TextExtensions.Contains(Path.GetExtension(f)));
-			if (file == null || !type.IsAssignableFrom(typeof(TextAsset))) return null;
-			return new TextAsset(File.ReadAllBytes(file)) { name = name };
+			foreach (string file in Directory.GetFiles(folder).Where(f => Path.GetFileNameWithoutExtension(f) == name))
+			{
+				string extension = Path.GetExtension(file);
+				if (TextExtensions.Contains(extension) && type.IsAssignableFrom(typeof(TextAsset))) return new TextAsset(File.ReadAllBytes(file)) { name = name };
+				// Art and sound files are placeholders: whatever they hold, they load as a blank texture or a silent clip.
+				if (ImageExtensions.Contains(extension) && type.IsAssignableFrom(typeof(Texture2D))) return new Texture2D { name = name };
+				if (AudioExtensions.Contains(extension) && type.IsAssignableFrom(typeof(AudioClip))) return new AudioClip { name = name };
+			}
+			return null;
 		}
 
 		public static ResourceRequest LoadAsync<T>(string path) where T : Object

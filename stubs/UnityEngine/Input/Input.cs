@@ -23,6 +23,13 @@ namespace UnityEngine
 		/// <summary>Makes the key count as pressed down during the next frame (KeyCode.Escape: the Android back key).</summary>
 		public static void SimulateKeyDown(KeyCode key) { _keysDown[key] = Time.frameCount + 1; }
 
+		/// <summary>Forgets the simulated input (the engine starts over: frame numbers begin again).</summary>
+		internal static void Reset()
+		{
+			_touchesFrame = -1;
+			_keysDown.Clear();
+		}
+
 		static Touch[] Touches { get { return _touchesFrame == Time.frameCount ? _touches : new Touch[0]; } }
 
 		public static int touchCount { get { return Touches.Length; } }
