@@ -57,17 +57,4 @@ public static class Messenger
 			_listeners[eventType] = current;
 		}
 	}
-
-	/// <summary>
-	/// Runs every handler added for the message, in the order they were added. A message nobody
-	/// listens to is dropped.
-	/// </summary>
-	public static void Broadcast(MessageType messageType)
-	{
-		Callback handlers;
-		if (_listeners.TryGetValue(messageType.ToString(), out handlers))
-		{
-			handlers();
-		}
-	}
 }

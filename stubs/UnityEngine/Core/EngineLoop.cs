@@ -294,13 +294,6 @@ namespace UnityEngine
 			return System.Threading.SpinWait.SpinUntil(() => System.Threading.Volatile.Read(ref WWW.Pending) == 0, milliseconds);
 		}
 
-		/// <summary>Runs frames until the given simulated seconds have passed.</summary>
-		public static void Run(float seconds)
-		{
-			float end = Time.time + seconds;
-			while (Time.time < end) Frame();
-		}
-
 		static void SendToStarted(string message)
 		{
 			foreach (MonoBehaviour b in _behaviours.ToArray())
