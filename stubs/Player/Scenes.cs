@@ -54,6 +54,9 @@ namespace Player
 			SetSerialized(Child<DownloadManager>(root), "_baseUrl", new System.Uri(new System.Uri(Belsavel.Core.Initialization.AppConfig.Instance.ApiConnectUrl), "/images/Android").ToString());
 			Child<ConnectionErrorHandler>(root);
 			Child<SyncErrorHandler>(root);
+			Child<UserLevelManager>(root);
+			Child<Belsavel.Quests.QuestUserLevelListener>(root);
+			Child<LevelUpDialogCreator>(root);
 			SetSerialized(new GameObject("PerformanceTracker").AddComponent<PerformanceTracker>(), "_enableTrackingOnAwake", true);
 			init.ObjectsToInitialize = new[] { assets.gameObject };
 		}

@@ -56,7 +56,7 @@ namespace Game.Tests
 				Assert.Equal(161, CellWithId(3).ItemId);
 				Assert.Equal(new Vector3(5, 0, 3), CellWithId(2).transform.localPosition);
 				Assert.NotNull(Player.Screen.Find("Board/Ground 1/FloorCheckered(Clone)"));
-				Assert.Equal(15, Object.FindObjectsOfType<WallBlock>().Length);
+				Assert.Equal(22, Object.FindObjectsOfType<WallBlock>().Length);
 				Assert.Equal(421, Player.Screen.Find("Board/Wall 3,0 AlongX/WallDeco 3,0 AlongX").GetComponent<WallDecoBlock>().ItemId);
 			}
 		}
@@ -152,7 +152,7 @@ namespace Game.Tests
 				string palm = "cell:" + Object.FindObjectsOfType<Cell>().Single(c => c.ItemId == 162).CellId;
 				Fingers.Drag(session, palm, 2, 0);
 				Assert.False(Player.Screen.Find(BuyButton).GetComponent<UnityEngine.UI.Button>().interactable);
-				Fingers.Drag(session, palm, 9, 0);
+				Fingers.Drag(session, palm, 12, 0);
 				Assert.False(Player.Screen.Find(BuyButton).GetComponent<UnityEngine.UI.Button>().interactable);
 				Fingers.Drag(session, palm, 0, 5);
 				Assert.True(Player.Screen.Find(BuyButton).GetComponent<UnityEngine.UI.Button>().interactable);
