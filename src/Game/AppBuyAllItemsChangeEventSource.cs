@@ -11,5 +11,6 @@ namespace Belsavel.Game
         public static int MIXING = 1002;
         public static int GROCER_REPAIR = 1003;
         public static int GROCER_UPGRADE = 1004;
+        public static int STORAGE_UPGRADE = 1005;
     }
 }

@@ -215,6 +215,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ThePantryBuysItsMissingPartsAndUpgradesToAPantryThatHoldsMore()
+		{
+			using (Session session = StartGrocers())
+			{
+				Tap(session, "cell:14");
+				Assert.Equal(new[] { "1/2", "0/1", "150" }, Player.Screen.Find(Pantry + "/Parts").Cast<Transform>().Select(part => Text(part, "Normal/Quantity")));
+				Click(session, Pantry + "/BuyAllButton");
+				Assert.Equal(22, Currency(CurrencyManager.CurrencyType.FAVORPOINTS));
+				Click(session, Pantry + "/UpgradeButton");
+				Assert.Equal("Pantry: 5/40", Text(Pantry + "/Title"));
+				Assert.Equal(350, Currency(CurrencyManager.CurrencyType.CASH));
+				Assert.Equal(702, CellRegistry.Instance.GetCellById(14).ItemId);
+				string[] sent = SentEvents(session);
+				Assert.Contains("BuyAllItemsChangeEventMessage", sent);
+				Assert.Contains("UpgradeCellChangeEventMessage", sent);
+			}
+		}
+
+		[Fact]
 		public void AfterThePantryClosesAQueuedBackgroundViewStillShows()
 		{
 			using (Session session = StartGrocers())

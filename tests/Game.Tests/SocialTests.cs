@@ -35,7 +35,7 @@ namespace Game.Tests
 			{
 				Press(session, Hud + "SettingsButton");
 				Assert.Equal("Support ID: " + AppUserInfo.Instance.UserInfo.mobId, Label("SettingsDialog/SupportId"));
-				Assert.Equal("Hometown Bakery2 " + Belsavel.Core.Initialization.AppConfig.Instance.Version, Label("SettingsDialog/Version"));
+				Assert.Equal(string.Format(Belsavel.Game.AppSharedStrings.AppVersionFormat, Belsavel.Core.Initialization.AppConfig.Instance.Version), Label("SettingsDialog/Version"));
 				Assert.Equal("FB Connect", Label("SettingsDialog/FBConnectButton/Label"));
 
 				Player.Screen.Toggle(Canvas + "SettingsDialog/MusicToggle", false);
