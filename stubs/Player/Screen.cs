@@ -52,10 +52,21 @@ namespace Player
 			throw new ArgumentException("No active object at " + path);
 		}
 
-		/// <summary>Presses the button at a path: its persistent and runtime listeners run.</summary>
+		static GameObject _selected;
+
+		/// <summary>Presses the button at a path: its persistent and runtime listeners run. An element that is no button but
+		/// takes the selection (ISelectHandler) is selected instead, as a tap on it would, and the one selected before is deselected.</summary>
 		public static void Click(string path)
 		{
-			var button = Find(path).GetComponent<Button>();
+			Transform target = Find(path);
+			if (target.GetComponent<Button>() == null && target.GetComponent<UnityEngine.EventSystems.ISelectHandler>() != null)
+			{
+				if (_selected != null) foreach (var handler in _selected.GetComponents<UnityEngine.EventSystems.IDeselectHandler>()) handler.OnDeselect(null);
+				_selected = target.gameObject;
+				foreach (var handler in _selected.GetComponents<UnityEngine.EventSystems.ISelectHandler>()) handler.OnSelect(null);
+				return;
+			}
+			var button = target.GetComponent<Button>();
 			if (button == null || !button.interactable) throw new ArgumentException(path + " is not a button that can be pressed");
 			button.onClick.Invoke();
 		}
