@@ -39,11 +39,21 @@ namespace Belsavel.CellBoard
 		protected override void HandleAwake()
 		{
 			AttachToEvents();
+			BoardExpansionFeatureModel.OnExpansionAdded += HandleExpansionAdded;
 		}
 
 		protected override void HandleOnDestroy()
 		{
 			DetachFromEvents();
+			BoardExpansionFeatureModel.OnExpansionAdded -= HandleExpansionAdded;
+		}
+
+		/// <summary>
+		/// A finished expansion brings its wall.
+		/// </summary>
+		void HandleExpansionAdded(int expansionId)
+		{
+			ReloadData();
 		}
 
 		protected override void ReloadData()

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+
 using UnityEngine;
 
 using Belsavel.Core;
@@ -11,6 +14,14 @@ namespace Belsavel.CellBoard
 	/// </summary>
 	public abstract class ExpansionList<T, S> : GameContextModel<ExpansionDictionaryMessage, S> where S : MonoBehaviour where T : IExpansionMessage
 	{
+		/// <summary>
+		/// Every expansion, in id order.
+		/// </summary>
+		public IEnumerable<T> Expansions
+		{
+			get { return Data.data.OrderBy(pair => pair.Key).Select(pair => (T)pair.Value); }
+		}
+
 		/// <summary>
 		/// The expansion, or default(T) (null) for an unknown id or before the list has loaded.
 		/// </summary>

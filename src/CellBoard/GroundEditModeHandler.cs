@@ -28,6 +28,24 @@ namespace Belsavel.CellBoard
 			get { return Singleton<SharedBoard>.Instance; }
 		}
 
+		protected override void HandleAwake()
+		{
+			BoardExpansionFeatureModel.OnExpansionAdded += HandleExpansionAdded;
+		}
+
+		protected override void HandleOnDestroy()
+		{
+			BoardExpansionFeatureModel.OnExpansionAdded -= HandleExpansionAdded;
+		}
+
+		/// <summary>
+		/// A finished expansion brings its floor block.
+		/// </summary>
+		void HandleExpansionAdded(int expansionId)
+		{
+			ReloadData();
+		}
+
 		protected override void ReloadData()
 		{
 			foreach (GroundBlock block in _blocks)

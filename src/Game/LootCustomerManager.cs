@@ -38,8 +38,8 @@ namespace Belsavel.Game {
 			totalProbabilityWeight += AppConstants.Instance.DefaultCustomerArrivalProbablity;
 			spawnProbabilityWeightFromCustomerItemId.Add(0, AppConstants.Instance.DefaultCustomerArrivalProbablity);
 
-			// Unity's integer Range excludes the maximum, so the roll falls between 1 and total
-			// minus 1. With weights 3 and 7 (total 10), a roll of 1 or 2 picks the first entry and
+			// Unity's integer Range excludes the maximum, so the roll falls between 0 and total
+			// minus 1. With weights 3 and 7 (total 10), a roll of 0 to 2 picks the first entry and
 			// 3 to 9 picks the second.
 			var randomProbability = UnityEngine.Random.Range(0, totalProbabilityWeight);
 			var runningProbabilityWeight = 0;

@@ -128,6 +128,13 @@ namespace Belsavel.Game
 				return;
 			}
 			
+			// A skip that completed the quest took it off the visible list the dialog indexes
+			// into (the selection may now be past its end): the list is left as it is.
+			if (!_questViewController.ActiveQuests.Exists(quest => quest.Id == skippedTask.QuestId))
+			{
+				return;
+			}
+			
 			ReloadData();
 		}
 		

@@ -10,11 +10,13 @@ namespace Player
 		public static int Main(string[] args)
 		{
 			string dataPath = Path.Combine(Path.GetTempPath(), "BakeryPlayer");
-			for (int i = 0; i + 1 < args.Length; i++)
+			bool newPlayer = false;
+			for (int i = 0; i < args.Length; i++)
 			{
-				if (args[i] == "--data") dataPath = args[i + 1];
+				if (args[i] == "--data" && i + 1 < args.Length) dataPath = args[i + 1];
+				if (args[i] == "--new-player") newPlayer = true;
 			}
-			using (var session = new Session(dataPath))
+			using (var session = new Session(dataPath, newPlayer ? Session.NewPlayerData(dataPath) : null))
 			{
 				var commands = new Commands(session, Console.Out);
 				Console.WriteLine("Type 'help' for the commands.");

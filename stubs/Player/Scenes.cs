@@ -81,6 +81,7 @@ namespace Player
 			new GameObject("HUDStack").AddComponent<HUDStack>();
 			new GameObject("AudioController").AddComponent<AudioController>();
 			new GameObject("NoticeManager").AddComponent<NoticeManager>();
+			new GameObject("AppNotificationManager").AddComponent<AppNotificationManager>();
 			// The currency manager with the game's converter picked in the inspector (set before its Awake builds it).
 			var currency = new GameObject("CurrencyManager");
 			currency.SetActive(false);
@@ -89,7 +90,7 @@ namespace Player
 		}
 
 		/// <summary>
-		/// The game scene's board: BoardManager with its Grid, floor, walls and storage (preloaded by the FeaturePreloader),
+		/// The game scene's board: BoardManager with its Grid, floor, walls, storage and expansions (preloaded by the FeaturePreloader),
 		/// the main camera with its CameraController looking down at the board, and the touch input and selection that
 		/// the board's objects use.
 		/// </summary>
@@ -105,6 +106,9 @@ namespace Player
 			walls.wallBlockPrefab = Resources.Load<GameObject>("Board/WallBlock");
 			walls.wallDecoBlockPrefab = Resources.Load<GameObject>("Board/WallDecoBlock");
 			board.AddComponent<BoardStorageManager>();
+			var expansions = board.AddComponent<AppBoardExpansionFeature>();
+			expansions.expansionPrefab = Resources.Load<GameObject>("Expansion/Expansion");
+			expansions.modelType = typeof(AppBoardExpansionFeatureModel);
 			var preloader = Object.FindObjectOfType<FeaturePreloader>();
 			if (preloader != null) preloader.preloadedFeatures = (preloader.preloadedFeatures ?? new GameObject[0]).Concat(new[] { board }).ToArray();
 

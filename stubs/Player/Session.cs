@@ -1,6 +1,8 @@
 // The start's running game: the game server stand-in, the registered scenes, the frame loop.
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
 using Belsavel.Core.Initialization;
 using UnityEngine;
 
@@ -10,10 +12,13 @@ namespace Player
 	public sealed class Session : IDisposable
 	{
 		GameServer.GameServer _server;
+		readonly string _serverData;
+		bool _paused;
 
-		/// <summary>Starts the server stand-in where the game's settings point, and loads the login scene.</summary>
-		public Session(string dataPath)
+		/// <summary>Starts the server stand-in where the game's settings point (with its data file, or serverData), and loads the login scene.</summary>
+		public Session(string dataPath, string serverData = null)
 		{
+			_serverData = serverData ?? Path.Combine(AppContext.BaseDirectory, "ServerData.json");
 			EngineLoop.Reset();
 			Application.persistentDataPath = dataPath;
 			Resources.RootPath = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -29,7 +34,7 @@ namespace Player
 		/// <summary>Starts the server stand-in at the game's API address (AppConfig: LOCAL with a custom connect URL).</summary>
 		public void StartServer()
 		{
-			if (_server == null) _server = new GameServer.GameServer(AppConfig.Instance.ApiConnectUrl, Path.Combine(AppContext.BaseDirectory, "ServerData.json"));
+			if (_server == null) _server = new GameServer.GameServer(AppConfig.Instance.ApiConnectUrl, _serverData);
 		}
 
 		/// <summary>Stops the server stand-in, as a lost connection would.</summary>
@@ -49,10 +54,30 @@ namespace Player
 			}
 		}
 
-		public void Wait(float seconds) { Frames(Mathf.CeilToInt(seconds / Time.FrameStep)); }
+		/// <summary>Writes into folder a copy of the server stand-in's data whose user has not played the first-time tutorial (a new player).</summary>
+		public static string NewPlayerData(string folder)
+		{
+			JsonNode json = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ServerData.json")));
+			json["models"].AsArray().Single(m => (string)m["key"] == "TutorialProgress")["value"]["data"] = new JsonObject();
+			Directory.CreateDirectory(folder);
+			string path = Path.Combine(folder, "NewPlayerServerData.json");
+			File.WriteAllText(path, json.ToJsonString());
+			return path;
+		}
+
+		/// <summary>Runs frames for that much game time; while the app is paused no frame runs and only the clock goes on, as on the device.</summary>
+		public void Wait(float seconds)
+		{
+			if (_paused) EngineLoop.Sleep(seconds);
+			else Frames(Mathf.CeilToInt(seconds / Time.FrameStep));
+		}
 
 		/// <summary>Pauses the app (as the device's home button does) and resumes it.</summary>
-		public void Pause(bool paused) { EngineLoop.SendToAll("OnApplicationPause", paused); }
+		public void Pause(bool paused)
+		{
+			_paused = paused;
+			EngineLoop.SendToAll("OnApplicationPause", paused);
+		}
 
 		public void Quit() { Application.Quit(); }
 

@@ -20,7 +20,7 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// The cell board (server data: among others a counter (cell 1), a table (2), a flower pot (3) and a fountain waiting
-	/// for its finishing tap (4) on a 9 by 6 floor of checkered tiles with brick walls, a window on wall 3,0; one flower pot
+	/// for its finishing tap (4) on a 12 by 10 floor of checkered tiles with brick walls, a window on wall 3,0; one flower pot
 	/// in storage).
 	/// </summary>
 	[Collection("Engine")]
@@ -28,14 +28,10 @@ namespace Game.Tests
 	{
 		const string BuyButton = "MainCanvas/ItemMoveView/BuyButton";
 
-		/// <summary>Starts the game and waits for the board; the game's static touch and bubble state is that of a new process.</summary>
+		/// <summary>Starts the game and waits for the board.</summary>
 		static Session StartBoard(string dataPath = null)
 		{
 			Session session = Engine.StartGame(dataPath);
-			foreach (System.Type type in new[] { typeof(TappableObject), typeof(SelectableObject) })
-				type.GetField("_touchCoordinator", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new TouchCoordinator());
-			typeof(CTABehaviour).GetField("_disabled", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-			TappableObject.tapEventPrefix = string.Empty;
 			session.Wait(3);
 			return session;
 		}
@@ -64,21 +60,12 @@ namespace Game.Tests
 		[Fact]
 		public void ABoardWithNoCellsStillFinishesPreloading()
 		{
-			string data = Path.Combine(Engine.NewDataPath(), "ServerData.json");
-			Directory.CreateDirectory(Path.GetDirectoryName(data));
-			JsonNode json = JsonNode.Parse(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "ServerData.json")));
-			json["models"].AsArray().Single(m => (string)m["key"] == "Board")["value"]["cells"] = new JsonArray();
-			File.WriteAllText(data, json.ToJsonString());
-			using (Session session = Engine.StartGame())
+			using (Session session = Engine.StartGame(null, Engine.ServerData(models => Engine.Model(models, "Board")["cells"] = new JsonArray())))
 			{
-				session.StopServer();
-				using (new GameServer.GameServer(AppConfig.Instance.ApiConnectUrl, data))
-				{
-					session.Wait(3);
-					Assert.Equal(Scenes.Game, Application.loadedLevelName);
-					Assert.Empty(Object.FindObjectsOfType<Cell>());
-					Assert.True(Object.FindObjectOfType<FeaturePreloader>().IsFinishedLoading);
-				}
+				session.Wait(3);
+				Assert.Equal(Scenes.Game, Application.loadedLevelName);
+				Assert.Empty(Object.FindObjectsOfType<Cell>());
+				Assert.True(Object.FindObjectOfType<FeaturePreloader>().IsFinishedLoading);
 			}
 		}
 

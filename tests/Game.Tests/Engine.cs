@@ -1,6 +1,12 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using Belsavel.CellBoard;
+using Belsavel.Game;
+using Belsavel.InputHandling;
 using UnityEngine;
 
 namespace Game.Tests
@@ -23,15 +29,35 @@ namespace Game.Tests
 
 		public void Dispose() { EngineLoop.Reset(); }
 
-		/// <summary>A new start of the game, as the Player makes it, with its own data folder.</summary>
-		public static Player.Session StartGame(string dataPath = null)
+		/// <summary>A new start of the game, as the Player makes it, with its own data folder (and the server's data, or serverData).</summary>
+		public static Player.Session StartGame(string dataPath = null, string serverData = null)
 		{
 			EngineLoop.Reset();
 			ResetSingletons();
-			// A new process starts with no connection error stored.
+			// A new process starts with no connection error stored, new touch coordinators, no grocer order, the
+			// call-to-action bubbles enabled and no tap message prefix.
 			Belsavel.Core.ConnectionErrorHandler.lastErrorMessage = null;
-			return new Player.Session(dataPath ?? NewDataPath());
+			foreach (Type type in new[] { typeof(TappableObject), typeof(SelectableObject) })
+				type.GetField("_touchCoordinator", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new TouchCoordinator());
+			((IList)typeof(GrocerInventoryModel).GetField("_grocerOrderByCellIds", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+			typeof(CTABehaviour).GetField("_disabled", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+			TappableObject.tapEventPrefix = string.Empty;
+			return new Player.Session(dataPath ?? NewDataPath(), serverData);
 		}
+
+		/// <summary>A copy of the server stand-in's data with its models as edit changes them (a test's own server data).</summary>
+		public static string ServerData(Action<JsonArray> edit)
+		{
+			string data = Path.Combine(NewDataPath(), "ServerData.json");
+			Directory.CreateDirectory(Path.GetDirectoryName(data));
+			JsonNode json = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ServerData.json")));
+			edit(json["models"].AsArray());
+			File.WriteAllText(data, json.ToJsonString());
+			return data;
+		}
+
+		/// <summary>The value of the model with the key in the server's models.</summary>
+		public static JsonNode Model(JsonArray models, string key) { return models.Single(m => (string)m["key"] == key)["value"]; }
 
 		public static string NewDataPath() { return Path.Combine(Path.GetTempPath(), "GameTests", Guid.NewGuid().ToString("N")); }
 

@@ -25,14 +25,10 @@ namespace Game.Tests
 		const string FarmItems = Popup + "/Shops/Content/0/Items";
 		const string Pantry = "MainCanvas/StorageDialog";
 
-		/// <summary>Starts the game, waits for the board and closes the start notice; the game's static tap and grocer state is that of a new process.</summary>
+		/// <summary>Starts the game, waits for the board and closes the start notice.</summary>
 		static Session StartGrocers()
 		{
 			Session session = Engine.StartGame();
-			foreach (System.Type type in new[] { typeof(TappableObject), typeof(SelectableObject) })
-				type.GetField("_touchCoordinator", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new TouchCoordinator());
-			((IList)typeof(GrocerInventoryModel).GetField("_grocerOrderByCellIds", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-			TappableObject.tapEventPrefix = string.Empty;
 			session.Wait(3);
 			if (GameObject.Find("MandatoryNoticeDialog") != null) Click(session, "MainCanvas/MandatoryNoticeDialog/OkButton");
 			return session;

@@ -216,25 +216,20 @@ namespace Game.Tests
 		[Fact]
 		public void AnEmptyProductListStillOpensTheGemPanelWithEmptySlotsThatSellNothing()
 		{
-			string data = ServerDataWith(products => products.Clear());
-			using (Session session = Engine.StartGame())
+			using (Session session = Engine.StartGame(null, ServerDataWith(products => products.Clear())))
 			{
-				session.StopServer();
-				using (var server = new GameServer.GameServer(AppConfig.Instance.ApiConnectUrl, data))
-				{
-					session.Wait(3);
-					Player.Screen.Click("MainCanvas/HUDRootView/GemButton");
-					session.Wait(1);
-					string cell = CurrencyShop + "/Container/GemSlot1/CurrencyShopGemCell(Clone)";
-					Assert.Equal("", Text(cell + "/Name"));
-					BillingStandIn.PayNextPurchase = true;
-					Player.Screen.Click(cell + "/BuyButton");
-					session.Wait(2);
-					BillingStandIn.PayNextPurchase = false;
-					Assert.Equal(25, UserInfo.Instance.FavorAmount);
-					Assert.True(Player.Screen.Find(cell + "/BuyButton").GetComponent<Button>().interactable);
-					Assert.DoesNotContain(Verify, server.ReceivedMethods);
-				}
+				session.Wait(3);
+				Player.Screen.Click("MainCanvas/HUDRootView/GemButton");
+				session.Wait(1);
+				string cell = CurrencyShop + "/Container/GemSlot1/CurrencyShopGemCell(Clone)";
+				Assert.Equal("", Text(cell + "/Name"));
+				BillingStandIn.PayNextPurchase = true;
+				Player.Screen.Click(cell + "/BuyButton");
+				session.Wait(2);
+				BillingStandIn.PayNextPurchase = false;
+				Assert.Equal(25, UserInfo.Instance.FavorAmount);
+				Assert.True(Player.Screen.Find(cell + "/BuyButton").GetComponent<Button>().interactable);
+				Assert.DoesNotContain(Verify, session.Server.ReceivedMethods);
 			}
 		}
 
@@ -272,13 +267,7 @@ namespace Game.Tests
 		/// <summary>A copy of the server stand-in's data with its store products changed.</summary>
 		static string ServerDataWith(System.Action<JsonArray> changeProducts)
 		{
-			string data = Path.Combine(Engine.NewDataPath(), "ServerData.json");
-			Directory.CreateDirectory(Path.GetDirectoryName(data));
-			JsonNode json = JsonNode.Parse(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "ServerData.json")));
-			foreach (JsonNode model in json["models"].AsArray())
-				if ((string)model["key"] == "StoreProductList") changeProducts(model["value"]["products"].AsArray());
-			File.WriteAllText(data, json.ToJsonString());
-			return data;
+			return Engine.ServerData(models => changeProducts(Engine.Model(models, "StoreProductList")["products"].AsArray()));
 		}
 
 		/// <summary>Whether the child of the object at the path is shown.</summary>

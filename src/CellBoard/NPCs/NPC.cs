@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using UnityEngine;
 
@@ -11,9 +12,10 @@ namespace Belsavel.CellBoard.NPCs
 	/// A person walking the board (a customer). Its animator's states drive it; it walks to
 	/// waypoints. Path finding is a plain stand-in: every waypoint is reachable, and the NPC walks
 	/// straight to it at the avatars' step speed (AvatarStepSize x AvatarStepFrequency a second,
-	/// frame by frame), so it arrives after a number of frames that grows with the distance. All
-	/// NPCs are announced as they wake and as they are destroyed. A navigation pause sends the NPC
-	/// away (it is destroyed).
+	/// frame by frame), so it arrives after a number of frames that grows with the distance. An NPC
+	/// spawned outside (under a door) comes in through that door on its first walk: it passes the
+	/// door's entry and exit waypoints, which hear it pass, on its way. All NPCs are announced as
+	/// they wake and as they are destroyed. A navigation pause sends the NPC away (it is destroyed).
 	/// </summary>
 	public class NPC : MonoBehaviour
 	{
@@ -24,6 +26,8 @@ namespace Belsavel.CellBoard.NPCs
 		NPCWaypoint _destination;
 		Action<NPCWaypoint> _onArrived;
 		Action<NPCWaypoint> _onPositioned;
+		readonly Queue<NPCWaypoint> _passing = new Queue<NPCWaypoint>();
+		bool _cameIn;
 
 		/// <summary>
 		/// The waypoint the NPC last reached (or is held at).
@@ -100,6 +104,17 @@ namespace Belsavel.CellBoard.NPCs
 			}
 			_onArrived = pathFoundCallback;
 			_onPositioned = positionedCallback;
+
+			Door door = GetComponentInParent<Door>();
+			if (!_cameIn && door != null)
+			{
+				_cameIn = true;
+				_passing.Enqueue(door.entryPoint);
+				if (destination != door.exitPoint)
+				{
+					_passing.Enqueue(door.exitPoint);
+				}
+			}
 		}
 
 		void Update()
@@ -109,13 +124,20 @@ namespace Belsavel.CellBoard.NPCs
 				return;
 			}
 
+			NPCWaypoint target = _passing.Count > 0 ? _passing.Peek() : _destination;
 			float speed = AppConstants.Instance.AvatarStepSize * AppConstants.Instance.AvatarStepFrequency;
 			float step = (speed > 0f ? speed : 1f) * Time.deltaTime;
-			Vector3 offset = _destination.transform.position - transform.position;
-			float distance = Vector3.Distance(_destination.transform.position, transform.position);
+			Vector3 offset = target.transform.position - transform.position;
+			float distance = Vector3.Distance(target.transform.position, transform.position);
 			if (distance > step)
 			{
 				transform.position = transform.position + offset * (step / distance);
+				return;
+			}
+			if (target != _destination)
+			{
+				transform.position = target.transform.position;
+				_passing.Dequeue().NPCArrived(this);
 				return;
 			}
 

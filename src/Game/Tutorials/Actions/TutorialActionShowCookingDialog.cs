@@ -89,8 +89,8 @@ namespace Belsavel.Game.Tutorials.Actions
 		}
 
 		bool OnStartCraftPressed(int craftId) {
-			bool result = (craftId == this._craftId);
-			return result;
+			// Only the target craft starts, on the tutorial's appliance.
+			return craftId == this._craftId && this._cookingBehaviour.StartCraft(craftId);
 		}
 
 		bool OnLearnCraftPressed(int craftId) {

@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using Belsavel.CellBoard;
+using Belsavel.Game;
+using Belsavel.Game.ChangeEvents;
+using Belsavel.InputHandling;
+using Belsavel.Shop;
+using Belsavel.Tutorials;
+using Player;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Customers (server data: a door on wall 10,0 with the customers' spawn point at its entry, a table (cell 30) with
+	/// two chairs (31, 32), counter 1; a customer every 0.1 s of real time while fewer than 2 are in, each waiting 30 s
+	/// for food and eating 5 s; the food critic (item 951) a loot customer of weight 1 beside plain customers of weight
+	/// 0; sponge cake (351) pays 10 coins a serving).
+	/// </summary>
+	[Collection("Engine")]
+	public class CustomerTests
+	{
+		const string SpawnPoint = "Board/Wall 10,0 AlongX/WallDeco 10,0 AlongX/Door(Clone)/CustomerSpawnPoint(Clone)";
+
+		/// <summary>Starts the game and waits for the board.</summary>
+		static Session StartBakery()
+		{
+			Session session = Engine.StartGame();
+			session.Wait(3);
+			return session;
+		}
+
+		/// <summary>Runs frames until the condition holds (the spawn point times customers in real time).</summary>
+		static void FramesUntil(Session session, Func<bool> condition)
+		{
+			for (Stopwatch watch = Stopwatch.StartNew(); !condition() && watch.Elapsed.TotalSeconds < 30;) session.Frames(1);
+			Assert.True(condition());
+		}
+
+		static int Cash { get { return CurrencyManager.Instance.CurrencyAmount(CurrencyManager.CurrencyType.CASH); } }
+
+		static CounterCellBehaviour Counter { get { return CellRegistry.Instance.GetCellById(1).GetComponent<CounterCellBehaviour>(); } }
+
+		[Fact]
+		public void CustomersComeInTakeAServingEachSitEatAndPayTheirTips()
+		{
+			using (Session session = StartBakery())
+			{
+				int cash = Cash;
+				Counter.CollectFood(351, 2, 0);
+				FramesUntil(session, () => Cash == cash + 20);
+				FramesUntil(session, () => GameObject.Find("FloatingText") != null);
+				Assert.Equal("+ 10 coins", GameObject.Find("FloatingText").transform.Find("Rise/Text").GetComponent<UnityEngine.UI.Text>().text);
+				Assert.Equal(0, Counter.TotalOrderQuantity);
+				Customer plain = Object.FindObjectsOfType<Customer>().Single(c => c.GetComponent<LootCustomer>() == null);
+				Assert.True(plain.transform.position.z > 0);
+				session.Wait(21);
+				ServeFoodChangeEventMessage[] served = session.Server.ReceivedChangeEvents.OfType<ServeFoodChangeEventMessage>().ToArray();
+				Assert.Equal(2, served.Length);
+				Assert.All(served, e => Assert.Equal(new[] { 10, 1, 351 }, new[] { e.income, e.quantity, e.secondaryItemId }));
+				Assert.Equal(1UL, served[0].cellChangeEventMessage.cellId);
+				Assert.True(plain == null);
+			}
+		}
+
+		[Fact]
+		public void TappingTheLootCustomersBubbleCollectsItsLootAndItLeaves()
+		{
+			using (Session session = StartBakery())
+			{
+				Counter.CollectFood(351, 2, 0);
+				string bubble = SpawnPoint + "/LootCustomer_951(Clone)/CTA/CTALootCustomer(Clone)";
+				FramesUntil(session, () => GameObject.Find("CTALootCustomer(Clone)") != null);
+				LootCustomer critic = Object.FindObjectOfType<LootCustomer>();
+				Fingers.Tap(session, bubble);
+				Assert.True(UserLootCustomerList.Instance.LoadById(951).lastLeaveTime > 0);
+				Assert.Null(GameObject.Find("CTALootCustomer(Clone)"));
+				session.Wait(21);
+				Assert.Equal(951, session.Server.ReceivedChangeEvents.OfType<LootCustomerCTATappedChangeEventMessage>().Single().lootCustomerItemId);
+				Assert.True(critic == null);
+				Assert.Null(Object.FindObjectOfType<LootCustomer>());
+			}
+		}
+
+		[Fact]
+		public void AFirstLootCustomerOfWeightOneIsPickedUnlessItIsAlreadyIn()
+		{
+			using (Session session = StartBakery())
+			{
+				Assert.Equal(951, LootCustomerManager.Instance.PossibleLootCustomerItemId(new List<int>()));
+				Assert.Equal(0, LootCustomerManager.Instance.PossibleLootCustomerItemId(new List<int> { 951 }));
+			}
+		}
+
+		[Fact]
+		public void ACustomerWithNoFoodToTakeLeavesAfterItsWaitWithoutPaying()
+		{
+			using (Session session = StartBakery())
+			{
+				int cash = Cash;
+				FramesUntil(session, () => Object.FindObjectOfType<Customer>() != null);
+				Customer waiting = Object.FindObjectOfType<Customer>();
+				session.Wait(29);
+				Assert.False(waiting == null);
+				session.Wait(3);
+				Assert.True(waiting == null);
+				Assert.Equal(cash, Cash);
+				Assert.Empty(session.Server.ReceivedChangeEvents.OfType<ServeFoodChangeEventMessage>());
+			}
+		}
+	}
+}
