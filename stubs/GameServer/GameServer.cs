@@ -57,7 +57,7 @@ namespace GameServer
 		public GameServer(string apiUrl, string dataFile)
 		{
 			_dataFile = dataFile;
-			_bundleFolder = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(dataFile)), "Bundles");
+			_bundleFolder = Path.Combine(AppContext.BaseDirectory, "Bundles");
 			var uri = new Uri(apiUrl);
 			_listener.Prefixes.Add(uri.GetLeftPart(UriPartial.Authority) + "/");
 			_listener.Start();

@@ -11,11 +11,12 @@ using Belsavel.Core;
 /// Writes, in the BinaryFormatter form AssetManager.DeserializeManifest reads, a Dictionary of asset key to
 /// AssetMetaInfo: Manifest/resourceManifest.bytes lists every file of the Resources folder (the Manifest folder and
 /// the bootstrap bundle manifest aside) under its file name, served by the "Resources" loader from its path without
-/// extension; Manifest/androidAssetBundleManifest.bytes, the assets held in asset bundles, is empty (no bundles yet).
-/// It also writes the two manifest bundles the content server holds beside its asset bundles (BUNDLES-FOLDER/OS/VERSION/,
+/// extension. It also writes the two manifest bundles the content server holds beside its asset bundles (BUNDLES-FOLDER/OS/VERSION/,
 /// the files AssetManager.InternalInitialize downloads): "OS", the dependency manifest listing each bundle of the folder
 /// with the MD5 of its file as its hash, and "assetBundleManifest", holding assetBundleManifest.bytes, the location
-/// manifest of every asset of those bundles (key and path its name in the bundle, location "VERSION/BUNDLE").
+/// manifest of every asset of those bundles (key and path its name in the bundle, location "VERSION/BUNDLE"); the
+/// build ships the same two in the Resources folder (androidBootstrapDependencyManifest.bytes and
+/// Manifest/androidAssetBundleManifest.bytes), which AssetManager reads on a start from the offline cache, before login.
 /// Usage: dotnet run --project stubs/Tools/ManifestGen [RESOURCES-FOLDER [BUNDLES-FOLDER]] (default src/Resources and
 /// stubs/GameServer/Bundles).
 /// </summary>
@@ -61,13 +62,13 @@ static class Program
 		string bundles = Path.GetFullPath(args.Length > 1 ? args[1] : Path.Combine("stubs", "GameServer", "Bundles"));
 		foreach (string versionFolder in Directory.Exists(bundles) ? Directory.GetDirectories(bundles).SelectMany(Directory.GetDirectories) : new string[0])
 		{
-			WriteBundleManifests(versionFolder);
+			WriteBundleManifests(versionFolder, root);
 		}
 		return 0;
 	}
 
 	/// <summary>Writes the dependency and location manifest bundles of the asset bundles in OS/VERSION.</summary>
-	static void WriteBundleManifests(string versionFolder)
+	static void WriteBundleManifests(string versionFolder, string root)
 	{
 		string os = Path.GetFileName(Path.GetDirectoryName(versionFolder));
 		string version = Path.GetFileName(versionFolder);
@@ -85,6 +86,8 @@ static class Program
 			}
 		}
 		File.WriteAllLines(Path.Combine(versionFolder, os), dependencies);
+		File.WriteAllLines(Path.Combine(root, kBootstrapManifest + ".bytes"), new[] { "# The dependency manifest of the game's asset bundles, as the build ships it (written by stubs/Tools/ManifestGen)." }.Concat(dependencies.Skip(1)));
+		Write(Path.Combine(root, kManifestFolder, "androidAssetBundleManifest.bytes"), locations);
 		using (var stream = new MemoryStream())
 		{
 			new BinaryFormatter().Serialize(stream, locations);
