@@ -66,6 +66,8 @@ namespace Belsavel.Game
 			HUDViewController.Present(new HUDViewController(), () =>
 			{
 				Singleton<TutorialManager>.Instance.PlayTutorial(Singleton<AppConstants>.Instance.FTUETutorialId);
+				// The earnings while away, once the tutorial that may turn them off has started.
+				FindObjectOfType<FastSimulationManager>().Initialize();
 			});
 
 			// start the background music

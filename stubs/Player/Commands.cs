@@ -13,6 +13,7 @@ namespace Player
 		readonly Session _session;
 		readonly TextWriter _out;
 		int _urlsShown;
+		bool _paused;
 
 		public Commands(Session session, TextWriter output)
 		{
@@ -33,7 +34,7 @@ namespace Player
 					case "help":
 						_out.WriteLine("help              this list");
 						_out.WriteLine("frames N          run N frames (" + Time.FrameStep + " s each)");
-						_out.WriteLine("wait SECONDS      run frames for that many seconds of game time");
+						_out.WriteLine("wait SECONDS      run frames for that many seconds of game time (paused: no frames, only the clock goes on)");
 						_out.WriteLine("tree [PATH]       the active objects (under PATH), with their texts, input fields, bars, toggles, sounds and buttons");
 						_out.WriteLine("click PATH        press the button at PATH (as shown by tree, e.g. MainCanvas/HUDRootView/SettingsButton)");
 						_out.WriteLine("toggle PATH on|off  set the toggle at PATH");
@@ -53,7 +54,9 @@ namespace Player
 						_session.Frames(int.Parse(rest));
 						break;
 					case "wait":
-						_session.Wait(float.Parse(rest, CultureInfo.InvariantCulture));
+						// In the background the device runs no frames: only its clock goes on.
+						if (_paused) EngineLoop.Sleep(float.Parse(rest, CultureInfo.InvariantCulture));
+						else _session.Wait(float.Parse(rest, CultureInfo.InvariantCulture));
 						break;
 					case "tree":
 						Screen.Tree(_out, rest);
@@ -91,11 +94,11 @@ namespace Player
 						Fingers.Cells(_out);
 						break;
 					case "pause":
-						_session.Pause(true);
+						_session.Pause(_paused = true);
 						_session.Frames(1);
 						break;
 					case "resume":
-						_session.Pause(false);
+						_session.Pause(_paused = false);
 						_session.Frames(1);
 						break;
 					case "server":

@@ -90,7 +90,7 @@ namespace Player
 		}
 
 		/// <summary>
-		/// The game scene's board: BoardManager with its Grid, floor, walls, storage and expansions (preloaded by the FeaturePreloader),
+		/// The game scene's board: BoardManager with its Grid, floor, walls, storage, offline earnings and expansions (preloaded by the FeaturePreloader),
 		/// the main camera with its CameraController looking down at the board, and the touch input and selection that
 		/// the board's objects use.
 		/// </summary>
@@ -106,6 +106,7 @@ namespace Player
 			walls.wallBlockPrefab = Resources.Load<GameObject>("Board/WallBlock");
 			walls.wallDecoBlockPrefab = Resources.Load<GameObject>("Board/WallDecoBlock");
 			board.AddComponent<BoardStorageManager>();
+			board.AddComponent<FastSimulationManager>();
 			var expansions = board.AddComponent<AppBoardExpansionFeature>();
 			expansions.expansionPrefab = Resources.Load<GameObject>("Expansion/Expansion");
 			expansions.modelType = typeof(AppBoardExpansionFeatureModel);

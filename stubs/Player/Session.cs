@@ -13,7 +13,6 @@ namespace Player
 	{
 		GameServer.GameServer _server;
 		readonly string _serverData;
-		bool _paused;
 
 		/// <summary>Starts the server stand-in where the game's settings point (with its data file, or serverData), and loads the login scene.</summary>
 		public Session(string dataPath, string serverData = null)
@@ -65,19 +64,10 @@ namespace Player
 			return path;
 		}
 
-		/// <summary>Runs frames for that much game time; while the app is paused no frame runs and only the clock goes on, as on the device.</summary>
-		public void Wait(float seconds)
-		{
-			if (_paused) EngineLoop.Sleep(seconds);
-			else Frames(Mathf.CeilToInt(seconds / Time.FrameStep));
-		}
+		public void Wait(float seconds) { Frames(Mathf.CeilToInt(seconds / Time.FrameStep)); }
 
 		/// <summary>Pauses the app (as the device's home button does) and resumes it.</summary>
-		public void Pause(bool paused)
-		{
-			_paused = paused;
-			EngineLoop.SendToAll("OnApplicationPause", paused);
-		}
+		public void Pause(bool paused) { EngineLoop.SendToAll("OnApplicationPause", paused); }
 
 		public void Quit() { Application.Quit(); }
 

@@ -35,13 +35,14 @@ namespace Game.Tests
 			EngineLoop.Reset();
 			ResetSingletons();
 			// A new process starts with no connection error stored, new touch coordinators, no grocer order, the
-			// call-to-action bubbles enabled and no tap message prefix.
+			// call-to-action bubbles and the earnings while away enabled, and no tap message prefix.
 			Belsavel.Core.ConnectionErrorHandler.lastErrorMessage = null;
 			foreach (Type type in new[] { typeof(TappableObject), typeof(SelectableObject) })
 				type.GetField("_touchCoordinator", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new TouchCoordinator());
 			((IList)typeof(GrocerInventoryModel).GetField("_grocerOrderByCellIds", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 			typeof(CTABehaviour).GetField("_disabled", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 			TappableObject.tapEventPrefix = string.Empty;
+			FastSimulationManager.disabled = false;
 			return new Player.Session(dataPath ?? NewDataPath(), serverData);
 		}
 

@@ -94,6 +94,7 @@ namespace UnityEngine
 					Expect(className, methodName, returnType, typeof(void), args, typeof(int), typeof(int), typeof(string), typeof(string));
 					ScheduledNotifications.RemoveAll(n => n.Id == (int)args[0]);
 					ScheduledNotifications.Add(new AndroidScheduledNotification { Id = (int)args[0], Seconds = (int)args[1], Header = (string)args[2], Message = (string)args[3] });
+					Debug.Log("Device: notification " + args[0] + " scheduled in " + args[1] + " s: " + args[3]);
 					return null;
 				case kDeviceNotifications + ".cancelNotification":
 					Expect(className, methodName, returnType, typeof(void), args, typeof(int));

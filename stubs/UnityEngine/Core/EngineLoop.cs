@@ -288,6 +288,9 @@ namespace UnityEngine
 			LoadPendingScenes();
 		}
 
+		/// <summary>The app is in the background: no frame runs, only the device's clock (realtimeSinceStartup) goes on.</summary>
+		public static void Sleep(float seconds) { Time.realtimeSinceStartup += seconds; }
+
 		/// <summary>Waits (in real time, at most the given milliseconds) until no web request is on its way, so that a host's runs repeat.</summary>
 		public static bool WaitForPendingIO(int milliseconds)
 		{

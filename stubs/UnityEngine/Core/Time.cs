@@ -13,7 +13,7 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get { return FrameStep; } }
 
 		/// <summary>The seconds since the app started: the engine's start-up (splash screen) takes StartupSeconds before the first scene.</summary>
-		public static float realtimeSinceStartup { get; private set; } = StartupSeconds;
+		public static float realtimeSinceStartup { get; internal set; } = StartupSeconds;
 
 		const float StartupSeconds = 2f;
 
