@@ -1,6 +1,3 @@
-using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Text.Json.Nodes;
 using Belsavel.CellBoard;
 using Belsavel.CellBoard.ChangeEvents;
@@ -12,9 +9,6 @@ using Belsavel.Game.ChangeEvents;
 using Belsavel.GameModes;
 using Belsavel.InputHandling;
 using Belsavel.Shop;
-using Player;
-using UnityEngine;
-using Xunit;
 
 namespace Game.Tests
 {
@@ -28,19 +22,7 @@ namespace Game.Tests
 	{
 		const string BuyButton = "MainCanvas/ItemMoveView/BuyButton";
 
-		/// <summary>Starts the game and waits for the board.</summary>
-		static Session StartBoard(string dataPath = null)
-		{
-			Session session = Engine.StartGame(dataPath);
-			session.Wait(3);
-			return session;
-		}
-
 		static Cell CellWithId(ulong id) { return CellRegistry.Instance.GetCellById(id); }
-
-		static int Cash { get { return CurrencyManager.Instance.CurrencyAmount(CurrencyManager.CurrencyType.CASH); } }
-
-		static T[] SentEvents<T>(Session session) { return session.Server.ReceivedChangeEvents.OfType<T>().ToArray(); }
 
 		[Fact]
 		public void TheBoardLoadsOneObjectPerCellAndPreloadingFinishes()
@@ -157,7 +139,7 @@ namespace Game.Tests
 				session.Wait(0.5f);
 				Player.Screen.Click(BuyButton);
 				session.Frames(10);
-				Assert.Equal("Not enough coins!", Player.Screen.Find("MainCanvas/MessageDialog/Message").GetComponent<UnityEngine.UI.Text>().text);
+				Assert.Equal("Not enough coins!", Text("MainCanvas/MessageDialog/Message"));
 				Assert.Equal(cash, Cash);
 				Assert.Equal(cells, SharedBoard.Instance.Cells.Count);
 			}
@@ -264,7 +246,7 @@ namespace Game.Tests
 				Fingers.Tap(session, "Board/Ground 1");
 				Assert.Equal(401, Object.FindObjectOfType<GroundBlock>().TileID);
 				Assert.Equal(20, Cash);
-				Assert.Equal("Not enough coins!", Player.Screen.Find("MainCanvas/MessageDialog/Message").GetComponent<UnityEngine.UI.Text>().text);
+				Assert.Equal("Not enough coins!", Text("MainCanvas/MessageDialog/Message"));
 			}
 		}
 

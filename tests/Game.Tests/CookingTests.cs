@@ -1,14 +1,6 @@
-using System.Collections;
-using System.Linq;
-using System.Reflection;
 using Belsavel.CellBoard;
 using Belsavel.Game;
-using Belsavel.InputHandling;
 using Belsavel.Shop;
-using Belsavel.Tutorials;
-using Player;
-using UnityEngine;
-using Xunit;
 
 namespace Game.Tests
 {
@@ -23,27 +15,6 @@ namespace Game.Tests
 	{
 		const string Dialog = "MainCanvas/CookingDialog";
 		const string Slider = "MainCanvas/HUDRootView/HUDViewManager/CookingProgressSlider";
-
-		/// <summary>Starts the game, waits for the board and closes the start notice.</summary>
-		static Session StartCooking()
-		{
-			Session session = Engine.StartGame();
-			session.Wait(3);
-			if (GameObject.Find("MandatoryNoticeDialog") != null) Click(session, "MainCanvas/MandatoryNoticeDialog/OkButton");
-			return session;
-		}
-
-		static void Click(Session session, string path)
-		{
-			Player.Screen.Click(path);
-			session.Wait(1);
-		}
-
-		static void Tap(Session session, string name)
-		{
-			Fingers.Tap(session, name);
-			session.Wait(1);
-		}
 
 		/// <summary>Taps the appliance of the cell and picks the recipe row of the dialog.</summary>
 		static void PickRecipe(Session session, int cellId, int row)
@@ -64,24 +35,12 @@ namespace Game.Tests
 			session.Frames(2);
 		}
 
-		static string Text(string path) { return Player.Screen.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
-
-		static bool Shown(string path) { GameObject o = GameObject.Find(path.Split('/').Last()); return o != null && o.activeInHierarchy; }
-
-		static string[] SentEvents(Session session)
-		{
-			session.Wait(25);
-			return session.Server.ReceivedChangeEvents.Select(e => e.GetType().Name).ToArray();
-		}
-
-		static int Currency(CurrencyManager.CurrencyType type) { return CurrencyManager.Instance.CurrencyAmount(type); }
-
 		static CounterCellBehaviour Counter(int cellId) { return Cell.GetCellWithCellId((ulong)cellId).GetComponent<CounterCellBehaviour>(); }
 
 		[Fact]
 		public void TappingTheOvenOpensItsRecipesAndAPickedRecipeShowsItsIngredients()
 		{
-			using (Session session = StartCooking())
+			using (Session session = StartNoticeClosed())
 			{
 				Tap(session, "cell:20");
 				Assert.Equal(new[] { "Sponge Cake", "Strawberry Tart", "Cinnamon Roll", "Strawberry Pie" },
@@ -99,7 +58,7 @@ namespace Game.Tests
 		[Fact]
 		public void CookingACakeSpendsCoinsAndFlourShowsTheProgressAndTellsTheServer()
 		{
-			using (Session session = StartCooking())
+			using (Session session = StartNoticeClosed())
 			{
 				PickRecipe(session, 20, 0);
 				Click(session, Dialog + "/Recipe/Have/CookButton");
@@ -115,7 +74,7 @@ namespace Game.Tests
 		[Fact]
 		public void LearningARecipeNeedsTheCoinsThenTheDiscoveryTeachesIt()
 		{
-			using (Session session = StartCooking())
+			using (Session session = StartNoticeClosed())
 			{
 				CurrencyManager.Instance.SpendCurrency(460, CurrencyManager.CurrencyType.CASH);
 				PickRecipe(session, 20, 1);
@@ -138,7 +97,7 @@ namespace Game.Tests
 		[Fact]
 		public void MissingIngredientsPointToTheMixerOrAreBoughtWithGems()
 		{
-			using (Session session = StartCooking())
+			using (Session session = StartNoticeClosed())
 			{
 				PickRecipe(session, 20, 2);
 				Assert.Equal("5", Text(Dialog + "/Recipe/Need/InstantCookButton/Cost"));
@@ -157,7 +116,7 @@ namespace Game.Tests
 		[Fact]
 		public void SpeedingUpCookingCostsGemsAndMakesTheDishReady()
 		{
-			using (Session session = StartCooking())
+			using (Session session = StartNoticeClosed())
 			{
 				PickRecipe(session, 20, 0);
 				Click(session, Dialog + "/Recipe/Have/CookButton");
@@ -173,7 +132,7 @@ namespace Game.Tests
 		[Fact]
 		public void AHarvestedCakeGoesToACounterWithItsReward()
 		{
-			using (Session session = StartCooking())
+			using (Session session = StartNoticeClosed())
 			{
 				CookSpeedUpAndHarvestCake(session);
 				Assert.Equal(351, Counter(1).SecondaryItemId);
@@ -185,7 +144,7 @@ namespace Game.Tests
 		[Fact]
 		public void ACounterSellsItsServingsForGemsOrDiscardsThem()
 		{
-			using (Session session = StartCooking())
+			using (Session session = StartNoticeClosed())
 			{
 				Counter(1).CollectFood(351, 4, 0);
 				Counter(23).CollectFood(352, 3, 0);
@@ -209,7 +168,7 @@ namespace Game.Tests
 		[Fact]
 		public void ADishWithNoFreeCounterStaysOnTheOvenAndAsksForMoreCounters()
 		{
-			using (Session session = StartCooking())
+			using (Session session = StartNoticeClosed())
 			{
 				Counter(1).CollectFood(354, 4, 0);
 				Counter(23).CollectFood(354, 4, 0);
@@ -223,7 +182,7 @@ namespace Game.Tests
 		[Fact]
 		public void MixedDoughGoesToThePantryOrWaitsWhenThePantryIsFull()
 		{
-			using (Session session = StartCooking())
+			using (Session session = StartNoticeClosed())
 			{
 				PickRecipe(session, 21, 0);
 				Click(session, Dialog + "/Recipe/Have/MixButton");
@@ -244,7 +203,7 @@ namespace Game.Tests
 		[Fact]
 		public void TappingTheRipeGardenHarvestsItsPumpkins()
 		{
-			using (Session session = StartCooking())
+			using (Session session = StartNoticeClosed())
 			{
 				Tap(session, "cell:22");
 				Assert.Equal(0, Cell.GetCellWithCellId(22).CellInfo.BaseCell.craftId);

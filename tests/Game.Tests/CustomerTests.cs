@@ -1,17 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Linq;
-using System.Reflection;
 using Belsavel.CellBoard;
 using Belsavel.Game;
 using Belsavel.Game.ChangeEvents;
-using Belsavel.InputHandling;
-using Belsavel.Shop;
-using Belsavel.Tutorials;
-using Player;
-using UnityEngine;
-using Xunit;
 using Object = UnityEngine.Object;
 
 namespace Game.Tests
@@ -27,14 +19,6 @@ namespace Game.Tests
 	{
 		const string SpawnPoint = "Board/Wall 10,0 AlongX/WallDeco 10,0 AlongX/Door(Clone)/CustomerSpawnPoint(Clone)";
 
-		/// <summary>Starts the game and waits for the board.</summary>
-		static Session StartBakery()
-		{
-			Session session = Engine.StartGame();
-			session.Wait(3);
-			return session;
-		}
-
 		/// <summary>Runs frames until the condition holds (the spawn point times customers in real time).</summary>
 		static void FramesUntil(Session session, Func<bool> condition)
 		{
@@ -42,25 +26,23 @@ namespace Game.Tests
 			Assert.True(condition());
 		}
 
-		static int Cash { get { return CurrencyManager.Instance.CurrencyAmount(CurrencyManager.CurrencyType.CASH); } }
-
 		static CounterCellBehaviour Counter { get { return CellRegistry.Instance.GetCellById(1).GetComponent<CounterCellBehaviour>(); } }
 
 		[Fact]
 		public void CustomersComeInTakeAServingEachSitEatAndPayTheirTips()
 		{
-			using (Session session = StartBakery())
+			using (Session session = StartBoard())
 			{
 				int cash = Cash;
 				Counter.CollectFood(351, 2, 0);
 				FramesUntil(session, () => Cash == cash + 20);
 				FramesUntil(session, () => GameObject.Find("FloatingText") != null);
-				Assert.Equal("+ 10 coins", GameObject.Find("FloatingText").transform.Find("Rise/Text").GetComponent<UnityEngine.UI.Text>().text);
+				Assert.Equal("+ 10 coins", Text(GameObject.Find("FloatingText").transform, "Rise/Text"));
 				Assert.Equal(0, Counter.TotalOrderQuantity);
 				Customer plain = Object.FindObjectsOfType<Customer>().Single(c => c.GetComponent<LootCustomer>() == null);
 				Assert.True(plain.transform.position.z > 0);
 				session.Wait(21);
-				ServeFoodChangeEventMessage[] served = session.Server.ReceivedChangeEvents.OfType<ServeFoodChangeEventMessage>().ToArray();
+				ServeFoodChangeEventMessage[] served = SentEvents<ServeFoodChangeEventMessage>(session);
 				Assert.Equal(2, served.Length);
 				Assert.All(served, e => Assert.Equal(new[] { 10, 1, 351 }, new[] { e.income, e.quantity, e.secondaryItemId }));
 				Assert.Equal(1UL, served[0].cellChangeEventMessage.cellId);
@@ -71,7 +53,7 @@ namespace Game.Tests
 		[Fact]
 		public void TappingTheLootCustomersBubbleCollectsItsLootAndItLeaves()
 		{
-			using (Session session = StartBakery())
+			using (Session session = StartBoard())
 			{
 				Counter.CollectFood(351, 2, 0);
 				string bubble = SpawnPoint + "/LootCustomer_951(Clone)/CTA/CTALootCustomer(Clone)";
@@ -81,7 +63,7 @@ namespace Game.Tests
 				Assert.True(UserLootCustomerList.Instance.LoadById(951).lastLeaveTime > 0);
 				Assert.Null(GameObject.Find("CTALootCustomer(Clone)"));
 				session.Wait(21);
-				Assert.Equal(951, session.Server.ReceivedChangeEvents.OfType<LootCustomerCTATappedChangeEventMessage>().Single().lootCustomerItemId);
+				Assert.Equal(951, SentEvents<LootCustomerCTATappedChangeEventMessage>(session).Single().lootCustomerItemId);
 				Assert.True(critic == null);
 				Assert.Null(Object.FindObjectOfType<LootCustomer>());
 			}
@@ -90,7 +72,7 @@ namespace Game.Tests
 		[Fact]
 		public void AFirstLootCustomerOfWeightOneIsPickedUnlessItIsAlreadyIn()
 		{
-			using (Session session = StartBakery())
+			using (Session session = StartBoard())
 			{
 				Assert.Equal(951, LootCustomerManager.Instance.PossibleLootCustomerItemId(new List<int>()));
 				Assert.Equal(0, LootCustomerManager.Instance.PossibleLootCustomerItemId(new List<int> { 951 }));
@@ -100,7 +82,7 @@ namespace Game.Tests
 		[Fact]
 		public void ACustomerWithNoFoodToTakeLeavesAfterItsWaitWithoutPaying()
 		{
-			using (Session session = StartBakery())
+			using (Session session = StartBoard())
 			{
 				int cash = Cash;
 				FramesUntil(session, () => Object.FindObjectOfType<Customer>() != null);
@@ -110,7 +92,7 @@ namespace Game.Tests
 				session.Wait(3);
 				Assert.True(waiting == null);
 				Assert.Equal(cash, Cash);
-				Assert.Empty(session.Server.ReceivedChangeEvents.OfType<ServeFoodChangeEventMessage>());
+				Assert.Empty(SentEvents<ServeFoodChangeEventMessage>(session));
 			}
 		}
 	}

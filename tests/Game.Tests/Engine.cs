@@ -1,13 +1,11 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Text.Json.Nodes;
 using Belsavel.CellBoard;
 using Belsavel.Game;
 using Belsavel.InputHandling;
-using UnityEngine;
 
 namespace Game.Tests
 {

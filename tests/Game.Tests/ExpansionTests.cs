@@ -1,23 +1,14 @@
-using System.IO;
-using System.Linq;
-using System.Reflection;
-using System.Text.Json.Nodes;
 using Belsavel.CellBoard;
 using Belsavel.CellBoard.ChangeEvents;
-using Belsavel.Core.Initialization;
 using Belsavel.Expansion;
 using Belsavel.Game.ChangeEvents;
-using Belsavel.InputHandling;
 using Belsavel.Shop;
-using Player;
-using UnityEngine;
-using Xunit;
 
 namespace Game.Tests
 {
 	/// <summary>
 	/// Expanding the floor (server data: the 12 by 10 room is expansion 1; expansion 2, 4 by 10 beside it at x 12, takes
-	/// 3600 s, costs 10 gems to skip and is unlocked by the active quest 3, whose parts are 200 coins and 2 of item 601;
+	/// 300 s, costs 10 gems to skip and is unlocked by the active quest 3, whose parts are 200 coins and 2 of item 601;
 	/// the user has 500 coins, 25 gems and 3 of item 601).
 	/// </summary>
 	[Collection("Engine")]
@@ -26,36 +17,27 @@ namespace Game.Tests
 		const string Slider = "MainCanvas/HUDRootView/HUDViewManager/ExpansionSlider";
 		const string ProgressSlider = "MainCanvas/HUDRootView/HUDViewManager/ExpansionProgressSlider";
 
-		static string Text(string path) { return Player.Screen.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
-
-		static T[] SentEvents<T>(GameServer.GameServer server) { return server.ReceivedChangeEvents.OfType<T>().ToArray(); }
-
-		static int Amount(CurrencyManager.CurrencyType type) { return CurrencyManager.Instance.CurrencyAmount(type); }
-
 		static string[] PartTexts() { return Player.Screen.Find(Slider + "/Parts").GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToArray(); }
 
 		[Fact]
 		public void StartingAnExpansionSpendsTheQuestPartsAndTappingItWhenReadyAddsItsFloorAndWall()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				GameServer.GameServer server = session.Server;
-				session.Wait(3);
 				Fingers.Tap(session, "Board/Expansion 2");
 				Assert.Equal(new[] { "200", "3/2" }, PartTexts());
-				Player.Screen.Click(Slider + "/ExpandButton");
-				session.Wait(1);
-				Assert.Equal(300, Amount(CurrencyManager.CurrencyType.CASH));
+				Click(session, Slider + "/ExpandButton");
+				Assert.Equal(300, Currency(CurrencyManager.CurrencyType.CASH));
 				Assert.True(BoardStorageManager.Instance.HasItem(601, 1) && !BoardStorageManager.Instance.HasItem(601, 2));
-				Assert.Equal("00:59:59", Text(ProgressSlider + "/TimeLeft"));
+				Assert.Equal("00:04:59", Text(ProgressSlider + "/TimeLeft"));
 				session.Pause(true);
-				Assert.Contains(AndroidDevice.ScheduledNotifications, n => n.Message == "Your new room is ready!" && n.Seconds == 3599);
+				Assert.Contains(AndroidDevice.ScheduledNotifications, n => n.Message == "Your new room is ready!" && n.Seconds == 299);
 				session.Pause(false);
 				session.Wait(21);
-				Assert.Equal(2, SentEvents<AddExpansionChangeEventMessage>(server).Single().expansionId);
+				Assert.Equal(2, SentEvents<AddExpansionChangeEventMessage>(session).Single().expansionId);
 
-				// An hour later the expansion waits for its finishing tap.
-				TimeUtils.timeSkew += 3600;
+				// Five minutes later the expansion waits for its finishing tap.
+				TimeUtils.timeSkew += 300;
 				try
 				{
 					session.Wait(1);
@@ -63,7 +45,7 @@ namespace Game.Tests
 					Fingers.Tap(session, "cell:2");
 					Fingers.Tap(session, "Board/Expansion 2");
 					session.Wait(21);
-					Assert.Equal(2, SentEvents<ClickToFinishExpansionChangeEventMessage>(server).Single().expansionId);
+					Assert.Equal(2, SentEvents<ClickToFinishExpansionChangeEventMessage>(session).Single().expansionId);
 					Assert.Null(GameObject.Find("Expansion 2"));
 					Assert.NotNull(Player.Screen.Find("Board/Ground 2"));
 					Assert.NotNull(Player.Screen.Find("Board/Wall 12,0 AlongX"));
@@ -71,7 +53,7 @@ namespace Game.Tests
 				}
 				finally
 				{
-					TimeUtils.timeSkew -= 3600;
+					TimeUtils.timeSkew -= 300;
 				}
 			}
 		}
@@ -85,23 +67,21 @@ namespace Game.Tests
 				Engine.Model(models, "Items")["data"]["601"]["_cellboardItem"]["favorCost"] = 3;
 			})))
 			{
-				GameServer.GameServer server = session.Server;
 				session.Wait(3);
 				Fingers.Tap(session, "Board/Expansion 2");
 				Assert.Equal(new[] { "200", "1/2" }, PartTexts());
 				Assert.False(Player.Screen.Find(Slider).Find("ExpandButton").gameObject.activeSelf);
 				Assert.Equal("3", Text(Slider + "/BuyAllButton/Cost"));
 				Player.Screen.Click(Slider + "/BuyAllButton");
-				Assert.Equal(22, Amount(CurrencyManager.CurrencyType.FAVORPOINTS));
+				Assert.Equal(22, Currency(CurrencyManager.CurrencyType.FAVORPOINTS));
 				Assert.Equal(new[] { "200", "2/2" }, PartTexts());
-				Player.Screen.Click(Slider + "/ExpandButton");
-				session.Wait(1);
+				Click(session, Slider + "/ExpandButton");
 				Assert.Equal("10", Text(ProgressSlider + "/SpeedUpButton/Cost"));
 				Player.Screen.Click(ProgressSlider + "/SpeedUpButton");
 				session.Wait(21);
-				Assert.Equal(12, Amount(CurrencyManager.CurrencyType.FAVORPOINTS));
-				Assert.Equal(new[] { false, true }, SentEvents<AddExpansionChangeEventMessage>(server).Select(e => e.fertilize));
-				Assert.Single(SentEvents<ClickToFinishExpansionChangeEventMessage>(server));
+				Assert.Equal(12, Currency(CurrencyManager.CurrencyType.FAVORPOINTS));
+				Assert.Equal(new[] { false, true }, SentEvents<AddExpansionChangeEventMessage>(session).Select(e => e.fertilize));
+				Assert.Single(SentEvents<ClickToFinishExpansionChangeEventMessage>(session));
 				Assert.NotNull(Player.Screen.Find("Board/Ground 2"));
 			}
 		}

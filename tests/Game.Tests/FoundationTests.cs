@@ -1,10 +1,7 @@
-using System.Collections;
 using System.Collections.Generic;
 using Belsavel.Core;
 using Belsavel.Core.Protobuf;
 using Belsavel.UI;
-using UnityEngine;
-using Xunit;
 
 namespace Game.Tests
 {

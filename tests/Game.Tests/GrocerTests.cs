@@ -1,14 +1,7 @@
-using System.Collections;
-using System.Linq;
-using System.Reflection;
 using Belsavel.CellBoard;
 using Belsavel.Game;
-using Belsavel.InputHandling;
 using Belsavel.Shop;
 using Belsavel.UI;
-using Player;
-using UnityEngine;
-using Xunit;
 
 namespace Game.Tests
 {
@@ -25,48 +18,13 @@ namespace Game.Tests
 		const string FarmItems = Popup + "/Shops/Content/0/Items";
 		const string Pantry = "MainCanvas/StorageDialog";
 
-		/// <summary>Starts the game, waits for the board and closes the start notice.</summary>
-		static Session StartGrocers()
-		{
-			Session session = Engine.StartGame();
-			session.Wait(3);
-			if (GameObject.Find("MandatoryNoticeDialog") != null) Click(session, "MainCanvas/MandatoryNoticeDialog/OkButton");
-			return session;
-		}
-
-		static void Click(Session session, string path)
-		{
-			Player.Screen.Click(path);
-			session.Wait(1);
-		}
-
-		static void Tap(Session session, string cell)
-		{
-			Fingers.Tap(session, cell);
-			session.Wait(1);
-		}
-
-		static string Text(string path) { return Player.Screen.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
-
-		static string Text(Transform under, string path) { return under.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
-
 		/// <summary>The shop names of the carousel's pages, in slot order (previous, current, next).</summary>
 		static string[] PageNames() { return Player.Screen.Find(Popup + "/Shops/Content").Cast<Transform>().Select(page => Text(page, "Name")).ToArray(); }
-
-		static bool Shown(string path) { var t = GameObject.Find(path.Split('/').Last()); return t != null && t.activeInHierarchy; }
-
-		static string[] SentEvents(Session session)
-		{
-			session.Wait(25);
-			return session.Server.ReceivedChangeEvents.Select(e => e.GetType().Name).ToArray();
-		}
-
-		static int Currency(CurrencyManager.CurrencyType type) { return CurrencyManager.Instance.CurrencyAmount(type); }
 
 		[Fact]
 		public void TheHudButtonAndABuiltGrocerOpenTheCarouselWhichPagesAndOpensThePantry()
 		{
-			using (Session session = StartGrocers())
+			using (Session session = StartNoticeClosed())
 			{
 				Click(session, "MainCanvas/HUDRootView/GrocerButton");
 				Assert.Equal("Farm Stand", Text(Popup + "/Shops/Content/0/Name"));
@@ -90,7 +48,7 @@ namespace Game.Tests
 		[Fact]
 		public void BuyingRestockingAndUnlockingIngredientsSpendAndTellTheServer()
 		{
-			using (Session session = StartGrocers())
+			using (Session session = StartNoticeClosed())
 			{
 				Tap(session, "cell:10");
 				Click(session, FarmItems + "/Item1/BuyButton");
@@ -120,7 +78,7 @@ namespace Game.Tests
 		[Fact]
 		public void ARefusedPurchaseShowsWhyAndSpendsNothing()
 		{
-			using (Session session = StartGrocers())
+			using (Session session = StartNoticeClosed())
 			{
 				Tap(session, "cell:10");
 				Click(session, FarmItems + "/Item3/BuyButton");
@@ -133,7 +91,7 @@ namespace Game.Tests
 		[Fact]
 		public void ABrokenGrocerIsRepairedSpedUpFinishedByATapAndThenOpens()
 		{
-			using (Session session = StartGrocers())
+			using (Session session = StartNoticeClosed())
 			{
 				Tap(session, "cell:12");
 				Assert.Equal("0/1", Text(Player.Screen.Find("MainCanvas/GrocerRepairDialog/Parts").GetChild(1), "Normal/Quantity"));
@@ -158,7 +116,7 @@ namespace Game.Tests
 		[Fact]
 		public void ALockedGrocerShowsItsGuideLevelAndExpansionRequirement()
 		{
-			using (Session session = StartGrocers())
+			using (Session session = StartNoticeClosed())
 			{
 				Tap(session, "cell:13");
 				const string dialog = "MainCanvas/GrocerLockedDialog";
@@ -172,7 +130,7 @@ namespace Game.Tests
 		[Fact]
 		public void UpgradingAGrocerBuysItsPartsAndRaisesItsStock()
 		{
-			using (Session session = StartGrocers())
+			using (Session session = StartNoticeClosed())
 			{
 				Tap(session, "cell:10");
 				Click(session, Popup + "/Shops/Content/0/Upgrade/UpgradeButton");
@@ -192,7 +150,7 @@ namespace Game.Tests
 		[Fact]
 		public void ThePantryShowsItsCountAndItemsAndADiscardLowersTheCount()
 		{
-			using (Session session = StartGrocers())
+			using (Session session = StartNoticeClosed())
 			{
 				Tap(session, "cell:14");
 				Assert.Equal("Pantry: 5/20", Text(Pantry + "/Title"));
@@ -213,7 +171,7 @@ namespace Game.Tests
 		[Fact]
 		public void ThePantryBuysItsMissingPartsAndUpgradesToAPantryThatHoldsMore()
 		{
-			using (Session session = StartGrocers())
+			using (Session session = StartNoticeClosed())
 			{
 				Tap(session, "cell:14");
 				Assert.Equal(new[] { "1/2", "0/1", "150" }, Player.Screen.Find(Pantry + "/Parts").Cast<Transform>().Select(part => Text(part, "Normal/Quantity")));
@@ -232,7 +190,7 @@ namespace Game.Tests
 		[Fact]
 		public void AfterThePantryClosesAQueuedBackgroundViewStillShows()
 		{
-			using (Session session = StartGrocers())
+			using (Session session = StartNoticeClosed())
 			{
 				Tap(session, "cell:14");
 				bool shown = false;
@@ -253,7 +211,7 @@ namespace Game.Tests
 		[Fact]
 		public void BuyingWithAFullPantryShowsTheFullNoticeWhoseUpgradeOpensThePantry()
 		{
-			using (Session session = StartGrocers())
+			using (Session session = StartNoticeClosed())
 			{
 				BoardStorageManager.Instance.StoreBoardItem(602, 15);
 				Tap(session, "cell:10");

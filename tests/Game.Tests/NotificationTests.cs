@@ -1,11 +1,6 @@
-using System.Linq;
 using Belsavel.CellBoard;
 using Belsavel.Game;
 using Belsavel.Game.ChangeEvents;
-using Belsavel.Shop;
-using Player;
-using UnityEngine;
-using Xunit;
 
 namespace Game.Tests
 {
@@ -17,27 +12,11 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class NotificationTests
 	{
-		static void Click(Session session, string path)
-		{
-			Player.Screen.Click(path);
-			session.Wait(1);
-		}
-
-		static void Tap(Session session, string cell)
-		{
-			Fingers.Tap(session, cell);
-			session.Wait(1);
-		}
-
-		static int Cash() { return CurrencyManager.Instance.CurrencyAmount(CurrencyManager.CurrencyType.CASH); }
-
 		[Fact]
 		public void PausingSchedulesTheCookingAndRestockNotificationsOnTheDeviceAndResumingCancelsThem()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartNoticeClosed())
 			{
-				session.Wait(3);
-				Click(session, "MainCanvas/MandatoryNoticeDialog/OkButton");
 				Tap(session, "cell:20");
 				Player.Screen.Toggle("MainCanvas/CookingDialog/Recipes/0", true);
 				session.Wait(0.5f);
@@ -56,22 +35,21 @@ namespace Game.Tests
 		[Fact]
 		public void FiveMinutesAwaySellTheCounterFoodAndSayHowMuchItEarned()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
 				Cell.GetCellWithCellId(1).GetComponent<CounterCellBehaviour>().CollectFood(351, 6, 0);
-				int cash = Cash();
+				int cash = Cash;
 				session.Pause(true);
 				EngineLoop.Sleep(300);
 				session.Pause(false);
 
-				Assert.Equal(cash + 60, Cash());
+				Assert.Equal(cash + 60, Cash);
 				session.Wait(25);
-				FastSimulationChangeEventMessage earned = session.Server.ReceivedChangeEvents.OfType<FastSimulationChangeEventMessage>().Single();
+				FastSimulationChangeEventMessage earned = SentEvents<FastSimulationChangeEventMessage>(session).Single();
 				Assert.Equal(60, earned.cashEarned);
 				foreach (string dialog in new[] { "MandatoryNoticeDialog/OkButton", "RateThisGameDialog/LaterButton", "QuestIntroDialog/CloseButton" })
 					if (GameObject.Find(dialog.Split('/')[0]) != null) Click(session, "MainCanvas/" + dialog);
-				Assert.Equal("You earned 60 coins while you were away!", Player.Screen.Find("MainCanvas/MessageDialog/Message").GetComponent<UnityEngine.UI.Text>().text);
+				Assert.Equal("You earned 60 coins while you were away!", Text("MainCanvas/MessageDialog/Message"));
 			}
 		}
 	}

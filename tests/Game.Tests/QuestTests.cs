@@ -1,25 +1,14 @@
-using System.Collections;
-using System.IO;
-using System.Linq;
-using System.Reflection;
-using System.Text.Json.Nodes;
 using Belsavel.CellBoard;
 using Belsavel.Core;
 using Belsavel.Core.ChangeEvents;
-using Belsavel.Core.Initialization;
 using Belsavel.Crafting;
 using Belsavel.Energy;
-using Belsavel.Game;
-using Belsavel.InputHandling;
 using Belsavel.Items;
 using Belsavel.Quests;
 using Belsavel.Shop;
 using Belsavel.Tutorials;
 using Belsavel.Game.ChangeEvents;
 using Belsavel.UI;
-using Player;
-using UnityEngine;
-using Xunit;
 
 namespace Game.Tests
 {
@@ -36,15 +25,6 @@ namespace Game.Tests
 		const string Log = "MainCanvas/QuestDialog";
 		const string Farm = "MainCanvas/GrocerPopup/Shops/Content/0/Items";
 
-		/// <summary>Starts the game, waits for the board and closes the start notice.</summary>
-		static Session Start()
-		{
-			Session session = Engine.StartGame();
-			session.Wait(3);
-			if (Shown("MainCanvas/MandatoryNoticeDialog")) Click(session, "MainCanvas/MandatoryNoticeDialog/OkButton");
-			return session;
-		}
-
 		/// <summary>Starts the game as the Player's --new-player does: the server's user has not played the tutorial yet.</summary>
 		static Session StartNewPlayer(string dataPath)
 		{
@@ -52,22 +32,6 @@ namespace Game.Tests
 			session.Wait(3);
 			return session;
 		}
-
-		static void Click(Session session, string path)
-		{
-			Player.Screen.Click(path);
-			session.Wait(0.5f);
-		}
-
-		static string Text(string path) { return Player.Screen.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
-
-		static bool Shown(string path)
-		{
-			try { Player.Screen.Find(path); return true; }
-			catch (System.ArgumentException) { return false; }
-		}
-
-		static int Currency(CurrencyManager.CurrencyType type) { return CurrencyManager.Instance.CurrencyAmount(type); }
 
 		/// <summary>Opens the quest log and picks the quest of that title in its list.</summary>
 		static void OpenQuest(Session session, string title)
@@ -105,10 +69,9 @@ namespace Game.Tests
 		[Fact]
 		public void PlayAdvancesTasksAndACompletedQuestPaysShowsTheBannerAndStartsTheNext()
 		{
-			using (Session session = Start())
+			using (Session session = StartNoticeClosed())
 			{
-				Fingers.Tap(session, "cell:10");
-				session.Wait(1);
+				Tap(session, "cell:10");
 				for (int i = 0; i < 3; i++) Click(session, Farm + "/Item0/BuyButton");
 				Click(session, Farm + "/Item2/UnlockButton");
 				Click(session, "MainCanvas/GrocerPopup/CloseButton");
@@ -124,8 +87,8 @@ namespace Game.Tests
 				IQuest next = QuestManager.Instance.GetActiveQuests()[2];
 				Assert.True(next.Tasks[0].IsComplete());
 				session.Wait(25);
-				Assert.Equal(1, session.Server.ReceivedChangeEvents.OfType<CompleteQuestChangeEventMessage>().Single().questId);
-				Assert.Contains(session.Server.ReceivedChangeEvents.OfType<StartQuestChangeEventMessage>(), e => e.questId == 2);
+				Assert.Equal(1, SentEvents<CompleteQuestChangeEventMessage>(session).Single().questId);
+				Assert.Contains(SentEvents<StartQuestChangeEventMessage>(session), e => e.questId == 2);
 				CloseUntil(session, "MainCanvas/QuestIntroDialog/Title", "Open for Business");
 				Assert.Equal("Decorate for your guests and find new recipes.", Text("MainCanvas/QuestIntroDialog/Description"));
 			}
@@ -134,7 +97,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheQuestLogSwitchesQuestsSkipsForGemsRunsTaskActionsAndSaysWhenNothingIsLeft()
 		{
-			using (Session session = Start())
+			using (Session session = StartNoticeClosed())
 			{
 				OpenQuest(session, "Room to Grow");
 				Assert.Equal("0/200", Text(Log + "/TaskList/0/Progress"));
@@ -155,12 +118,11 @@ namespace Game.Tests
 				Assert.True(Shown("MainCanvas/ShopSlider/Items/0/BouncingArrow"));
 				Click(session, "MainCanvas/ShopSlider/CloseButton");
 				session.Wait(25);
-				Assert.Equal(new[] { 0, 1 }, session.Server.ReceivedChangeEvents.OfType<SkipQuestTaskChangeEventMessage>().Select(e => e.taskIndex));
+				Assert.Equal(new[] { 0, 1 }, SentEvents<SkipQuestTaskChangeEventMessage>(session).Select(e => e.taskIndex));
 
 				// Starting the expansion pays quest 3's coins and flour; with every quest done the HUD says so.
 				SkipQuest(session, "Open for Business");
-				Fingers.Tap(session, "Board/Expansion 2");
-				session.Wait(1);
+				Tap(session, "Board/Expansion 2");
 				Click(session, "MainCanvas/HUDRootView/HUDViewManager/ExpansionSlider/ExpandButton");
 				Click(session, "MainCanvas/HUDRootView/QuestButton");
 				Assert.Equal("You have nothing on your to-do list! Relax and enjoy yourself.", Text("MainCanvas/MessageDialog/Message"));
@@ -170,7 +132,7 @@ namespace Game.Tests
 		[Fact]
 		public void SkippingWithoutEnoughGemsSpendsNothingAndTellsTheServerNothing()
 		{
-			using (Session session = Start())
+			using (Session session = StartNoticeClosed())
 			{
 				CurrencyManager.Instance.SpendCurrency(24, CurrencyManager.CurrencyType.FAVORPOINTS);
 				OpenQuest(session, "Fresh Out of the Oven");
@@ -178,14 +140,14 @@ namespace Game.Tests
 				Assert.Equal(1, Currency(CurrencyManager.CurrencyType.FAVORPOINTS));
 				Assert.True(Shown(Log + "/TaskList/0/Buttons/SkipButton"));
 				session.Wait(25);
-				Assert.Empty(session.Server.ReceivedChangeEvents.OfType<SkipQuestTaskChangeEventMessage>());
+				Assert.Empty(SentEvents<SkipQuestTaskChangeEventMessage>(session));
 			}
 		}
 
 		[Fact]
 		public void ACompletedQuestAppliesEachOfItsRewards()
 		{
-			using (Session session = Start())
+			using (Session session = StartNoticeClosed())
 			{
 				int pots = BoardStorageManager.Instance.GetCurrentSpaceUsedByItem(161);
 				SkipQuest(session, "Fresh Out of the Oven");
@@ -204,7 +166,7 @@ namespace Game.Tests
 		[Fact]
 		public void QuestXpRaisesTheLevelAndTheDialogListsTheUnlocksWhoseBuyButtonOpensTheShop()
 		{
-			using (Session session = Start())
+			using (Session session = StartNoticeClosed())
 			{
 				SkipQuest(session, "Fresh Out of the Oven");
 				Assert.Equal(5, UserInfo.Instance.Level);
@@ -229,7 +191,6 @@ namespace Game.Tests
 			string saved = Engine.NewDataPath();
 			using (Session session = StartNewPlayer(saved))
 			{
-				GameServer.GameServer server = session.Server;
 				Assert.False(Shown("MainCanvas/HUDRootView"));
 				Assert.Equal("Welcome to your bakery! Let's bake your first cake.", Text("MainCanvas/TutorialGuideDialog/Bubble/Text"));
 				Assert.Equal("Sponge Cake", Text("MainCanvas/CookingDialog/Recipes/0/Name"));
@@ -248,9 +209,9 @@ namespace Game.Tests
 				Assert.True(Shown("MainCanvas/HUDRootView"));
 
 				session.Wait(25);
-				Assert.Single(server.ReceivedChangeEvents.OfType<ServeFoodChangeEventMessage>());
-				Assert.Single(server.ReceivedChangeEvents.OfType<FertilizeServingCraftChangeEventMessage>());
-				Assert.Equal(TutorialProgressState.Completed, server.ReceivedChangeEvents.OfType<TutorialProgressChangeEventMessage>().Last().state);
+				Assert.Single(SentEvents<ServeFoodChangeEventMessage>(session));
+				Assert.Single(SentEvents<FertilizeServingCraftChangeEventMessage>(session));
+				Assert.Equal(TutorialProgressState.Completed, SentEvents<TutorialProgressChangeEventMessage>(session).Last().state);
 			}
 			using (Session session = StartNewPlayer(saved))
 			{

@@ -1,19 +1,14 @@
 using System.Collections.Generic;
-using System.Linq;
 using Belsavel.Core;
 using Belsavel.Core.AppConstants;
 using Belsavel.Core.ChangeEvents;
 using Belsavel.Core.GameContext;
-using Belsavel.Core.Initialization;
 using Belsavel.Core.Protobuf;
 using Belsavel.Game;
 using Belsavel.Levels;
 using Belsavel.PerformanceTracking.ChangeEvents;
 using Belsavel.Puzzle;
 using Belsavel.UI;
-using Player;
-using UnityEngine;
-using Xunit;
 
 namespace Game.Tests
 {
@@ -56,7 +51,7 @@ namespace Game.Tests
 				Assert.True(SharedConstants.Instance.IsPerformanceTrackingEnabled);
 				new BuyItemChangeEventMessage(7).QueueEvent();
 				session.Wait(21);
-				var sent = session.Server.ReceivedChangeEvents.OfType<PerformanceTrackingChangeEventMessage>().ToList();
+				var sent = SentEvents<PerformanceTrackingChangeEventMessage>(session);
 				Assert.Contains(sent.SelectMany(e => e.loadTimes ?? new LoadTimeEventMessage[0]), t => t.identifier == SharedTrackingKeys.kStartupTrackingKey && !t.timedOut);
 				Assert.Equal(20, sent.First(e => e.fpsSample != null).fpsSample.fpsAvg, 2);
 			}
@@ -66,31 +61,27 @@ namespace Game.Tests
 		public void TheDebugToolsAddExperienceForceASyncResetTheUserAndChooseAnEnvironment()
 		{
 			string data = Engine.NewDataPath();
-			using (Session session = Engine.StartGame(data))
+			using (Session session = StartBoard(data))
 			{
-				session.Wait(3);
-				Assert.Equal("1001", Player.Screen.Find("DebugCanvas/DebugUserInfoLabel").GetComponent<UnityEngine.UI.Text>().text);
+				Assert.Equal("1001", Text("DebugCanvas/DebugUserInfoLabel"));
 				Player.Screen.Click("DebugCanvas/DebugActions/AddExperienceButton");
 				Assert.Equal(50, UserInfo.Instance.Experience);
 
 				var loaded = new List<string>();
 				EngineLoop.SceneLoaded += loaded.Add;
-				Player.Screen.Click("DebugCanvas/DebugActions/SyncButton");
-				session.Wait(1);
+				Click(session, "DebugCanvas/DebugActions/SyncButton");
 				Assert.Equal(new[] { Scenes.Loading, Scenes.Game }, loaded);
-				Assert.Empty(session.Server.ReceivedChangeEvents.OfType<SkipQuestTaskChangeEventMessage>());
+				Assert.Empty(SentEvents<SkipQuestTaskChangeEventMessage>(session));
 
-				Player.Screen.Click("DebugCanvas/DebugActions/ResetUserButton");
-				session.Wait(1);
+				Click(session, "DebugCanvas/DebugActions/ResetUserButton");
 				Assert.Contains("resetUser", session.Server.ReceivedMethods);
 				Assert.True(session.HasQuit);
 			}
-			using (Session session = Engine.StartGame(data))
+			using (Session session = StartBoard(data))
 			{
-				session.Wait(3);
 				Player.Screen.Click("DebugCanvas/DebugActions/ChangeEnvironmentButton");
 				session.Frames(2);
-				Assert.Equal("LOCAL", Player.Screen.Find("EnvironmentSelector/CurrentEnvironment").GetComponent<UnityEngine.UI.Text>().text);
+				Assert.Equal("LOCAL", Text("EnvironmentSelector/CurrentEnvironment"));
 				Player.Screen.Click("EnvironmentSelector/LocalButton");
 				Assert.True(session.HasQuit);
 				Assert.True(PlayerPrefs.HasKey("appconfig"));
@@ -136,14 +127,12 @@ namespace Game.Tests
 		[Fact]
 		public void TheOrderBoardPresentsWhenCalled()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
 				OrderBoardViewController.Present(new OrderBoardViewController(), ViewPresentation.Immediate);
 				session.Wait(1);
 				Assert.NotNull(Player.Screen.Find("MainCanvas/OrderBoardDialog/Orders").GetComponent<OrderBoardCollectionView>());
-				Player.Screen.Click("MainCanvas/OrderBoardDialog/CloseButton");
-				session.Wait(1);
+				Click(session, "MainCanvas/OrderBoardDialog/CloseButton");
 				Assert.Throws<System.ArgumentException>(() => Player.Screen.Find("MainCanvas/OrderBoardDialog"));
 			}
 		}

@@ -1,5 +1,3 @@
-using System.IO;
-using System.Linq;
 using System.Text.Json.Nodes;
 using Belsavel.Core;
 using Belsavel.Core.ChangeEvents;
@@ -7,10 +5,7 @@ using Belsavel.Core.Initialization;
 using Belsavel.Game;
 using Belsavel.Items;
 using Belsavel.Shop;
-using Player;
-using UnityEngine;
 using UnityEngine.UI;
-using Xunit;
 
 namespace Game.Tests
 {
@@ -25,11 +20,9 @@ namespace Game.Tests
 		[Fact]
 		public void TheShopListsCategoriesAndPricedLockedAndNewItemsAndOpensTheLockedDialog()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
-				Player.Screen.Click("MainCanvas/HUDRootView/ShopButton");
-				session.Wait(1);
+				Click(session, "MainCanvas/HUDRootView/ShopButton");
 				Assert.Equal("Featured", Text(Shop + "/Categories/0/Name"));
 				Assert.Equal("1", Text(Shop + "/Categories/2/NewBadge/Count"));
 
@@ -43,13 +36,11 @@ namespace Game.Tests
 				Player.Screen.Toggle(ItemCell("Crystal Chandelier"), true);
 				session.Wait(1);
 				Assert.Equal("Unlock Crystal Chandelier when you reach Level 6!", Text("MainCanvas/ShopItemLockedDialog/Description"));
-				Player.Screen.Click("MainCanvas/ShopItemLockedDialog/CloseButton");
-				session.Wait(1);
+				Click(session, "MainCanvas/ShopItemLockedDialog/CloseButton");
 				Player.Screen.Toggle(ItemCell("Cake Display"), true);
 				session.Wait(1);
 				Assert.Equal("Unlock more Cake Display when you reach Level 5!", Text("MainCanvas/ShopItemLockedDialog/Description"));
-				Player.Screen.Click("MainCanvas/ShopItemLockedDialog/CloseButton");
-				session.Wait(1);
+				Click(session, "MainCanvas/ShopItemLockedDialog/CloseButton");
 
 				// Leaving the category marks its items seen: the badge is gone when it is shown again.
 				Player.Screen.Toggle(Shop + "/Categories/1", true);
@@ -57,8 +48,7 @@ namespace Game.Tests
 				Player.Screen.Toggle(Shop + "/Categories/2", true);
 				session.Wait(1);
 				Assert.False(Shown(ItemCell("Rose Bush"), "New"));
-				Player.Screen.Click(Shop + "/CloseButton");
-				session.Wait(1);
+				Click(session, Shop + "/CloseButton");
 				Assert.Throws<System.ArgumentException>(() => Player.Screen.Find(Shop));
 			}
 		}
@@ -66,11 +56,9 @@ namespace Game.Tests
 		[Fact]
 		public void TappingAnUnlockedShopItemStartsPlacingIt()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
-				Player.Screen.Click("MainCanvas/HUDRootView/ShopButton");
-				session.Wait(1);
+				Click(session, "MainCanvas/HUDRootView/ShopButton");
 				Player.Screen.Toggle(Shop + "/Categories/2", true);
 				session.Wait(1);
 				Player.Screen.Toggle(ItemCell("Rose Bush"), true);
@@ -79,26 +67,22 @@ namespace Game.Tests
 				Assert.NotNull(Player.Screen.Find("MainCanvas/ItemMoveView/BuyButton"));
 				Assert.True(Player.Screen.Find(Shop).GetComponent<ShopView>().IsInEditState());
 				Assert.Equal(500, UserInfo.Instance.Cash);
-				Player.Screen.Click(Shop + "/CloseButton");
-				session.Wait(1);
+				Click(session, Shop + "/CloseButton");
 			}
 		}
 
 		[Fact]
 		public void BuyingCoinsSpendsGemsAddsCoinsTellsTheServerAndFliesTheCoins()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
-				Player.Screen.Click("MainCanvas/HUDRootView/CoinButton");
-				session.Wait(1);
+				Click(session, "MainCanvas/HUDRootView/CoinButton");
 				string cell = CurrencyShop + "/Container/CoinSlot2/CurrencyShopCoinCell(Clone)";
 				Assert.Equal("Pile of Coins", Text(cell + "/Name"));
 				Assert.Equal("220", Text(cell + "/Amount"));
 				Assert.Equal("20", Text(cell + "/BuyButton/Cost"));
 
-				Player.Screen.Click(cell + "/BuyButton");
-				session.Wait(1);
+				Click(session, cell + "/BuyButton");
 				Assert.Equal(720, UserInfo.Instance.Cash);
 				Assert.Equal(5, UserInfo.Instance.FavorAmount);
 				Assert.Equal("+220 Coins!", Text("MainCanvas/CurrencyShopConfirmationDialog/Purchased"));
@@ -113,37 +97,32 @@ namespace Game.Tests
 				Assert.Equal("720", Text(CurrencyShop + "/CoinHud/Amount"));
 
 				session.Wait(21);
-				Assert.Equal(902, session.Server.ReceivedChangeEvents.OfType<BuyItemChangeEventMessage>().Single().itemId);
+				Assert.Equal(902, SentEvents<BuyItemChangeEventMessage>(session).Single().itemId);
 			}
 		}
 
 		[Fact]
 		public void BuyingCoinsWithoutEnoughGemsSaysOhDarnAndSpendsNothing()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
-				Player.Screen.Click("MainCanvas/HUDRootView/CoinButton");
-				session.Wait(1);
-				Player.Screen.Click(CurrencyShop + "/Container/CoinSlot3/CurrencyShopCoinCell(Clone)/BuyButton");
-				session.Wait(1);
+				Click(session, "MainCanvas/HUDRootView/CoinButton");
+				Click(session, CurrencyShop + "/Container/CoinSlot3/CurrencyShopCoinCell(Clone)/BuyButton");
 				Assert.Equal("Oh Darn!", Text("MainCanvas/MessageDialog/Header"));
 				Assert.Equal("You do not have enough gems.", Text("MainCanvas/MessageDialog/Message"));
 				Assert.Equal(500, UserInfo.Instance.Cash);
 				Assert.Equal(25, UserInfo.Instance.FavorAmount);
 				session.Wait(21);
-				Assert.Empty(session.Server.ReceivedChangeEvents.OfType<BuyItemChangeEventMessage>());
+				Assert.Empty(SentEvents<BuyItemChangeEventMessage>(session));
 			}
 		}
 
 		[Fact]
 		public void GemPackagesComeFromTheServersStoreProductsWithTheStoresPrices()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
-				Player.Screen.Click("MainCanvas/HUDRootView/GemButton");
-				session.Wait(1);
+				Click(session, "MainCanvas/HUDRootView/GemButton");
 				string cell = CurrencyShop + "/Container/GemSlot1/CurrencyShopGemCell(Clone)";
 				Assert.Equal("Handful of Gems", Text(cell + "/Name"));
 				Assert.Equal("10", Text(cell + "/Amount"));
@@ -155,11 +134,9 @@ namespace Game.Tests
 		[Fact]
 		public void AnUnpaidGemPurchaseGrantsNothingAndTheShopReturnsToNormal()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
-				Player.Screen.Click("MainCanvas/HUDRootView/GemButton");
-				session.Wait(1);
+				Click(session, "MainCanvas/HUDRootView/GemButton");
 				string button = CurrencyShop + "/Container/GemSlot1/CurrencyShopGemCell(Clone)/BuyButton";
 				Player.Screen.Click(button);
 				Assert.False(Player.Screen.Find(button).GetComponent<Button>().interactable);
@@ -173,11 +150,9 @@ namespace Game.Tests
 		[Fact]
 		public void APaidGemPurchaseIsVerifiedByTheServerBeforeTheGemsAreAdded()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
-				Player.Screen.Click("MainCanvas/HUDRootView/GemButton");
-				session.Wait(1);
+				Click(session, "MainCanvas/HUDRootView/GemButton");
 				BillingStandIn.PayNextPurchase = true;
 				Player.Screen.Click(CurrencyShop + "/Container/GemSlot2/CurrencyShopGemCell(Clone)/BuyButton");
 				session.Wait(0.5f);
@@ -193,11 +168,9 @@ namespace Game.Tests
 		public void APaidPurchaseOfAProductTheServerNoLongerSellsIsRefusedAndGrantsNothing()
 		{
 			string data = ServerDataWith(products => products.RemoveAt(0));
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
-				Player.Screen.Click("MainCanvas/HUDRootView/GemButton");
-				session.Wait(1);
+				Click(session, "MainCanvas/HUDRootView/GemButton");
 				// The server withdraws gems_tier1 after the game has listed it.
 				session.StopServer();
 				using (var server = new GameServer.GameServer(AppConfig.Instance.ApiConnectUrl, data))
@@ -219,8 +192,7 @@ namespace Game.Tests
 			using (Session session = Engine.StartGame(null, ServerDataWith(products => products.Clear())))
 			{
 				session.Wait(3);
-				Player.Screen.Click("MainCanvas/HUDRootView/GemButton");
-				session.Wait(1);
+				Click(session, "MainCanvas/HUDRootView/GemButton");
 				string cell = CurrencyShop + "/Container/GemSlot1/CurrencyShopGemCell(Clone)";
 				Assert.Equal("", Text(cell + "/Name"));
 				BillingStandIn.PayNextPurchase = true;
@@ -236,9 +208,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheQAGemPackageGrantsNothing()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
 				string error = null;
 				bool succeeded = false;
 				new QAFavorPackage("gems_tier4").Purchase(m => succeeded = true, m => error = m, () => { });
@@ -251,9 +222,8 @@ namespace Game.Tests
 		[Fact]
 		public void AShortfallOfCoinsIsPricedInGemsFromTheCheapestCoinPackages()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
 				// 1000 coins missing (500 owned of 1500): a chest (600) and two piles (2 x 220) for 50 + 2 x 20 gems.
 				var part = new ConstructableCurrencyPart(1, 1500, CurrencyManager.CurrencyType.CASH);
 				Assert.Equal(90, part.BuyNowFavorCost);
@@ -274,11 +244,6 @@ namespace Game.Tests
 		static bool Shown(string path, string child)
 		{
 			return Player.Screen.Find(path).Find(child).gameObject.activeInHierarchy;
-		}
-
-		static string Text(string path)
-		{
-			return Player.Screen.Find(path).GetComponent<Text>().text;
 		}
 
 		/// <summary>The path of the shop's item cell showing the item's name.</summary>

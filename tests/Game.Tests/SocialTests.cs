@@ -1,4 +1,3 @@
-using System.Linq;
 using Belsavel.Audio;
 using Belsavel.Core;
 using Belsavel.Core.ChangeEvents;
@@ -6,11 +5,8 @@ using Belsavel.Game;
 using Belsavel.Social;
 using Belsavel.UI;
 using GooglePlayGames;
-using Player;
 using Soomla.Profile;
-using UnityEngine;
 using UnityEngine.UI;
-using Xunit;
 
 namespace Game.Tests
 {
@@ -54,8 +50,8 @@ namespace Game.Tests
 				Assert.False(Shown(Canvas + "SettingsDialog"));
 
 				Flush(session);
-				Assert.False(session.Server.ReceivedChangeEvents.OfType<SoundSettingsChangeEventMessage>().Last().soundSettings.isMusicSoundEnabled);
-				Assert.False(session.Server.ReceivedChangeEvents.OfType<NotificationSettingsChangeEventMessage>().Single().notificationSettings.isAllLocalNotificationEnabled);
+				Assert.False(SentEvents<SoundSettingsChangeEventMessage>(session).Last().soundSettings.isMusicSoundEnabled);
+				Assert.False(SentEvents<NotificationSettingsChangeEventMessage>(session).Single().notificationSettings.isAllLocalNotificationEnabled);
 			}
 		}
 
@@ -182,7 +178,7 @@ namespace Game.Tests
 		{
 			using (Session session = Start())
 			{
-				CloseStartNotices(session);
+				CloseStartViews(session);
 				foreach (string screen in new[] { "NeighborButton:SocialComingSoonDialog", "StarRatingButton:5StarComingSoonDialog" })
 				{
 					string[] parts = screen.Split(':');
@@ -249,9 +245,7 @@ namespace Game.Tests
 		{
 			SoomlaProfileStandIn.LoginFailure = null;
 			SoomlaProfileStandIn.LoginUser = null;
-			Session session = Engine.StartGame();
-			session.Wait(3);
-			return session;
+			return StartBoard();
 		}
 
 		/// <summary>Signs in to Facebook as the stand-in's user, as the HUD's login dialog does.</summary>
@@ -262,25 +256,6 @@ namespace Game.Tests
 			Press(session, Canvas + "FBLoginDialog/LoginButton");
 			session.Wait(1.5f);
 			Assert.True(FacebookHelper.Instance.IsConnected);
-		}
-
-		/// <summary>Presses a button and lets the screens it opens or closes finish their animation.</summary>
-		static void Press(Session session, string path)
-		{
-			Player.Screen.Click(path);
-			session.Wait(0.5f);
-		}
-
-		/// <summary>Closes the notices the server's news shows at the start, so that nothing holds the queue.</summary>
-		static void CloseStartNotices(Session session)
-		{
-			string[] closers = { "MandatoryNoticeDialog/OkButton", "RateThisGameDialog/LaterButton", "QuestIntroDialog/CloseButton", "QuestDialog/CloseButton" };
-			for (int i = 0; i < 20 && ViewPresentationManager.Instance.IsPresenting(); i++)
-			{
-				string closer = closers.FirstOrDefault(c => Shown(Canvas + c));
-				if (closer != null) Press(session, Canvas + closer);
-				else session.Wait(0.5f);
-			}
 		}
 
 		static void QueueBackgroundMessage(Session session)
@@ -299,11 +274,5 @@ namespace Game.Tests
 		static string Label(string path) { return Player.Screen.Find(Canvas + path).GetComponent<Text>().text; }
 
 		static Toggle ToggleAt(string path) { return Player.Screen.Find(Canvas + path).GetComponent<Toggle>(); }
-
-		static bool Shown(string path)
-		{
-			try { return Player.Screen.Find(path) != null; }
-			catch (System.ArgumentException) { return false; }
-		}
 	}
 }

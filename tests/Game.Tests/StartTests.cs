@@ -1,9 +1,5 @@
-using System.Linq;
 using Belsavel.Core;
 using Belsavel.Core.ChangeEvents;
-using Player;
-using UnityEngine;
-using Xunit;
 
 namespace Game.Tests
 {
@@ -14,9 +10,8 @@ namespace Game.Tests
 		[Fact]
 		public void StartLogsInFillsTheModelsAndOpensTheGameScene()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
 				Assert.Contains("login", session.Server.ReceivedMethods);
 				Assert.Equal(500, UserInfo.Instance.Cash);
 				Assert.Equal(3, UserInfo.Instance.Level);
@@ -47,19 +42,17 @@ namespace Game.Tests
 		public void ChangeEventsAreCachedAtQuitRestoredAtTheNextStartAndFlushedOnTheTimer()
 		{
 			string data = Engine.NewDataPath();
-			using (Session first = Engine.StartGame(data))
+			using (Session first = StartBoard(data))
 			{
-				first.Wait(3);
 				first.StopServer();
 				new BuyItemChangeEventMessage(7).QueueEvent();
 				first.Quit();
 			}
-			using (Session second = Engine.StartGame(data))
+			using (Session second = StartBoard(data))
 			{
-				second.Wait(3);
 				Assert.DoesNotContain(second.Server.ReceivedChangeEvents, e => e is BuyItemChangeEventMessage);
 				second.Wait(21);
-				var sent = second.Server.ReceivedChangeEvents.OfType<BuyItemChangeEventMessage>().Single();
+				var sent = SentEvents<BuyItemChangeEventMessage>(second).Single();
 				Assert.Equal(7, sent.itemId);
 				Assert.True(sent.ChangeEventMessage.version > 1);
 			}
@@ -68,13 +61,12 @@ namespace Game.Tests
 		[Fact]
 		public void ALostConnectionShowsTheErrorSceneAndRetryLogsInAgainAndReportsIt()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
 				session.StopServer();
 				session.Wait(600);
 				Assert.Equal(Scenes.ConnectionError, Application.loadedLevelName);
-				Assert.Equal("0: Connection refused", Player.Screen.Find("Canvas/ConnectionErrorDialog(Clone)/Message").GetComponent<UnityEngine.UI.Text>().text);
+				Assert.Equal("0: Connection refused", Text("Canvas/ConnectionErrorDialog(Clone)/Message"));
 
 				session.StartServer();
 				Player.Screen.Click("Canvas/ConnectionErrorDialog(Clone)/RetryButton");
@@ -82,7 +74,7 @@ namespace Game.Tests
 				Assert.Equal(Scenes.Game, Application.loadedLevelName);
 				session.Pause(true);
 				session.Frames(1);
-				var reported = session.Server.ReceivedChangeEvents.OfType<ConnectionErrorChangeEventMessage>().Single();
+				var reported = SentEvents<ConnectionErrorChangeEventMessage>(session).Single();
 				Assert.Equal("connectionError:0", reported.message);
 			}
 		}
@@ -90,9 +82,8 @@ namespace Game.Tests
 		[Fact]
 		public void ASyncErrorOnAppliedChangesReloadsTheGameScene()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
 				var loaded = new System.Collections.Generic.List<string>();
 				EngineLoop.SceneLoaded += loaded.Add;
 				session.Server.Reject("applyChanges", true);
@@ -100,16 +91,15 @@ namespace Game.Tests
 				session.Pause(true);
 				session.Wait(1);
 				Assert.Equal(new[] { Scenes.Loading, Scenes.Game }, loaded);
-				Assert.Empty(session.Server.ReceivedChangeEvents.OfType<BuyItemChangeEventMessage>());
+				Assert.Empty(SentEvents<BuyItemChangeEventMessage>(session));
 			}
 		}
 
 		[Fact]
 		public void TheGameLogsInAgainOnceTheServersLoginDelayHasPassed()
 		{
-			using (Session session = Engine.StartGame())
+			using (Session session = StartBoard())
 			{
-				session.Wait(3);
 				Assert.Single(session.Server.ReceivedMethods, m => m == "login");
 				session.Wait(600);
 				Assert.Equal(2, session.Server.ReceivedMethods.Count(m => m == "login"));
