@@ -9,10 +9,10 @@ namespace Belsavel.UI
 	/// </summary>
 	public class UISpaceFloatingTextViewController : IFloatingTextViewController
 	{
-		private FloatingTextView _view;
+		protected FloatingTextView _view;
 
-		private string _prefabName;
-		private Vector3 _position;
+		protected string _prefabName;
+		protected Vector3 _position;
 
 		private string _msg;
 		private string _image;
@@ -30,7 +30,7 @@ namespace Belsavel.UI
 			controller.ShowView();
 		}
 
-		private void ShowView()
+		protected virtual void ShowView()
 		{
 			ViewManagerRegistry.MainViewManager.ReuseOrCreate<ReusableView>(_prefabName, delegate(ReusableView reusableView)
 			{

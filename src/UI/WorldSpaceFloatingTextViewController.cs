@@ -7,22 +7,10 @@ namespace Belsavel.UI
 	/// main view manager. Unlike FollowFloatingTextViewController it stays where it was placed. The
 	/// view dismisses itself when its tween ends.
 	/// </summary>
-	public class WorldSpaceFloatingTextViewController : IFloatingTextViewController
+	public class WorldSpaceFloatingTextViewController : UISpaceFloatingTextViewController
 	{
-		private FloatingTextView _view;
-
-		private string _prefabName;
-		private Vector3 _worldPoint;
-
-		private string _msg;
-		private string _image;
-
-		public WorldSpaceFloatingTextViewController(string prefabName, Vector3 worldPoint, string msg, string image)
+		public WorldSpaceFloatingTextViewController(string prefabName, Vector3 worldPoint, string msg, string image) : base(prefabName, worldPoint, msg, image)
 		{
-			_prefabName = prefabName;
-			_worldPoint = worldPoint;
-			_msg = msg;
-			_image = image;
 		}
 
 		public static void Present(WorldSpaceFloatingTextViewController controller)
@@ -30,9 +18,9 @@ namespace Belsavel.UI
 			controller.ShowView();
 		}
 
-		private void ShowView()
+		protected override void ShowView()
 		{
-			ViewManagerRegistry.MainViewManager.ReuseOrCreateAtWorldPoint<ReusableView>(_prefabName, _worldPoint, delegate(ReusableView reusableView)
+			ViewManagerRegistry.MainViewManager.ReuseOrCreateAtWorldPoint<ReusableView>(_prefabName, _position, delegate(ReusableView reusableView)
 			{
 				_view = reusableView.GetComponent<FloatingTextView>();
 				_view.Configure(this);
@@ -41,21 +29,6 @@ namespace Belsavel.UI
 
 				reusableView.Show();
 			});
-		}
-
-		public void DismissFloatingText()
-		{
-			_view.GetComponent<ReusableView>().Hide();
-		}
-
-		public string Text
-		{
-			get { return _msg; }
-		}
-
-		public string Image
-		{
-			get { return _image; }
 		}
 	}
 }
