@@ -128,6 +128,11 @@ namespace Player
 		void Server(string rest)
 		{
 			string[] words = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (_session.Server == null && words.Length > 0 && new[] { "reject", "accept", "log" }.Contains(words[0]))
+			{
+				_out.WriteLine("The server stand-in is stopped.");
+				return;
+			}
 			switch (words.Length > 0 ? words[0] : "")
 			{
 				case "stop": _session.StopServer(); break;

@@ -122,7 +122,7 @@ namespace Player
 			{
 				T[] handlers = t.GetComponents<T>();
 				if (handlers.Length == 0) continue;
-				foreach (T handler in handlers) call(handler);
+				foreach (T handler in handlers) Screen.Deliver(() => call(handler));
 				return;
 			}
 		}

@@ -37,14 +37,11 @@ namespace Player
 			EngineLoop.RegisterScene(SelectEnvironment, BuildSelectEnvironment);
 		}
 
-		/// <summary>The first scene: SharedInit and the managers it finds under it, kept for the whole run, and the performance tracker (which keeps itself).</summary>
+		/// <summary>The first scene: SharedInit and the managers it finds under it (their scripts start before SharedInit's), kept for the whole run, and the performance tracker (which keeps itself).</summary>
 		static void BuildLogin()
 		{
 			var root = new GameObject("SharedInit");
 			root.AddComponent<DontDestroyOnLoad>();
-			var init = root.AddComponent<SharedInit>();
-			init.postLoginScene = Game;
-			init.shouldLoginControllerUseAsync = true;
 			Child<SceneLoader>(root).loadingScene = Loading;
 			Child<StormAPI>(root);
 			GameContextController gameContext = Child<GameContextController>(root);
@@ -58,6 +55,11 @@ namespace Player
 			Child<Belsavel.Quests.QuestUserLevelListener>(root);
 			Child<LevelUpDialogCreator>(root);
 			SetSerialized(new GameObject("PerformanceTracker").AddComponent<PerformanceTracker>(), "_enableTrackingOnAwake", true);
+			// SharedInit's script runs last: the managers under it start (and hear OnAdvancedToGame) before a start from the
+			// offline cache advances to the game in SharedInit.Start.
+			var init = root.AddComponent<SharedInit>();
+			init.postLoginScene = Game;
+			init.shouldLoginControllerUseAsync = true;
 			init.ObjectsToInitialize = new[] { assets.gameObject };
 		}
 
@@ -125,13 +127,16 @@ namespace Player
 			new GameObject("SelectionManager").AddComponent<SelectionManager>();
 		}
 
-		/// <summary>The scene ConnectionErrorHandler loads: a canvas with the error dialog and its Retry button.</summary>
+		/// <summary>The scene ConnectionErrorHandler loads: a canvas with the error dialog and its Retry button, and the development
+		/// build's Change Environment action, so that an environment whose server cannot be reached can be left.</summary>
 		static void BuildConnectionError()
 		{
 			var canvas = new GameObject("Canvas", typeof(RectTransform)).AddComponent<Canvas>();
 			var presenter = new GameObject("ConnectionErrorPresenter").AddComponent<ConnectionErrorPresenter>();
 			presenter.canvas = canvas;
 			presenter.dialogPrefab = Resources.Load<GameObject>("ConnectionErrorDialog");
+			var actions = DebugChild("DebugActions", canvas.gameObject).AddComponent<DebugActions>();
+			DebugButton(actions.gameObject, "ChangeEnvironmentButton", "Change Environment", actions.ChangeEnvironment);
 		}
 
 		/// <summary>

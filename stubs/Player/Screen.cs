@@ -61,14 +61,27 @@ namespace Player
 			Transform target = Find(path);
 			if (target.GetComponent<Button>() == null && target.GetComponent<UnityEngine.EventSystems.ISelectHandler>() != null)
 			{
-				if (_selected != null) foreach (var handler in _selected.GetComponents<UnityEngine.EventSystems.IDeselectHandler>()) handler.OnDeselect(null);
+				if (_selected != null) foreach (var handler in _selected.GetComponents<UnityEngine.EventSystems.IDeselectHandler>()) Deliver(() => handler.OnDeselect(null));
 				_selected = target.gameObject;
-				foreach (var handler in _selected.GetComponents<UnityEngine.EventSystems.ISelectHandler>()) handler.OnSelect(null);
+				foreach (var handler in _selected.GetComponents<UnityEngine.EventSystems.ISelectHandler>()) Deliver(() => handler.OnSelect(null));
 				return;
 			}
 			var button = target.GetComponent<Button>();
 			if (button == null || !button.interactable) throw new ArgumentException(path + " is not a button that can be pressed");
-			button.onClick.Invoke();
+			Deliver(button.onClick.Invoke);
+		}
+
+		/// <summary>Delivers an input event to its listeners as the engine's event system does: an exception of a listener is logged and play goes on.</summary>
+		public static void Deliver(Action listeners)
+		{
+			try
+			{
+				listeners();
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+			}
 		}
 
 		/// <summary>Sets the toggle at a path on or off, as a tap on it would: its listeners hear the change.</summary>
@@ -76,7 +89,7 @@ namespace Player
 		{
 			var toggle = Find(path).GetComponent<Toggle>();
 			if (toggle == null || !toggle.interactable) throw new ArgumentException(path + " is not a toggle that can be set");
-			toggle.isOn = on;
+			Deliver(() => toggle.isOn = on);
 		}
 
 		/// <summary>Types text into the input field at a path (in place of its text): its listeners hear the change.</summary>
@@ -84,7 +97,7 @@ namespace Player
 		{
 			var input = Find(path).GetComponent<InputField>();
 			if (input == null || !input.interactable) throw new ArgumentException(path + " is not an input field that can be typed in");
-			input.text = text;
+			Deliver(() => input.text = text);
 		}
 	}
 }

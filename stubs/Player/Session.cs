@@ -30,10 +30,11 @@ namespace Player
 
 		public bool HasQuit { get { return Application.HasQuit; } }
 
-		/// <summary>Starts the server stand-in at the game's API address (AppConfig: LOCAL with a custom connect URL).</summary>
+		/// <summary>Starts the server stand-in at the game's API address (AppConfig: LOCAL with a custom connect URL); in another
+		/// environment the game's server is not on this machine, so none is started.</summary>
 		public void StartServer()
 		{
-			if (_server == null) _server = new GameServer.GameServer(AppConfig.Instance.ApiConnectUrl, _serverData);
+			if (_server == null && AppConfig.Instance.Environment == AppConfig.BuildEnvironment.LOCAL) _server = new GameServer.GameServer(AppConfig.Instance.ApiConnectUrl, _serverData);
 		}
 
 		/// <summary>Stops the server stand-in, as a lost connection would.</summary>

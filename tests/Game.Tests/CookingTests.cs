@@ -95,7 +95,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void MissingIngredientsPointToTheMixerOrAreBoughtWithGems()
+		public void MissingIngredientsPointToTheMixerOrAreBoughtWithGemsAtOnce()
 		{
 			using (Session session = StartNoticeClosed())
 			{
@@ -105,7 +105,9 @@ namespace Game.Tests
 				Assert.False(Shown(Dialog));
 				Assert.NotNull(Cell.GetCellWithCellId(21).GetComponent<BouncingArrowBehaviour>());
 
-				PickRecipe(session, 20, 2);
+				// Instant cook pressed in the same frame as the recipe is picked.
+				Tap(session, "cell:20");
+				Player.Screen.Toggle(Dialog + "/Recipes/2", true);
 				Click(session, Dialog + "/Recipe/Need/InstantCookButton");
 				Assert.Equal(20, Currency(CurrencyManager.CurrencyType.FAVORPOINTS));
 				Assert.True(Shown(Dialog + "/Recipe/Have/CookButton"));

@@ -82,10 +82,11 @@ namespace Game.Tests
 		[Fact]
 		public void ACustomerWithNoFoodToTakeLeavesAfterItsWaitWithoutPaying()
 		{
-			using (Session session = StartBoard())
+			// From the start, so that the customer is seen in the frame it comes in.
+			using (Session session = Engine.StartGame())
 			{
-				int cash = Cash;
 				FramesUntil(session, () => Object.FindObjectOfType<Customer>() != null);
+				int cash = Cash;
 				Customer waiting = Object.FindObjectOfType<Customer>();
 				session.Wait(29);
 				Assert.False(waiting == null);

@@ -21,23 +21,27 @@ namespace Game.Tests
 		{
 			using (Session session = Engine.StartGame())
 			{
-				var seenDownloading = new List<string>();
-				for (int frame = 0; frame < 80; frame++)
-				{
-					session.Frames(1);
-					if (!PackageManager.Instance.IsDownloading()) continue;
-					foreach (string package in new[] { "Base", "Extras" })
-					{
-						if (PackageManager.Instance.IsDownloading(package) && !seenDownloading.Contains(package)) seenDownloading.Add(package);
-					}
-				}
+				session.Wait(4);
 				// The server lists Extras (priority 2) before Base (priority 1): the lower priority downloads first.
-				Assert.Equal(new[] { "Base", "Extras" }, seenDownloading);
 				Assert.Equal(new[] { "Android/1.0.4/Android", "Android/1.0.4/assetBundleManifest", "Android/1.0.4/content_base", "Android/1.0.4/content_extras" }, session.Server.ReceivedDownloads);
 				Assert.True(PackageManager.Instance.IsDownloaded("Base") && PackageManager.Instance.IsDownloaded("Extras"));
 
 				AssetLoadRequest request = AssetManager.Instance.LoadAsset("ContentBase.txt");
 				session.Frames(1);
+				Assert.Equal("The base content package, downloaded from the content server.", request.Asset<TextAsset>().text);
+			}
+		}
+
+		[Fact]
+		public void OnASecondStartTheFirstLoadOfAContentAssetLoadsItsCachedBundleAndReturnsTheAsset()
+		{
+			string data = Engine.NewDataPath();
+			using (StartBoard(data)) { }
+			using (Session session = StartBoard(data))
+			{
+				AssetLoadRequest request = AssetManager.Instance.LoadAsset("ContentBase.txt");
+				session.Frames(2);
+				Assert.Null(request.Error);
 				Assert.Equal("The base content package, downloaded from the content server.", request.Asset<TextAsset>().text);
 			}
 		}

@@ -80,9 +80,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ASyncErrorOnAppliedChangesReloadsTheGameScene()
+		public void ASyncErrorOnAppliedChangesReloadsTheGameSceneAlsoOnAStartFromTheOfflineCache()
 		{
-			using (Session session = StartBoard())
+			string data = Engine.NewDataPath();
+			using (StartBoard(data)) { }
+			using (Session session = StartBoard(data))
 			{
 				var loaded = new System.Collections.Generic.List<string>();
 				EngineLoop.SceneLoaded += loaded.Add;

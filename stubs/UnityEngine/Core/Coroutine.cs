@@ -71,13 +71,19 @@ namespace UnityEngine
 					_stack.Push(nested);
 					continue;
 				}
+				var coroutine = current as Coroutine;
+				if (coroutine != null && coroutine.IsDone) continue;
 				_waitingOn = current;
 				var wait = current as WaitForSeconds;
 				if (wait != null) _resumeTime = Time.time + wait.Seconds;
 				return;
 			}
 			IsDone = true;
+			EngineLoop.ResumeWaitersOf(this);
 		}
+
+		/// <summary>Whether this coroutine waits on the given one.</summary>
+		internal bool WaitsOn(Coroutine coroutine) { return _waitingOn == coroutine; }
 	}
 
 	/// <summary>Waits the given scaled seconds.</summary>

@@ -227,6 +227,15 @@ namespace UnityEngine
 			_coroutines.RemoveAll(c => c.IsDone);
 		}
 
+		/// <summary>As in the engine, a coroutine that waits on one that has finished resumes at once, in the same frame.</summary>
+		internal static void ResumeWaitersOf(Coroutine finished)
+		{
+			foreach (Coroutine c in _coroutines.ToArray())
+			{
+				if (!c.IsDone && !c.Owner._destroyed && c.WaitsOn(finished)) c.Step();
+			}
+		}
+
 		internal static void ScheduleInvoke(MonoBehaviour target, string method, float delay, float repeat)
 		{
 			_invocations.Add(new Invocation { Target = target, Method = method, Time = Time.time + delay, Repeat = repeat });
