@@ -59,8 +59,8 @@ namespace Belsavel.Game {
 				var controller = new FBLoginProcessingViewController("FBLoginProcessingDialog");
 				// The processing dialog closes itself through the profile login events.
 				FBLoginProcessingViewController.Present(controller, ViewPresentation.Immediate);
-				// Only success closes this dialog; on failure or cancel it stays open.
-				Singleton<FacebookHelper>.Instance.Login(FBLoginSuccess, null);
+				// Success closes this dialog and gives the reward; on failure or cancel it stays open.
+				Singleton<FacebookHelper>.Instance.Login(FBLoginSuccess, FBLoginFailure);
 			}
 			else {
 				CloseDialog();
@@ -71,6 +71,11 @@ namespace Belsavel.Game {
 		// FB Login callbacks
 		public void FBLoginSuccess(FBUserProfile Profiler) {
 			CloseDialog();
+			FBLoginRewardViewController.Present(new FBLoginRewardViewController(), ViewPresentation.Immediate);
+		}
+		
+		public void FBLoginFailure(string message) {
+			FBLoginFailureViewController.Present(new FBLoginFailureViewController(), ViewPresentation.Immediate);
 		}
 	}
 }

@@ -50,7 +50,7 @@ namespace Belsavel.Social
 		#endregion
 
 		/// <summary>
-		/// Opens Facebook's login. A cancelled login counts as a failure.
+		/// Opens Facebook's login. A cancelled login calls neither callback.
 		/// </summary>
 		public void Login(Action<FBUserProfile> success, Action<string> fail = null)
 		{
@@ -109,7 +109,8 @@ namespace Belsavel.Social
 
 		void LoginCancelled(Provider provider, string payload)
 		{
-			LoginFailed(provider, "Login cancelled", payload);
+			_loginSuccess.Clear();
+			_loginFail.Clear();
 		}
 
 		void LoginFailed(Provider provider, string message, string payload)

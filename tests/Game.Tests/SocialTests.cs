@@ -56,7 +56,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void FacebookLoginIsCancelledByDefaultThenSignsInThroughTheStandInAndSettingsSignsOut()
+		public void FacebookLoginIsCancelledByDefaultFailsWithItsDialogThenSignsInForTheGemsAndSettingsSignsOut()
 		{
 			using (Session session = Start())
 			{
@@ -67,15 +67,27 @@ namespace Game.Tests
 				Assert.True(Shown(Canvas + "FBLoginProcessingDialog"));
 				session.Wait(1.5f);
 				Assert.False(Shown(Canvas + "FBLoginProcessingDialog"));
+				Assert.False(Shown(Canvas + "FBLoginFailedDialog"));
 				Assert.True(Shown(Canvas + "FBLoginDialog"));
 				Assert.False(FacebookHelper.Instance.IsConnected);
 
+				SoomlaProfileStandIn.LoginFailure = "Network error";
+				Press(session, Canvas + "FBLoginDialog/LoginButton");
+				session.Wait(1.5f);
+				Press(session, Canvas + "FBLoginFailedDialog/CloseButton");
+				Assert.False(Shown(Canvas + "FBLoginFailedDialog"));
+
+				SoomlaProfileStandIn.LoginFailure = null;
 				SoomlaProfileStandIn.LoginUser = SoomlaProfileStandIn.SettingsUser;
 				Press(session, Canvas + "FBLoginDialog/LoginButton");
 				session.Wait(1.5f);
 				Assert.True(FacebookHelper.Instance.IsConnected);
 				Assert.False(Shown(Canvas + "FBLoginProcessingDialog"));
 				Assert.False(Shown(Canvas + "FBLoginDialog"));
+				Press(session, Canvas + "FBLoginRewardDialog/CloseButton");
+				session.Wait(3);
+				Assert.False(Shown(Canvas + "FBLoginRewardDialog"));
+				Assert.Equal("45", Text(Hud + "GemButton/Amount"));
 
 				Press(session, Hud + "SettingsButton");
 				Assert.Equal("FB Logout", Label("SettingsDialog/FBConnectButton/Label"));
