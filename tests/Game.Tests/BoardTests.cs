@@ -52,7 +52,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TappingCellsSelectsOneAtATimeAndTappingABuildingsBubbleFinishesIt()
+		public void TappingCellsSelectsOneAtATimeTheFloorDeselectsAndABuildingsBubbleFinishesIt()
 		{
 			using (Session session = StartBoard())
 			{
@@ -61,6 +61,8 @@ namespace Game.Tests
 				Fingers.Tap(session, "cell:2");
 				Assert.True(SelectionManager.Instance.IsSelected(CellWithId(2).gameObject));
 				Assert.False(SelectionManager.Instance.IsSelected(CellWithId(1).gameObject));
+				Fingers.Tap(session, "Board/Ground 1");
+				Assert.False(SelectionManager.Instance.IsSelected(CellWithId(2).gameObject));
 
 				// The first-time tutorial hides the bubbles while it runs; they come back when it gives them back.
 				CTABehaviour.EnableCTAs();
