@@ -57,6 +57,7 @@ namespace Belsavel.Game
         }
 
         public ulong CellId { get { return _cellId; } }
+        public int ItemId { get { return _grocerInventoryItem.ItemId; } }
         public GrocerUpgradeModel UpgradeModel { get { return _upgradeModel; } }
         public List<GrocerItem> GrocerItems { get { return _grocerItems; } private set { _grocerItems = value; } }
         

@@ -248,13 +248,13 @@ namespace Belsavel.Game
             }
             
             /// <summary>
-            /// Always moves the current index. A model is built and its events are hooked only the
-            /// first time an index is seen, so handlers are never attached twice.
+            /// Always moves the current index. A model is built and its events are hooked only when
+            /// the index has none cached for this item (an upgrade elsewhere replaces the old one).
             /// </summary>
             private void Initialize(ulong cellId, int itemId)
             {
                 _currentShopIndex = IndexOfGrocerOrder(itemId);
-                if (_cachedGrocerModels.ContainsKey(_currentShopIndex))
+                if (_cachedGrocerModels.ContainsKey(_currentShopIndex) && _cachedGrocerModels[_currentShopIndex].ItemId == itemId)
                 {
                     return;
                 }
@@ -262,11 +262,11 @@ namespace Belsavel.Game
                 GrocerElementInventoryModel model = new GrocerElementInventoryModel(cellId, itemId);
                 model.GrocerModelUpgraded += OnGrocerModelUpgraded;
                 model.GrocerStorageUpdated += OnGrocerStorageModelUpdated;
-                _cachedGrocerModels.Add(_currentShopIndex, model);
+                _cachedGrocerModels[_currentShopIndex] = model;
             }
 
             /// <summary>
-            /// Reuses a model that is already cached for that index instead of rebuilding it.
+            /// Reuses a model that is already cached for that index and item instead of rebuilding it.
             /// </summary>
             public void Refresh(ulong cellId, int itemId)
             {
@@ -319,22 +319,21 @@ namespace Belsavel.Game
             }
 
             /// <summary>
-            /// Builds and caches the model on first request. shopIndex must be a valid position in
-            /// the order list.
+            /// Builds and caches the model when none is cached for the order's current item. shopIndex
+            /// must be a valid position in the order list.
             /// </summary>
             public GrocerElementInventoryModel LoadGrocerModel(int shopIndex)
             {
-                if (_cachedGrocerModels.ContainsKey(shopIndex))
+                GrocerOrderEntry entry = _grocerOrderByCellIds[shopIndex];
+                if (_cachedGrocerModels.ContainsKey(shopIndex) && _cachedGrocerModels[shopIndex].ItemId == entry.itemId)
                 {
                     return _cachedGrocerModels[shopIndex];
                 }
 
-                GrocerOrderEntry entry = _grocerOrderByCellIds[shopIndex];
-
                 GrocerElementInventoryModel model = new GrocerElementInventoryModel(entry.cellId, entry.itemId);
                 model.GrocerModelUpgraded += OnGrocerModelUpgraded;
                 model.GrocerStorageUpdated += OnGrocerStorageModelUpdated;
-                _cachedGrocerModels.Add(shopIndex, model);
+                _cachedGrocerModels[shopIndex] = model;
 
                 return model;
             }

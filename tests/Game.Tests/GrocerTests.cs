@@ -148,6 +148,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AGrocerUpgradedFromAnotherGrocersCarouselOpensUpgradedAndOffersNoSecondUpgrade()
+		{
+			using (Session session = StartNoticeClosed())
+			{
+				Tap(session, "cell:11");
+				Click(session, Popup + "/Shops/Content/0/Upgrade/UpgradeButton");
+				Click(session, "MainCanvas/GrocerUpgradeDialog/BuyAll/BuyAllButton");
+				Click(session, "MainCanvas/GrocerUpgradeDialog/UpgradeNow/UpgradeButton");
+				Click(session, Popup + "/CloseButton");
+				Tap(session, "cell:10");
+				Assert.Equal("Farm Market", Text(Popup + "/Shops/Content/0/Name"));
+				Assert.Equal("8/8", Text(FarmItems + "/Item0/Stock"));
+				Assert.False(Shown(Popup + "/Shops/Content/0/Upgrade"));
+			}
+		}
+
+		[Fact]
 		public void ThePantryShowsItsCountAndItemsAndADiscardLowersTheCount()
 		{
 			using (Session session = StartNoticeClosed())
