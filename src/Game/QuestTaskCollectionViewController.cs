@@ -129,9 +129,10 @@ namespace Belsavel.Game
 			}
 			
 			// A skip that completed the quest took it off the visible list the dialog indexes
-			// into (the selection may now be past its end): the list is left as it is.
+			// into: the dialog selects the first quest that remains, as for a quest it does not list.
 			if (!_questViewController.ActiveQuests.Exists(quest => quest.Id == skippedTask.QuestId))
 			{
+				_questViewController.ForceSelectQuestById(-1);
 				return;
 			}
 			

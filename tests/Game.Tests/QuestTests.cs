@@ -79,6 +79,7 @@ namespace Game.Tests
 				OpenQuest(session, "Fresh Out of the Oven");
 				Assert.Equal("3/3", Text(Log + "/TaskList/0/Progress"));
 				Click(session, Log + "/TaskList/1/Buttons/SkipButton");
+				CloseUntil(session, "MainCanvas/QuestCompleteSlider/Name");
 				Assert.Equal("Fresh Out of the Oven", Text("MainCanvas/QuestCompleteSlider/Name"));
 				Assert.Equal(500 - 30 - 50 + 100, Currency(CurrencyManager.CurrencyType.CASH));
 				Assert.Equal(100, UserInfo.Instance.Experience);
@@ -126,6 +127,19 @@ namespace Game.Tests
 				Click(session, "MainCanvas/HUDRootView/HUDViewManager/ExpansionSlider/ExpandButton");
 				Click(session, "MainCanvas/HUDRootView/QuestButton");
 				Assert.Equal("You have nothing on your to-do list! Relax and enjoy yourself.", Text("MainCanvas/MessageDialog/Message"));
+			}
+		}
+
+		[Fact]
+		public void ASkipThatCompletesItsQuestSelectsAQuestThatRemains()
+		{
+			using (Session session = StartNoticeClosed())
+			{
+				OpenQuest(session, "Fresh Out of the Oven");
+				Click(session, Log + "/TaskList/0/Buttons/SkipButton");
+				Click(session, Log + "/TaskList/1/Buttons/SkipButton");
+				Assert.Equal("Open for Business", Text(Log + "/Name"));
+				Assert.Equal("Discover a recipe", Text(Log + "/TaskList/1/Title"));
 			}
 		}
 
