@@ -8,9 +8,9 @@ using Belsavel.Rewards;
 namespace Belsavel.Loot
 {
 	/// <summary>
-	/// A loot drop: the item whose events drop it, and the item reward it drops (a loot item
-	/// becomes currency through the reward factory). Drops sort by priority, lowest first. The
-	/// drop is its own reward message.
+	/// A loot drop: the item whose events drop it, the item reward it drops (a loot item
+	/// becomes currency through the reward factory) and the chance, in percent, that it falls.
+	/// Drops sort by priority, lowest first. The drop is its own reward message.
 	/// </summary>
 	[System.Serializable]
 	[ProtoContract]
@@ -27,6 +27,9 @@ namespace Belsavel.Loot
 
 		[ProtoMember(4)]
 		public int rewardQuantity;
+
+		[ProtoMember(5)]
+		public int dropChance;
 
 		/// <summary>
 		/// A direct cast: comparing to another type throws InvalidCastException.

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using Belsavel.CellBoard;
 using Belsavel.Game;
 using Belsavel.Game.ChangeEvents;
+using Belsavel.UI;
 using Object = UnityEngine.Object;
 
 namespace Game.Tests
@@ -12,7 +13,7 @@ namespace Game.Tests
 	/// Customers (server data: a door on wall 10,0 with the customers' spawn point at its entry, a table (cell 30) with
 	/// two chairs (31, 32), counter 1; a customer every 0.1 s of real time while fewer than 2 are in, each waiting 30 s
 	/// for food and eating 5 s; the food critic (item 951) a loot customer of weight 1 beside plain customers of weight
-	/// 0; sponge cake (351) pays 10 coins a serving).
+	/// 0, who always drops 25 coins; sponge cake (351) pays 10 coins a serving).
 	/// </summary>
 	[Collection("Engine")]
 	public class CustomerTests
@@ -51,7 +52,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TappingTheLootCustomersBubbleCollectsItsLootAndItLeaves()
+		public void TappingTheLootCustomersBubbleDropsItsLootWhereItStoodAndItLeaves()
 		{
 			using (Session session = StartBoard())
 			{
@@ -59,9 +60,15 @@ namespace Game.Tests
 				string bubble = SpawnPoint + "/LootCustomer_951(Clone)/CTA/CTALootCustomer(Clone)";
 				FramesUntil(session, () => GameObject.Find("CTALootCustomer(Clone)") != null);
 				LootCustomer critic = Object.FindObjectOfType<LootCustomer>();
+				Vector3 stood = critic.transform.position;
 				Fingers.Tap(session, bubble);
 				Assert.True(UserLootCustomerList.Instance.LoadById(951).lastLeaveTime > 0);
 				Assert.Null(GameObject.Find("CTALootCustomer(Clone)"));
+				session.Wait(0.5f);
+				Assert.Equal(stood, Player.Screen.Find("MainCanvas/Doober").GetComponent<FollowTransformUIObject>().TargetTransform.position);
+				int cash = Cash;
+				Player.Screen.Click("MainCanvas/Doober");
+				Assert.Equal(cash + 25, Cash);
 				session.Wait(21);
 				Assert.Equal(951, SentEvents<LootCustomerCTATappedChangeEventMessage>(session).Single().lootCustomerItemId);
 				Assert.True(critic == null);

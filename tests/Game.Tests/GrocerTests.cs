@@ -56,6 +56,7 @@ namespace Game.Tests
 				Assert.Equal("4/5", Text(FarmItems + "/Item1/Stock"));
 				Assert.Equal("x1", Text(FarmItems + "/Item1/Owned"));
 				Assert.Equal("6/20", Text(Popup + "/StorageButton/Count"));
+				Assert.False(Shown("MainCanvas/Doober"));
 
 				for (int i = 0; i < 4; i++) Player.Screen.Click(FarmItems + "/Item1/BuyButton");
 				session.Wait(1);
