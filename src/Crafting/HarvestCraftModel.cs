@@ -7,7 +7,8 @@ using Belsavel.Items;
 
 namespace Belsavel.Crafting {
   /// <summary>
-  /// Harvests one cell's finished craft, leaving the product in the cell's secondaryItemId.
+  /// Harvests one cell's finished craft, leaving the product in the cell's secondaryItemId, or in
+  /// storage when it is kept there.
   /// </summary>
   public class HarvestCraftModel : IErrorTracker, IHarvestCraftModel {
     public delegate void CellHarvestCallback(ulong cellId, int craftId);
@@ -16,6 +17,11 @@ namespace Belsavel.Crafting {
     /// An empty default so harvest can invoke it without a null check.
     /// </summary>
     public static CellHarvestCallback OnCellHarvested = (ulong cellId, int craftId) => {};
+
+    /// <summary>
+    /// The error code when storage has no room for the product.
+    /// </summary>
+    public static int CANNOT_HARVEST_CRAFT_NO_STORAGE = -3;
 
 
     protected ICellMessage _cellMessage;
@@ -69,7 +75,7 @@ namespace Belsavel.Crafting {
 
     public virtual bool HarvestCraft() {
       if (!CanHarvestCraft()) {
-        // -1 is the only error code set here; it is readable through ErrorCode().
+        // -1, or CANNOT_HARVEST_CRAFT_NO_STORAGE below; readable through ErrorCode().
         _errorCode = -1;
         return false;
       }
@@ -78,19 +84,22 @@ namespace Belsavel.Crafting {
 
       int productItemId = craft.BaseCraft.product.itemId;
 
+      // The product moves into secondaryItemId, which blocks a new craft until it is cleared; a
+      // product kept in storage goes there first, and with no room the craft stays as it was.
+      _cellMessage.BaseCell.secondaryItemId = productItemId;
+      if (!StoreProductIfNecessary()) {
+        _errorCode = CANNOT_HARVEST_CRAFT_NO_STORAGE;
+        return false;
+      }
+
       HarvestCraftChangeEventMessage changeEvent = new HarvestCraftChangeEventMessage(CellId, productItemId);
       ChangeEventController.Instance.AddChangeEvent(changeEvent);
-      // Callbacks fire before the cell is reset, so listeners still see the old CraftId and state.
+      // Callbacks fire before the cell is reset, so listeners still see the old CraftId and start time.
       OnCellHarvested(CellId, CraftId);
       EventManager.BroadcastEvent(new HarvestCraftEvent(CraftId));
 
-      // The product moves into secondaryItemId, which blocks a new craft until it is cleared.
       _cellMessage.BaseCell.startTime = 0L;
-      _cellMessage.BaseCell.secondaryItemId = productItemId;
       _cellMessage.BaseCell.IsFertilized = false;
-
-      // Runs before craftId is reset to 0, so its own CraftList lookup finds the craft.
-      StoreProductIfNecessary();
       _cellMessage.BaseCell.craftId = 0;
 
       return true;
@@ -102,20 +111,26 @@ namespace Belsavel.Crafting {
     }
 
 
-    protected virtual void StoreProductIfNecessary() {
+    /// <summary>
+    /// False when the product is kept in storage and storage has no room for it.
+    /// </summary>
+    protected virtual bool StoreProductIfNecessary() {
       ICraftMessage craft = CraftList.Instance[CraftId];
 
       int productItemId = craft.BaseCraft.product.itemId;
 
       ICellBoardItemMessage cellBoardItem = CellBoardItemList.Instance.LoadById(productItemId);
-      if (cellBoardItem == null) return;
+      if (cellBoardItem == null) return true;
 
-      // Items that live on the board stay in the cell; others are cleared from it.
-      if (cellBoardItem.CellBoardItem.IsOnBoardItem) return;
+      // Items that live on the board stay in the cell; others are cleared from it and stored.
+      if (cellBoardItem.CellBoardItem.IsOnBoardItem) return true;
 
       _cellMessage.BaseCell.secondaryItemId = 0;
 
-      throw new System.NotImplementedException("Missing Storing the item and sending a change event.");
+      if (!BoardStorageManager.Instance.StoreBoardItem(productItemId, craft.BaseCraft.product.quantity, true)) return false;
+
+      EventManager.BroadcastEvent(new CollectIngredientEvent(productItemId));
+      return true;
     }
   }
 }

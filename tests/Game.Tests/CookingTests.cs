@@ -7,7 +7,7 @@ namespace Game.Tests
 	/// <summary>
 	/// Cooking, crafting and counters (server data: an oven (cell 20: Sponge Cake 1 flour, 10 coins, 60 s, speed-up 4
 	/// gems; Strawberry Tart learned for 50 coins by discovery 311; Cinnamon Roll of dough and cinnamon; Strawberry
-	/// Pie), a mixer (21: dough of flour and milk), a garden (22) whose pumpkin patch is done, counters at cells 1
+	/// Pie), a mixer (21: dough of flour and milk), a garden (22) whose pumpkin patch is done (a pumpkin goes to the pantry; 5 coins drop), counters at cells 1
 	/// and 23, the pantry (14: capacity 20, 3 flour and 2 milk); 500 coins, 25 gems).
 	/// </summary>
 	[Collection("Engine")]
@@ -201,14 +201,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TappingTheRipeGardenHarvestsItsPumpkins()
+		public void TappingTheRipeGardenPutsItsPumpkinIntoThePantry()
 		{
 			using (Session session = StartNoticeClosed())
 			{
 				Tap(session, "cell:22");
 				Assert.Equal(0, Cell.GetCellWithCellId(22).CellInfo.BaseCell.craftId);
-				Assert.Equal(603, Cell.GetCellWithCellId(22).CellInfo.BaseCell.secondaryItemId);
-				Assert.Contains("HarvestCraftChangeEventMessage", SentEvents(session));
+				Assert.Equal(0, Cell.GetCellWithCellId(22).CellInfo.BaseCell.secondaryItemId);
+				Assert.Equal(1, BoardStorageManager.Instance.GetNumberInStorage(603));
+				Assert.True(Shown("MainCanvas/Doober"));
+				session.Wait(21);
+				Assert.Equal(603, SentEvents<Belsavel.Crafting.HarvestCraftChangeEventMessage>(session).Single().productItemId);
+			}
+		}
+
+		[Fact]
+		public void AFullPantryLeavesTheGardenRipeAndSaysSo()
+		{
+			using (Session session = StartNoticeClosed())
+			{
+				BoardStorageManager.Instance.StoreBoardItem(602, 15);
+				Tap(session, "cell:22");
+				Assert.True(Shown("MainCanvas/StorageFullSlider"));
+				Assert.Equal(401, Cell.GetCellWithCellId(22).CellInfo.BaseCell.craftId);
+				Assert.Equal(0, BoardStorageManager.Instance.GetNumberInStorage(603));
+				Assert.DoesNotContain("HarvestCraftChangeEventMessage", SentEvents(session));
 			}
 		}
 	}
