@@ -1,8 +1,8 @@
 // The game server stand-in: not a rebuilt server. It listens where the game's settings point (AppConfig.ApiConnectUrl),
 // reads the game's RequestMessage-based requests, answers login with a game context and one model value per key from
-// its plain data file (ServerData.json), records the change events it receives (rejecting a batch with one it cannot
-// apply), verifies the Android purchases the game reports, resets the user, and answers an unknown method with a
-// call-result error. As the content server it serves the asset bundle
+// its plain data file (ServerData.json), records the change events it receives and has not applied yet (rejecting a batch
+// with one it cannot apply, and answering it with its own data, as login), verifies the Android purchases the game
+// reports, resets the user, and answers an unknown method with a call-result error. As the content server it serves the asset bundle
 // files of its Bundles folder (Bundles/OS/...) at /images/OS/..., where DownloadManager's base URL points.
 using System;
 using System.Collections.Generic;
@@ -63,6 +63,9 @@ namespace GameServer
 			_listener.Start();
 			Task.Run(Serve);
 		}
+
+		/// <summary>The server's time in seconds, stamped on the user info it answers: the machine's clock, unless the player of the game hands it the device's.</summary>
+		public Func<long> Clock { get; set; } = () => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
 		/// <summary>The change events received in applied changes and piggybacked on requests, oldest first.</summary>
 		public IList<IChangeEvent> ReceivedChangeEvents { get { lock (_received) return _received.ToList(); } }
@@ -131,17 +134,17 @@ namespace GameServer
 				foreach (SelfDescribingProtobufMessage e in changeEvents)
 				{
 					var changeEvent = e.GetContainedMessage() as IChangeEvent;
-					if (changeEvent == null) continue;
-					if (rejected) continue;
+					// A batch sent again (the game's cache after a restart) holds events the server has already applied.
+					if (changeEvent == null || rejected || changeEvent.ChangeEventMessage.version <= _changeEventVersion) continue;
 					_received.Add(changeEvent);
 					_changeEventVersion = Math.Max(_changeEventVersion, changeEvent.ChangeEventMessage.version);
 				}
 				if (rejected)
 				{
-					// The server keeps its own data: the client is told to drop its local changes.
+					// The server keeps its own data: the client is told to drop its local changes and is given the server's, as at login.
 					response.ErrorMessage = new ErrorMessage { code = 409, message = "Rejected: " + header.method, errorType = ErrorMessage.ErrorType.CallResultError };
 					response.callResult.clearLocalData = true;
-					response.gameContext = ReadGameContext().Serialize();
+					FillLogin(response);
 					return response.Serialize();
 				}
 			}
@@ -151,6 +154,7 @@ namespace GameServer
 					FillLogin(response);
 					break;
 				case "applyChanges":
+					response.gameContext = ReadGameContext().Serialize();
 					break;
 				case "resetUser":
 					// The user's data is the data file's again: the stand-in keeps only the change event version it applied.
@@ -198,7 +202,7 @@ namespace GameServer
 					Type type = FindType(model.GetProperty("type").GetString());
 					var value = (ISerializableByteArray)JsonBinder.Read(model.GetProperty("value"), type);
 					var userInfo = value as IUserInfoMessage;
-					if (userInfo != null) userInfo.UserInfo.serverTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+					if (userInfo != null) userInfo.UserInfo.serverTime = Clock();
 					keys.Add(model.GetProperty("key").GetString());
 					values.Add(new SelfDescribingProtobufMessage(value).Serialize());
 				}

@@ -1,5 +1,6 @@
 // The start's running game: the game server stand-in, the registered scenes, the frame loop.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -13,6 +14,8 @@ namespace Player
 	{
 		GameServer.GameServer _server;
 		readonly string _serverData;
+		readonly string _clockFile;
+		readonly long _clockBase;
 
 		/// <summary>Starts the server stand-in where the game's settings point (with its data file, or serverData), and loads the login scene.</summary>
 		public Session(string dataPath, string serverData = null)
@@ -20,6 +23,9 @@ namespace Player
 			_serverData = serverData ?? Path.Combine(AppContext.BaseDirectory, "ServerData.json");
 			EngineLoop.Reset();
 			Application.persistentDataPath = dataPath;
+			// The device's clock: the machine's plus the seconds an earlier run with this data folder had run ahead of it, going on with realtimeSinceStartup.
+			_clockFile = Path.Combine(dataPath, "DeviceClock.txt");
+			_clockBase = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (File.Exists(_clockFile) ? long.Parse(File.ReadAllText(_clockFile), CultureInfo.InvariantCulture) : 0) - (long)Time.realtimeSinceStartup;
 			Resources.RootPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 			StartServer();
 			Scenes.Register();
@@ -33,7 +39,7 @@ namespace Player
 		/// <summary>Starts the server stand-in at the game's API address (AppConfig: LOCAL with a custom connect URL).</summary>
 		public void StartServer()
 		{
-			if (_server == null) _server = new GameServer.GameServer(AppConfig.Instance.ApiConnectUrl, _serverData);
+			if (_server == null) _server = new GameServer.GameServer(AppConfig.Instance.ApiConnectUrl, _serverData) { Clock = () => _clockBase + (long)Time.realtimeSinceStartup };
 		}
 
 		/// <summary>Stops the server stand-in, as a lost connection would.</summary>
@@ -74,6 +80,7 @@ namespace Player
 		public void Dispose()
 		{
 			if (!HasQuit) Quit();
+			File.WriteAllText(_clockFile, (_clockBase + (long)Time.realtimeSinceStartup - DateTimeOffset.UtcNow.ToUnixTimeSeconds()).ToString(CultureInfo.InvariantCulture));
 			EngineLoop.Reset();
 			StopServer();
 		}

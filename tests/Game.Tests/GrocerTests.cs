@@ -76,6 +76,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ARestockUnderWayAtAQuitShowsTheTimeLeftAfterTheNextStart()
+		{
+			string saved = Engine.NewDataPath();
+			using (Session session = StartBoard(saved))
+			{
+				Tap(session, "cell:10");
+				for (int i = 0; i < 5; i++) Player.Screen.Click(FarmItems + "/Item1/BuyButton");
+				session.Wait(120);
+			}
+			using (Session session = StartBoard(saved))
+			{
+				Tap(session, "cell:10");
+				// Five minutes' restock, about two of them gone on the device's clock.
+				Assert.InRange(System.TimeSpan.Parse(Text(FarmItems + "/Item1/RestockButton/TimeLeft")).TotalSeconds, 170, 180);
+			}
+		}
+
+		[Fact]
 		public void ARefusedPurchaseShowsWhyAndSpendsNothing()
 		{
 			using (Session session = StartNoticeClosed())

@@ -15,7 +15,7 @@ namespace Game.Tests
 	/// <summary>
 	/// Quests, rewards and levelling up (server data: quest 1 "Fresh Out of the Oven": buy 3 flour (action: the farm
 	/// stand), bake anything; 100 coins and 60 XP. Quest 2 "Open for Business" after it: unlock strawberries, discover a
-	/// recipe, tap 2 loot customers (action: the potted palm in the shop); gems, cash2, food, energy, a flower pot, the
+	/// recipe, tap 2 loot customers (action: the potted palm in the shop); gems, energy, a flower pot, the
 	/// rose bush and craft 301. Quest 3 "Room to Grow" started. Level 3 with 40 XP, levels end at 10, 30, 60, 100, 150,
 	/// 250 XP; 500 coins, 25 gems).
 	/// </summary>
@@ -153,8 +153,7 @@ namespace Game.Tests
 				SkipQuest(session, "Fresh Out of the Oven");
 				SkipQuest(session, "Open for Business");
 
-				// Cash2 and food make rewards (the banner lists them) that the game's currencies do not keep.
-				Assert.Equal(new[] { "20", "5", "10", "5", "Rose Bush", "Sponge Cake" }, Enumerable.Range(0, 6).Select(i => Text("MainCanvas/QuestCompleteSlider/Rewards/" + i + "/Amount")));
+				Assert.Equal(new[] { "5", "5", "Rose Bush", "Sponge Cake" }, Enumerable.Range(0, 4).Select(i => Text("MainCanvas/QuestCompleteSlider/Rewards/" + i + "/Amount")));
 				Assert.Equal(25 - 5 - 10 + 5, Currency(CurrencyManager.CurrencyType.FAVORPOINTS));
 				Assert.Equal(EnergyManager.Instance.MaxEnergy() + 5, EnergyManager.Instance.Energy());
 				Assert.Equal(pots + 1, BoardStorageManager.Instance.GetCurrentSpaceUsedByItem(161));
@@ -218,6 +217,23 @@ namespace Game.Tests
 				Assert.True(Shown("MainCanvas/HUDRootView"));
 				Assert.False(Shown("MainCanvas/TutorialGuideDialog"));
 				Assert.False(Shown("MainCanvas/CookingDialog"));
+			}
+		}
+
+		[Fact]
+		public void ANewPlayerWhoQuitsWhileTheCakeBakesStartsAgainAtThatStepAndGoesOnToTheGrocer()
+		{
+			string saved = Engine.NewDataPath();
+			using (Session session = StartNewPlayer(saved))
+			{
+				Click(session, "MainCanvas/CookingDialog/Recipe/Have/CookButton");
+				session.Wait(2);
+			}
+			using (Session session = StartNewPlayer(saved))
+			{
+				Assert.Equal("Your cake is in the oven. When it is done, tap the oven to put it on the counter.", Text("MainCanvas/TutorialGuideDialog/Bubble/Text"));
+				session.Wait(70);
+				Assert.Equal("Running low? Buy more flour from the grocer.", Text("MainCanvas/TutorialGuideDialog/Bubble/Text"));
 			}
 		}
 	}

@@ -1,5 +1,6 @@
 using Belsavel.Core;
 using Belsavel.Core.ChangeEvents;
+using Belsavel.Game.ChangeEvents;
 
 namespace Game.Tests
 {
@@ -80,18 +81,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ASyncErrorOnAppliedChangesReloadsTheGameScene()
+		public void ASyncErrorOnAppliedChangesReloadsTheGameSceneWithTheServersState()
 		{
-			using (Session session = StartBoard())
+			using (Session session = StartNoticeClosed())
 			{
 				var loaded = new System.Collections.Generic.List<string>();
 				EngineLoop.SceneLoaded += loaded.Add;
 				session.Server.Reject("applyChanges", true);
-				new BuyItemChangeEventMessage(7).QueueEvent();
+				Tap(session, "cell:10");
+				Click(session, "MainCanvas/GrocerPopup/Shops/Content/0/Items/Item0/BuyButton");
+				Assert.Equal(490, Cash);
 				session.Pause(true);
 				session.Wait(1);
 				Assert.Equal(new[] { Scenes.Loading, Scenes.Game }, loaded);
-				Assert.Empty(SentEvents<BuyItemChangeEventMessage>(session));
+				// The game shows the server's state again.
+				Assert.Equal("500", Text("MainCanvas/HUDRootView/CoinButton/Amount"));
+				Assert.Empty(SentEvents<PurchaseIngredientChangeEventMessage>(session));
 			}
 		}
 
