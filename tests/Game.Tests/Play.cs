@@ -21,9 +21,9 @@ namespace Game.Tests
 		}
 
 		/// <summary>Starts the game, waits for the board and closes the start notice.</summary>
-		public static Session StartNoticeClosed()
+		public static Session StartNoticeClosed(string dataPath = null)
 		{
-			Session session = StartBoard();
+			Session session = StartBoard(dataPath);
 			if (Shown("MainCanvas/MandatoryNoticeDialog")) Click(session, "MainCanvas/MandatoryNoticeDialog/OkButton");
 			return session;
 		}
