@@ -11,7 +11,7 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// Customers (server data: a door on wall 10,0 with the customers' spawn point at its entry, a table (cell 30) with
-	/// two chairs (31, 32), counter 1; a customer every 0.1 s of real time while fewer than 2 are in, each waiting 30 s
+	/// two chairs (31, 32), counter 1; a customer every 2 s of real time while fewer than 2 are in, each waiting 30 s
 	/// for food and eating 5 s; the food critic (item 951) a loot customer of weight 1 beside plain customers of weight
 	/// 0, who always drops 25 coins; sponge cake (351) pays 10 coins a serving).
 	/// </summary>
