@@ -67,7 +67,7 @@ namespace Player
 				return;
 			}
 			var button = target.GetComponent<Button>();
-			if (button == null || !button.interactable) throw new ArgumentException(path + " is not a button that can be pressed");
+			if (button == null || !button.IsInteractable()) throw new ArgumentException(path + " is not a button that can be pressed");
 			Deliver(button.onClick.Invoke);
 		}
 
@@ -88,7 +88,7 @@ namespace Player
 		public static void Toggle(string path, bool on)
 		{
 			var toggle = Find(path).GetComponent<Toggle>();
-			if (toggle == null || !toggle.interactable) throw new ArgumentException(path + " is not a toggle that can be set");
+			if (toggle == null || !toggle.IsInteractable()) throw new ArgumentException(path + " is not a toggle that can be set");
 			Deliver(() => toggle.isOn = on);
 		}
 
@@ -96,7 +96,7 @@ namespace Player
 		public static void Type(string path, string text)
 		{
 			var input = Find(path).GetComponent<InputField>();
-			if (input == null || !input.interactable) throw new ArgumentException(path + " is not an input field that can be typed in");
+			if (input == null || !input.IsInteractable()) throw new ArgumentException(path + " is not an input field that can be typed in");
 			Deliver(() => input.text = text);
 		}
 	}

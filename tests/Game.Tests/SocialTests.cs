@@ -84,7 +84,8 @@ namespace Game.Tests
 				Assert.True(FacebookHelper.Instance.IsConnected);
 				Assert.False(Shown(Canvas + "FBLoginProcessingDialog"));
 				Assert.False(Shown(Canvas + "FBLoginDialog"));
-				Press(session, Canvas + "FBLoginRewardDialog/CloseButton");
+				Player.Screen.Click(Canvas + "FBLoginRewardDialog/CloseButton");
+				Assert.Throws<System.ArgumentException>(() => Player.Screen.Click(Canvas + "FBLoginRewardDialog/CloseButton"));
 				session.Wait(3);
 				Assert.False(Shown(Canvas + "FBLoginRewardDialog"));
 				Assert.Equal("45", Text(Hud + "GemButton/Amount"));

@@ -12,5 +12,14 @@ namespace UnityEngine.UI
 		public bool interactable { get; set; } = true;
 
 		public SpriteState spriteState { get; set; }
+
+		/// <summary>Whether it takes input: it is interactable, and so is every CanvasGroup on its object and its parents.</summary>
+		public bool IsInteractable()
+		{
+			for (Transform parent = transform; parent != null; parent = parent.parent)
+				foreach (var group in parent.GetComponents<CanvasGroup>())
+					if (!group.interactable) return false;
+			return interactable;
+		}
 	}
 }
