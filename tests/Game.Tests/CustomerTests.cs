@@ -20,10 +20,11 @@ namespace Game.Tests
 	{
 		const string SpawnPoint = "Board/Wall 10,0 AlongX/WallDeco 10,0 AlongX/Door(Clone)/CustomerSpawnPoint(Clone)";
 
-		/// <summary>Runs frames until the condition holds (the spawn point times customers in real time).</summary>
+		/// <summary>Runs frames until the condition holds (the spawn point times customers in real time, so a frame's
+		/// 0.05 s lasts at least 5 ms: game time stays within ten times real time, short of the timed re-login).</summary>
 		static void FramesUntil(Session session, Func<bool> condition)
 		{
-			for (Stopwatch watch = Stopwatch.StartNew(); !condition() && watch.Elapsed.TotalSeconds < 30;) session.Frames(1);
+			for (Stopwatch watch = Stopwatch.StartNew(); !condition() && watch.Elapsed.TotalSeconds < 30; System.Threading.Thread.Sleep(5)) session.Frames(1);
 			Assert.True(condition());
 		}
 
