@@ -17,6 +17,10 @@ namespace Player
 		readonly string _clockFile;
 		readonly long _clockBase;
 
+		// As the engine's player does, an exception that one of the game's own threads leaves unhandled (the offline cache
+		// writer's, say) is logged and ends that thread, not the game.
+		static Session() { System.Runtime.ExceptionServices.ExceptionHandling.SetUnhandledExceptionHandler(e => { Debug.LogException(e); return true; }); }
+
 		/// <summary>Starts the server stand-in where the game's settings point (with its data file, or serverData), and loads the login scene.</summary>
 		public Session(string dataPath, string serverData = null)
 		{
