@@ -32,8 +32,10 @@ namespace Game.Tests
 		{
 			EngineLoop.Reset();
 			ResetSingletons();
-			// A new process starts with no connection error stored, new touch coordinators, no grocer order, the
+			// A new process starts with no request of an earlier one on its way (an ended game's last request could reach
+			// this game's server), no connection error stored, new touch coordinators, no grocer order, the
 			// call-to-action bubbles and the earnings while away enabled, and no tap message prefix.
+			EngineLoop.WaitForPendingIO(10000);
 			Belsavel.Core.ConnectionErrorHandler.lastErrorMessage = null;
 			foreach (Type type in new[] { typeof(TappableObject), typeof(SelectableObject) })
 				type.GetField("_touchCoordinator", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new TouchCoordinator());
