@@ -64,6 +64,10 @@ namespace Belsavel.CellBoard {
 			if(_disabled) {
 				// The state is remembered but not shown; it loads later when CTAs are enabled.
 				_currentCTAState = stateName;
+				if(_ctaObject != null) {
+					Destroy(_ctaObject);
+					_ctaObject = null;
+				}
 				return;
 			}
 
