@@ -85,7 +85,7 @@ namespace Belsavel.CellBoard
 
         protected virtual StorageModel LoadStorageModel()
         {
-            return new StorageModel(StorageType, Cell.CellId, Cell.item.ItemId);
+            return new StorageModel(StorageType, Cell.CellId, Cell.item != null ? Cell.item.ItemId : 0);
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace Belsavel.Game
 	{
 		protected override StorageModel LoadStorageModel()
 		{
-			return new AppStorageModel(StorageType, Cell.CellId, Cell.item.ItemId);
+			return new AppStorageModel(StorageType, Cell.CellId, Cell.item != null ? Cell.item.ItemId : 0);
 		}
 	}
 }
