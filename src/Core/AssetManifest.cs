@@ -86,7 +86,7 @@ public class AssetManifest
 	// Given an asset key used to access an asset (Such as Sprite/Zoo/Zoo_Food_Corn_S) return the relevant asset meta info
 	public AssetMetaInfo AssetMetaInfoForAssetKey(string assetKey)
 	{
-		if (!String.IsNullOrEmpty(assetKey) && this._locationManifest.ContainsKey(assetKey))
+		if (!String.IsNullOrEmpty(assetKey) && this._locationManifest != null && this._locationManifest.ContainsKey(assetKey))
 		{
 			return this._locationManifest[assetKey];
 		}
