@@ -72,7 +72,7 @@ public class DownloadManager : Singleton<DownloadManager>
 
 	public DownloadRequest<T> DownloadAsset<T>(string fullPathToAsset) where T : class
 	{
-		string completeUrl = Path.Combine(this.BaseUrl, fullPathToAsset);
+		string completeUrl = CombineUrl(this.BaseUrl, fullPathToAsset);
 		completeUrl = completeUrl.Replace (" ", "%20");
 		var download = new Download(completeUrl);
 		return this.QueueDownload<T>(download);
@@ -84,7 +84,7 @@ public class DownloadManager : Singleton<DownloadManager>
 		{
 			return new DownloadRequestError<AssetBundle>("Path is empty");
 		}
-		string completeUrl = Path.Combine(this.BaseUrl, fullPathToAssetBundle);
+		string completeUrl = CombineUrl(this.BaseUrl, fullPathToAssetBundle);
 		completeUrl = completeUrl.Replace (" ", "%20");
 		var download = new AssetBundleDownload(completeUrl, version);
 		return this.QueueDownload<AssetBundle>(download);
@@ -96,7 +96,7 @@ public class DownloadManager : Singleton<DownloadManager>
 		{
 			return new DownloadRequestError<AssetBundle>("Path is empty");
 		}
-		string completeUrl = Path.Combine(this.BaseUrl, fullPathToAssetBundle);
+		string completeUrl = CombineUrl(this.BaseUrl, fullPathToAssetBundle);
 		completeUrl = completeUrl.Replace (" ", "%20");
 		var download = new AssetBundleDownload(completeUrl, hash);
 		return this.QueueDownload<AssetBundle>(download);
@@ -133,6 +133,11 @@ public class DownloadManager : Singleton<DownloadManager>
 		}
 		
 		this._downloads.StartNextDownload();
+	}
+
+	private static string CombineUrl(string baseUrl, string path)
+	{
+		return baseUrl.TrimEnd('/') + "/" + path.TrimStart('/');
 	}
 }
 }
