@@ -58,18 +58,20 @@ namespace Belsavel.Core.GameContext
 
 			public void SaveToOfflineCacheSyncronized()
 			{
-				// Component cache paths are keyed by SystemDataVersion, so nothing is written
-				// without one.
-				if (this.GameContextMessage == null || string.IsNullOrEmpty(this.SystemDataVersion))
-				{
-					Debug.LogWarning("No GameContextMessage or SystemDataVersion found when trying to cache");
-					return;
-				}
 				// The lock serializes background writes, since each save starts a new thread, with
-				// the synchronous write in OnDestroy.
+				// the synchronous write in OnDestroy. The components lock keeps the main thread
+				// from changing the context or components while they are written.
 				Monitor.Enter(_cacheWritingLock);
+				Monitor.Enter(_gameContextController._cacheComponents);
 				try
 				{
+					// Component cache paths are keyed by SystemDataVersion, so nothing is written
+					// without one.
+					if (this.GameContextMessage == null || string.IsNullOrEmpty(this.SystemDataVersion))
+					{
+						Debug.LogWarning("No GameContextMessage or SystemDataVersion found when trying to cache");
+						return;
+					}
 					ProtobufCache<SelfDescribingProtobufMessage> protobufCache = null;
 					foreach (GameContextCacheComponent value in _gameContextController._cacheComponents.Values)
 					{
@@ -93,6 +95,7 @@ namespace Belsavel.Core.GameContext
 				}
 				finally
 				{
+					Monitor.Exit(_gameContextController._cacheComponents);
 					Monitor.Exit(_cacheWritingLock);
 				}
 			}
@@ -214,7 +217,10 @@ namespace Belsavel.Core.GameContext
 
 		private void UpdateGameContext(ResponseMessage responseMessage, bool wasBootstrapped = false)
 		{
-			UpdateGameContext(responseMessage.gameContext, responseMessage.patchGameContext, responseMessage.modelKeys, responseMessage.modelValues, responseMessage.patchedModelKeys, responseMessage.patchedModelValues, responseMessage.callResult.clearLocalData, responseMessage.startTime, responseMessage.endTime, wasBootstrapped);
+			lock (_cacheComponents)
+			{
+				UpdateGameContext(responseMessage.gameContext, responseMessage.patchGameContext, responseMessage.modelKeys, responseMessage.modelValues, responseMessage.patchedModelKeys, responseMessage.patchedModelValues, responseMessage.callResult.clearLocalData, responseMessage.startTime, responseMessage.endTime, wasBootstrapped);
+			}
 		}
 
 		private void UpdateGameContext(byte[] gameContext, byte[] patchGameContext, string[] modelKeys, byte[][] modelValues, string[] patchedModelKeys, byte[][] patchedModelValues, bool clearLocalData, float startTime, float endTime, bool wasBootstrapped)
@@ -487,7 +493,10 @@ namespace Belsavel.Core.GameContext
 		public void RegisterCacheLoader(GameContextCacheComponent cacheLoader)
 		{
 			// Registering a second component for the same property replaces the first.
-			_cacheComponents[cacheLoader.PropertyName] = cacheLoader;
+			lock (_cacheComponents)
+			{
+				_cacheComponents[cacheLoader.PropertyName] = cacheLoader;
+			}
 		}
 
 		/// <summary>
@@ -611,6 +620,10 @@ namespace Belsavel.Core.GameContext
 		public void ClearFullCache(bool userDataOnly = false)
 		{
 			_gameContextCache.DeleteCache();
+			if (_gameContext == null)
+			{
+				return;
+			}
 			foreach (GameContextCacheComponent value in _cacheComponents.Values)
 			{
 				if (userDataOnly && !value.IsUserData())
