@@ -96,6 +96,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ATasksProgressIsKeptAtTheNextStart()
+		{
+			string data = Engine.NewDataPath();
+			using (Session session = StartNoticeClosed(data))
+			{
+				Tap(session, "cell:10");
+				Click(session, Farm + "/Item0/BuyButton");
+				Click(session, "MainCanvas/GrocerPopup/CloseButton");
+			}
+			using (Session session = StartNoticeClosed(data))
+			{
+				OpenQuest(session, "Fresh Out of the Oven");
+				Assert.Equal("1/3", Text(Log + "/TaskList/0/Progress"));
+			}
+		}
+
+		[Fact]
 		public void TheQuestLogSwitchesQuestsSkipsForGemsRunsTaskActionsAndSaysWhenNothingIsLeft()
 		{
 			using (Session session = StartNoticeClosed())

@@ -33,8 +33,8 @@ namespace Belsavel.Core.GameContext
 		public bool isExpired;
 		
 		/// <summary>
-		/// Writes from SetProgressForTaskIndex go only into this dictionary. The taskIds and
-		/// taskProgress arrays are not updated from it.
+		/// Writes from SetProgressForTaskIndex go into this dictionary, and the taskIds and
+		/// taskProgress arrays are rebuilt from it.
 		/// </summary>
 		Dictionary<int, float> _progressDictionary;
 		Dictionary<int, float> _customTargetsDictionary;
@@ -43,6 +43,10 @@ namespace Belsavel.Core.GameContext
 		{
 			SetupProgressDictionaryIfNeeded();
 			_progressDictionary[taskIndex] = progress;
+			taskIds = new int[_progressDictionary.Count];
+			taskProgress = new float[_progressDictionary.Count];
+			_progressDictionary.Keys.CopyTo(taskIds, 0);
+			_progressDictionary.Values.CopyTo(taskProgress, 0);
 		}
 		
 		public float GetProgressForTaskIndex(int taskIndex)
