@@ -191,7 +191,7 @@ namespace Belsavel.Core.Initialization
                 // A temporary GameObject is needed because AppConfigFields is a MonoBehaviour; the
                 // component reference is kept after the object is destroyed and is only used for
                 // its fields message.
-                if (_appConfigFields == null)
+                if (object.ReferenceEquals(_appConfigFields, null))
                 {
                     GameObject go = new GameObject();
                     go.AddComponent<AppConfigFields>();
