@@ -25,7 +25,8 @@ namespace Belsavel.Core
             // been set at that point.
             if(!string.IsNullOrEmpty(_prefabName))
             {   
-                InstantiateObject();
+                _isLoading = true;
+                _wasDisabled = true;
             }   
             
         }
