@@ -74,10 +74,11 @@ namespace Belsavel.Core
 		{
 			if (_queue.Count > 0)
 			{
-				// ProcessNext is the item's completion callback. The item stays at index 0 until
-				// Process returns.
-				CurrentItem.Process(ProcessNext);
+				// ProcessNext is the item's completion callback. The item is removed from index 0
+				// before Process runs.
+				TQueueableItemType item = CurrentItem;
 				_queue.RemoveAt(0);
+				item.Process(ProcessNext);
 			}
 			else
 			{
