@@ -324,12 +324,17 @@ namespace Belsavel.Core
             // if we actually got a sprite, only override STATE
             if (pressedSprite != null || disabledSprite != null)
             {
-                // The whole SpriteState is replaced, so a state not requested here, including the
-                // highlighted sprite, becomes null.
-                var state = new SpriteState {
-                    pressedSprite = pressedSprite,
-                    disabledSprite = disabledSprite,
-                };
+                // Only the requested states are replaced; the others, including the highlighted
+                // sprite, keep their current sprites.
+                var state = ButtonComponent.spriteState;
+                if (pressedSprite != null)
+                {
+                    state.pressedSprite = pressedSprite;
+                }
+                if (disabledSprite != null)
+                {
+                    state.disabledSprite = disabledSprite;
+                }
                 
                 ButtonComponent.spriteState = state;
             }
