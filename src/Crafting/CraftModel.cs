@@ -229,10 +229,10 @@ namespace Belsavel.Crafting {
       }
 
       ICraftMessage craft = CraftList.Instance[_cellMessage.BaseCell.craftId];
-      // Refused only when the craft is unfertilized, costs something to fertilize and still has
-      // time left. For example, fertilizeCost 5 with 30 seconds remaining is refused, while the
-      // same craft with 0 seconds remaining passes.
-      if ((!_cellMessage.BaseCell.IsFertilized && craft.BaseCraft.fertilizeCost > 0) && CraftTimeRemaining > 0) {
+      // Allowed only when the craft is unfertilized, costs something to fertilize and still has
+      // time left. For example, fertilizeCost 5 with 30 seconds remaining passes, while the
+      // same craft with 0 seconds remaining is refused.
+      if (!((!_cellMessage.BaseCell.IsFertilized && craft.BaseCraft.fertilizeCost > 0) && CraftTimeRemaining > 0)) {
         return false;
       }
 
