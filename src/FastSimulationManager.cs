@@ -69,6 +69,12 @@ public class FastSimulationManager : BoardFeature
 		}
 		long now = TimeUtils.Now;
 
+		// With no earlier run time stored, only record the current time.
+		if (AppUserInfo.Instance.LastFastSimulationTime <= 0) {
+			AppUserInfo.Instance.LastFastSimulationTime = now;
+			return;
+		}
+
 		// The cast to int wraps for very large gaps. A negative result is then ignored by
 		// RunFastSimulation.
 		int elapsedTime = (int)(now - AppUserInfo.Instance.LastFastSimulationTime);
