@@ -129,6 +129,11 @@ namespace Belsavel.Game
         // -- 'private' methods for App Board expansion feature model
         private bool HasAllRequiedExpansions(AppExpansionMessage expansion)
         {
+            if (expansion.requiredExpansionIds == null)
+            {
+                return true;
+            }
+
             foreach(var requiredExpansionId in expansion.requiredExpansionIds)
             {
                 UserExpansionMessage userRequiredExpansion = UserExpansion(requiredExpansionId);
