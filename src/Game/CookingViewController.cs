@@ -405,7 +405,7 @@ namespace Belsavel.Game
             IngredientItemMessage xIngredient = x.IngredientItem;
             IngredientItemMessage yIngredient = y.IngredientItem;
             if (!x.IsIngredient || xIngredient == null) {
-              return 1;
+              return (!y.IsIngredient || yIngredient == null) ? 0 : 1;
             }
             if (!y.IsIngredient || yIngredient == null) {
               return -1;
@@ -436,9 +436,9 @@ namespace Belsavel.Game
           OpenGrocerDialogForItem (missingItemMessage);
 
         } else {
-          // Uses the ingredient type mask to find a board appliance; reads IngredientItem without
-          // a null check.
-          AppCellMessage cellMessage = Singleton<AppBoard>.Instance.GetCellWithApplianceType (missingItemMessage.IngredientItem.IngredientTypeMask);
+          // Uses the ingredient type mask to find a board appliance; an item without ingredient
+          // data finds none.
+          AppCellMessage cellMessage = missingItemMessage.IngredientItem == null ? null : Singleton<AppBoard>.Instance.GetCellWithApplianceType (missingItemMessage.IngredientItem.IngredientTypeMask);
           if (cellMessage != null) {
             ShowMissingIngredientSourceAppliance (Cell.GetCellWithCellId (cellMessage.BaseCell.cellId).transform);
           } else {
