@@ -76,6 +76,18 @@ namespace Belsavel.Game
 
             var helper = view.GetComponent<ViewShowHideHelper>();
             helper.Unsubscribe(this);
+
+            var quickSellView = view.GetComponent<CounterConfirmQuickSellView>();
+            if (quickSellView != null)
+            {
+                quickSellView.SellFavorTapped -= OnFavorSell;
+            }
+
+            var discardView = view.GetComponent<CounterConfirmDiscardView>();
+            if (discardView != null)
+            {
+                discardView.DiscardTapped -= Discard;
+            }
         }
 
         AppItemMessage Item { get; set; }
@@ -145,8 +157,8 @@ namespace Belsavel.Game
 
         void ShowQuickSellView ()
         {
-            // ReuseOrCreate may hand back a reused dialog; handlers are added on each show without
-            // being removed here.
+            // ReuseOrCreate may hand back a reused dialog; handlers are added on each show and
+            // removed on dismiss.
             ViewManagerRegistry.MainViewManager.ReuseOrCreate<Belsavel.UI.Dialog> ("CounterConfirmQuickSellDialog",
             (dialog) => {
                 _dialog = dialog;
