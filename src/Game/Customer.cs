@@ -254,13 +254,15 @@ namespace Belsavel.Game
 				return false;
 			}
 
-			// The item id and tip are read before ServeFood. If serving fails, those values stay
-			// set and HasFood can be true even though the method returns false.
+			// The item id and tip are read before ServeFood. If serving fails, those values are
+			// cleared again so HasFood stays false when the method returns false.
 			_foodItemId = counter.SecondaryItemId;
 			_tipAmount = counter.IncomeFromServingQuantity(kFoodAmountGrabbedFromCounter);
 
 			if (!counter.ServeFood(kFoodAmountGrabbedFromCounter))
 			{
+				_foodItemId = 0;
+				_tipAmount = 0;
 				return false;
 			}
 
