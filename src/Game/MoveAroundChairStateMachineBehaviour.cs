@@ -6,6 +6,9 @@ namespace Belsavel.Game
 {
 	public class MoveAroundChairStateMachineBehaviour : MoveByOffsetStateMachineBehaviour
 	{
+		private bool _hasLocalOffset;
+		private Vector3 _localOffset;
+
 		public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 		{
 			var customer = animator.gameObject.GetComponent<Customer>();
@@ -21,8 +24,13 @@ namespace Belsavel.Game
 			}
 
 			// Turns the offset from the chair's local axes into world space before the base class
-			// applies it.
-			offset = chairWaypoint.Chair.transform.TransformDirection(offset);
+			// applies it; the local offset is kept from the first entry, as the field is overwritten.
+			if (!_hasLocalOffset)
+			{
+				_localOffset = offset;
+				_hasLocalOffset = true;
+			}
+			offset = chairWaypoint.Chair.transform.TransformDirection(_localOffset);
 
 			base.OnStateEnter(animator, stateInfo, layerIndex);
 		}
