@@ -25,8 +25,7 @@ namespace Belsavel.Game
         }
 
         /// <summary>
-        /// Field 1 is stored apart from the ItemId property. The constructor sets only the
-        /// property, never this field.
+        /// Field 1 backs the ItemId property. The constructor sets it through the property.
         /// </summary>
         [SerializeField]
         [ProtoMember(1, Name = @"itemId")]
@@ -45,8 +44,8 @@ namespace Belsavel.Game
         //Exclude id from being serialized
         public int ItemId
         {
-            get;
-            private set;
+            get { return _itemId; }
+            private set { _itemId = value; }
         }
     }
 }
