@@ -25,15 +25,16 @@ namespace Belsavel.Game
 			}
 
 			var lootCustomerComponent = Customer.gameObject.GetComponent<LootCustomer>();
+			var stateName = ctaStateName;
 			if(lootCustomerComponent != null)
 			{
 				// load a different CTA per loot customer
-				ctaStateName = ctaStateName + "_" + lootCustomerComponent.customerItemId;
+				stateName = ctaStateName + "_" + lootCustomerComponent.customerItemId;
 			}
 
 			var child = animator.transform.AddChild("CTA");
 			_cta = child.gameObject.GetOrAddComponent<CTATappableBehaviour>();
-			_cta.ShowTappableCTAForState(ctaStateName, animator.transform, this);
+			_cta.ShowTappableCTAForState(stateName, animator.transform, this);
 			_cta.transform.localPosition = ctaOffset;
 			_animator = animator;
 		}
@@ -47,7 +48,10 @@ namespace Belsavel.Game
 		{
 			// call the loot collect
 			var lootCustomerComponent = Customer.gameObject.GetComponent<LootCustomer>();
-			lootCustomerComponent.CollectLoot(Customer.transform.position);
+			if(lootCustomerComponent != null)
+			{
+				lootCustomerComponent.CollectLoot(Customer.transform.position);
+			}
 			_animator.SetBool(kCustomerTappedParameter, true);
 		}
 	}
