@@ -110,8 +110,9 @@ namespace Belsavel.Items
 			if(QuantityMissing > 0)
 			{
 				// Stores only the shortfall, then broadcasts the gain with the same count.
-				BoardStorageManager.Instance.StoreBoardItem(PartId, QuantityMissing, false);
-				EventManager.BroadcastEvent(new GainItemEvent(PartId, QuantityMissing));
+				int missing = QuantityMissing;
+				BoardStorageManager.Instance.StoreBoardItem(PartId, missing, false);
+				EventManager.BroadcastEvent(new GainItemEvent(PartId, missing));
 			}
 		}
 		
