@@ -56,9 +56,9 @@ namespace Belsavel.Quests
 		{
 			if (_criteria != null)
 			{
-				// Stops at the first item matcher whose value differs from the stored one;
-				// matchers that are not ItemMatcher, or whose discovery teaches no craft, are
-				// skipped.
+				// Progress is 1 only when every item matcher's craft is known; matchers that are
+				// not ItemMatcher, or whose discovery teaches no craft, are skipped.
+				int discovered = -1;
 				foreach (IRequirementMatcher matcher in _criteria)
 				{
 
@@ -71,14 +71,15 @@ namespace Belsavel.Quests
 						if (discoveredCraft == null)
 							continue;
 
-						int discovered = Singleton<DiscoveryManager>.Instance.IsKnownRecipe(discoveredCraft.BaseCraft.craftId) ? 1 : 0;
-
-						if (discovered != _progressMessage.GetProgressForTaskIndex(_taskMessage.taskIndex))
-						{
-							_progressMessage.SetProgressForTaskIndex(_taskMessage.taskIndex, discovered);
-							return true;
-						}
+						bool known = Singleton<DiscoveryManager>.Instance.IsKnownRecipe(discoveredCraft.BaseCraft.craftId);
+						discovered = (known && discovered != 0) ? 1 : 0;
 					}
+				}
+
+				if (discovered >= 0 && discovered != _progressMessage.GetProgressForTaskIndex(_taskMessage.taskIndex))
+				{
+					_progressMessage.SetProgressForTaskIndex(_taskMessage.taskIndex, discovered);
+					return true;
 				}
 			}
 
