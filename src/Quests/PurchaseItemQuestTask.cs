@@ -45,9 +45,11 @@ namespace Belsavel.Quests
 		{
 			if (updatedKeys.ContainsKey("Board"))
 			{
-				// The changed flag is ignored here, so no progress notification is raised from
-				// this path.
-				this.UpdateProgress();	
+				// A progress change on this path is reported the same way as from an event.
+				if (this.UpdateProgress())
+				{
+					OnTaskProgressed();
+				}
 			}
 		}
 
