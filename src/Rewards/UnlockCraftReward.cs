@@ -31,7 +31,12 @@ namespace Belsavel.Rewards
 
         public string DisplaySpriteName()
         {
-            var itemId = CraftList.Instance.LoadById(this._craftId).BaseCraft.product.itemId;
+            var craftMessage = CraftList.Instance.LoadById(this._craftId);
+            if (craftMessage == null)
+            {
+                return string.Empty;
+            }
+            var itemId = craftMessage.BaseCraft.product.itemId;
             // A product id missing from the board item list gives an empty string.
             var item = CellBoardItemList.Instance.LoadById(itemId);
             if (item != null)
