@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 namespace Belsavel.Shop
 {
@@ -17,10 +18,10 @@ namespace Belsavel.Shop
         {
             get
             {
-                // The price is in hundredths: "4.99" gives 499. Parsing uses the current culture,
+                // The price is in hundredths: "4.99" gives 499. Parsing uses the invariant culture,
                 // and a string that fails to parse leaves 0.
                 float result = 0f;
-                float.TryParse(_storeProduct.Price, out result);
+                float.TryParse(_storeProduct.Price, NumberStyles.Float, CultureInfo.InvariantCulture, out result);
                 return Mathf.RoundToInt(result * 100f);
             }
         }
