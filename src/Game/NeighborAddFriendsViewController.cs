@@ -98,7 +98,7 @@ namespace Belsavel.Game
 		{
 			ProcessingViewController.Dismiss();
 			
-			_friendList = contactsData;
+			_friendList = contactsData ?? new List<FBUserProfile>();
 			
 			// The filtered list aliases the full list until FilterWithInput builds a separate one.
 			_filteredFriendList = _friendList;

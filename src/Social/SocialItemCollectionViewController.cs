@@ -74,9 +74,9 @@ namespace Belsavel.Social
 		public void ContactsSuccess(List<FBUserProfile> contactsData)
 		{
 			ProcessingViewController.Dismiss();
-			// contactsData is kept as given; a null list leaves section three at zero length
-			// because SetupSectionLengths checks for null.
-			_friends = contactsData;
+			// A null contactsData is replaced by an empty list, which leaves section three at zero
+			// length.
+			_friends = contactsData ?? new List<FBUserProfile>();
 			SeedLists();
 			Refresh();
 		}
