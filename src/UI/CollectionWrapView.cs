@@ -118,14 +118,14 @@ namespace Belsavel.UI
             var numHasAllocated = 0;
 
             // Extra children beyond the allocation count are destroyed. Destroy is deferred, so
-            // they still count in childCount for the reuse loop below.
+            // they still count in childCount; the reuse loop below stops at the allocation count.
             for(int i = Content.childCount - 1; i >= elementsAllocatedCount; i--)
             {
                 var child = Content.GetChild(i);
                 Destroy(child.gameObject);
             }
             
-            for(int i = 0; i < Content.childCount; i++)
+            for(int i = 0; i < Math.Min(Content.childCount, elementsAllocatedCount); i++)
             {
                 // Child slots map to data indexes in a ring; with start 3 and count 5, slot 2
                 // shows element 0.
@@ -134,8 +134,7 @@ namespace Belsavel.UI
                 element.name = index.ToString();
                 OnElementShow(index, element);
                 numHasAllocated++;
-                // Completion is triggered when the count is reached. Since destroyed children are
-                // still counted, this can fire more than once per reload.
+                // Completion is triggered when the count is reached.
                 if(numHasAllocated >= elementsAllocatedCount)
                 {
                     StartCoroutine(DelayedOnAllocationComplete());
@@ -144,11 +143,9 @@ namespace Belsavel.UI
 
             for(int i = Content.childCount; i < elementsAllocatedCount; i++)
             {
-                // The prefab name is looked up by slot i, while the shown index is wrapped from
-                // the starting offset, so the two can differ.
-                var elementName = DataProvider.GetElementName(i);
-
+                // The prefab name is looked up by the shown index, wrapped from the starting offset.
                 var index = (startingElementIndex + i) % DataProvider.GetElementsCount();
+                var elementName = DataProvider.GetElementName(index);
                 // Loading may finish later and in any order; each loaded element is named and set
                 // up from its captured index.
                 _elementFactory.LoadElement(elementName, delegate(GameObject loadedElement) 
