@@ -43,7 +43,8 @@ namespace Belsavel.UI
 			ViewManagerRegistry.MainViewManager.Create<Dialog>( _dialogName, delegate( Dialog dialog )
 			{
 				// If dismissed during loading, the dialog is never shown or subscribed, so
-				// OnViewDismiss will not run; _instance is cleared here instead.
+				// OnViewDismiss will not run; the presentation is popped, the dialog destroyed and
+				// _instance cleared here instead.
 				if( !_doNotShow )
 				{
 					this._dialog = dialog;
@@ -62,6 +63,12 @@ namespace Belsavel.UI
 				}
 				else
 				{
+					if( Singleton<ViewPresentationManager>.Instance != null )
+					{
+						Singleton<ViewPresentationManager>.Instance.Pop();
+					}
+					Object.Destroy( dialog.gameObject );
+
 					// Clear out our instance to allow future login processing dialog calls
 					_instance = null;
 				}
