@@ -106,7 +106,7 @@ namespace Belsavel.UI
 
         protected override float CalculateContentWidthToIndex(int index)
         {
-            var currentContentWidth = 0f;
+            var currentContentWidth = _cleanCumulativeIndex >= 0 ? _cumulativeCellWidths[_cleanCumulativeIndex] : 0f;
             // Cumulative widths are filled lazily up to index and cached; _cleanCumulativeIndex
             // marks how far the cache is valid.
             while(_cleanCumulativeIndex < index)
@@ -118,7 +118,7 @@ namespace Belsavel.UI
                 currentContentWidth = _cumulativeCellWidths[_cleanCumulativeIndex];
             }
             // If the cache already covers index, this reads a stored value. currentContentWidth
-            // starts at 0, so a resumed run is only right when it starts from -1.
+            // starts from the last cached total, so a resumed run continues from it.
             return _cumulativeCellWidths[index];
         }
 
