@@ -23,6 +23,7 @@ namespace Belsavel.UI
         private Popup _popup;
         private IReward _reward;
         private Transform _targetTransfrom;
+        private bool _collected;
 
         public InteractiveRewardViewController(Transform targetTransfrom, IReward reward, float dooberDuration)
         {
@@ -39,6 +40,12 @@ namespace Belsavel.UI
 
         public void Collect()
         {
+            if (_collected)
+            {
+                return;
+            }
+            _collected = true;
+
             // Reads _popup, which is set only inside the create callback and cleared on dismiss.
             UISpaceFloatingTextViewController.Present(new UISpaceFloatingTextViewController(
                 kFloatingTextPrefab,
