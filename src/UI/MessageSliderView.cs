@@ -47,12 +47,13 @@ namespace Belsavel.UI
 		{
 			yield return new WaitForSeconds( delay );
 			// Can also follow a manual close; CloseSlider ignores repeat calls.
-			_controller.CloseSlider();
+			if( _controller != null )
+				_controller.CloseSlider();
 		}
 		
 		public void OnViewDismiss(GameObject view)
 		{
-			// After dismiss, a pending coroutine or click would dereference null.
+			// After dismiss, a click would dereference null; the pending timer checks for it.
 			_controller = null;
 		}
 		
