@@ -323,7 +323,7 @@ namespace Belsavel.UI
                 HideCell(CellRange.LastCell);
             }
 
-            for (int i = newRange.from; i < _visibleCellRange.from; i++)
+            for (int i = _visibleCellRange.from - 1; i >= newRange.from; i--)
             {
                 AddCell(i, CellRange.FirstCell);
             }
