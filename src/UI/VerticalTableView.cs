@@ -106,7 +106,7 @@ namespace Belsavel.UI
 
         protected override float CalculateContentHeightToIndex(int index)
         {
-            float heightSum = 0;
+            float heightSum = _cleanCumulativeIndex >= 0 ? _cumulativeCellHeights[_cleanCumulativeIndex] : 0;
             while (_cleanCumulativeIndex < index)
             {
                 _cleanCumulativeIndex++;
