@@ -138,8 +138,7 @@ public class AssetManager : Singleton<AssetManager>, IInitializable
 		}
 		else
 		{
-			string error = "No Manifest";
-			this._initializeErrorMessage += error;
+			this._initializeErrorMessage += "No Manifest";
 			return;
 		}
 
@@ -151,8 +150,7 @@ public class AssetManager : Singleton<AssetManager>, IInitializable
 		}
 		else
 		{
-			string error = "No Manifest";
-			this._initializeErrorMessage += error;
+			this._initializeErrorMessage += "No Manifest";
 			return;
 		}
 
@@ -160,8 +158,7 @@ public class AssetManager : Singleton<AssetManager>, IInitializable
 		
 		if (resourceManifestTextAsset == null)
 		{
-			string error = "No Resource Manifest";
-			this._initializeErrorMessage += error;
+			this._initializeErrorMessage += "No Resource Manifest";
 			return;
 		}
 

@@ -37,22 +37,22 @@ public class CharacterLODController : MonoBehaviour {
 		SkinnedMeshRenderer meshRenderer = GetComponent<SkinnedMeshRenderer>();
 
 		float distanceSquared = (camPos - transform.position).sqrMagnitude;
-		float altDistance = float.MaxValue;
+		float thresholdSquared = float.MaxValue;
 		float distanceSquaredToCheck = float.MaxValue;
 
 		int i;
 		for ( i = 0; i < distancesSquared.Length; i++ ) {
-			altDistance = distancesSquared[i];
+			thresholdSquared = distancesSquared[i];
 			// Loop i picks band lodMeshes[Length-i-1] when distance lies between threshold i and
 			// the previous threshold, so distances are expected in ascending order; e.g. distances
 			// {10,20} with camera at 15 give the middle mesh.
-			if (distanceSquared > altDistance && distanceSquared < distanceSquaredToCheck) {
+			if (distanceSquared > thresholdSquared && distanceSquared < distanceSquaredToCheck) {
 				meshRenderer.sharedMesh = lodMeshes[lodMeshes.Length-i-1];
 				GetComponent<Renderer>().material = materials[lodMeshes.Length-i-1];
 			}
 
 			// Carries this threshold over as the upper bound for the next band.
-			distanceSquaredToCheck = altDistance;
+			distanceSquaredToCheck = thresholdSquared;
 		}
 
 		// Closer than the last threshold uses lodMeshes[0]; a distance of exactly 0 changes

@@ -103,10 +103,9 @@ namespace Belsavel.Core {
             int now = (int)Time.realtimeSinceStartup;
             // A re-login needs no request in flight, the delay elapsed since the last success, and
             // the retry delay elapsed since the last timed-out attempt.
-            bool result = !_isLoggingIn
+            return !_isLoggingIn
                             && (now - _lastLoginTime) > TimedOutLoginDelay
                             && now > (_lastTimedOutLoginAttemptTime + _timedOutLoginRetryDelay);
-            return result;
         }
 
         private void HandleOnGameContextUpdated(Dictionary<string, object> updatedKeys)

@@ -29,8 +29,8 @@ namespace Belsavel.Core
 
         public static void LoadMaterialOnObject(GameObject onObject, string materialName, System.Action<Material> callback)
         {
-            var fl = onObject.GetOrAddComponent<MaterialLoader>();
-            fl.LoadMaterial(materialName, callback);
+            var materialLoader = onObject.GetOrAddComponent<MaterialLoader>();
+            materialLoader.LoadMaterial(materialName, callback);
         }
 
         void LoadMaterial(string materialName, System.Action<Material> callback)

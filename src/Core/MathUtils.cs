@@ -26,14 +26,12 @@ namespace Belsavel.Core
 			return IsVectorLeftSide(new Vector2(fixedVector.x, fixedVector.z), new Vector2(testVector.x, testVector.z));
 		}
 
-		//Checks if vector v2 is on the left side of v1
+		//Checks if vector testVector is on the left side of fixedVector
 		public static bool IsVectorLeftSide(Vector2 fixedVector, Vector2 testVector)
 		{
-			Vector2 v1 = fixedVector;
-			Vector2 v2 = testVector;
-			// This is the negated 2D cross product. With v1 = (1,0) and v2 = (0,1) it gives -1, so
-			// the method returns true.
-			float crossProduct = (v1.x * -v2.y + v1.y * v2.x);
+			// This is the negated 2D cross product. With fixedVector = (1,0) and testVector = (0,1) it
+			// gives -1, so the method returns true.
+			float crossProduct = (fixedVector.x * -testVector.y + fixedVector.y * testVector.x);
 			return crossProduct < 0;
 		}
 
@@ -55,26 +53,26 @@ namespace Belsavel.Core
 			Vector3 p2 = colliderGameObject.transform.TransformPoint(collider.center + new Vector3(-collider.size.x, -collider.size.y, collider.size.z) * 0.5f);
 			Vector3 p3 = colliderGameObject.transform.TransformPoint(collider.center + new Vector3(-collider.size.x, -collider.size.y, -collider.size.z) * 0.5f);
 			Vector3 p4 = colliderGameObject.transform.TransformPoint(collider.center + new Vector3(collider.size.x, -collider.size.y, -collider.size.z) * 0.5f);
-			Vector3 u1 = testPos;
+			Vector3 clampedPos = testPos;
 			// For each edge in turn, a point on the outer side is projected onto that edge's line.
 			// Each check uses the result of the previous one.
-			if (IsVectorLeftSideWithFixedY(p2 - p3, u1 - p3))
+			if (IsVectorLeftSideWithFixedY(p2 - p3, clampedPos - p3))
 			{
-				u1 = Vector3.Project(u1 - p3, p2 - p3) + p3;
+				clampedPos = Vector3.Project(clampedPos - p3, p2 - p3) + p3;
 			}
-			if (IsVectorLeftSideWithFixedY(p3 - p4, u1 - p4))
+			if (IsVectorLeftSideWithFixedY(p3 - p4, clampedPos - p4))
 			{
-				u1 = Vector3.Project(u1 - p4, p3 - p4) + p4;
+				clampedPos = Vector3.Project(clampedPos - p4, p3 - p4) + p4;
 			}
-			if (IsVectorLeftSideWithFixedY(p4 - p1, u1 - p1))
+			if (IsVectorLeftSideWithFixedY(p4 - p1, clampedPos - p1))
 			{
-				u1 = Vector3.Project(u1 - p1, p4 - p1) + p1;
+				clampedPos = Vector3.Project(clampedPos - p1, p4 - p1) + p1;
 			}
-			if (IsVectorLeftSideWithFixedY(p1 - p2, u1 - p2))
+			if (IsVectorLeftSideWithFixedY(p1 - p2, clampedPos - p2))
 			{
-				u1 = Vector3.Project(u1 - p2, p1 - p2) + p2;
+				clampedPos = Vector3.Project(clampedPos - p2, p1 - p2) + p2;
 			}
-			return u1;
+			return clampedPos;
 		}
 
 		/// <summary>
@@ -99,13 +97,13 @@ namespace Belsavel.Core
 		public static int ComputeHash(string data, int seed)
 		{
 			// The key is the seed's decimal text, e.g. seed 42 keys with the bytes of "42".
-			byte[] a = Encoding.UTF8.GetBytes(seed.ToString());
-			HMACSHA256 hashstring = new HMACSHA256(a);
+			byte[] key = Encoding.UTF8.GetBytes(seed.ToString());
+			HMACSHA256 hmac = new HMACSHA256(key);
 
 			byte[] dataToHash = Encoding.UTF8.GetBytes(data);
 			// Null data throws. The result is stable for the same data and seed, and never
 			// negative because the top bit is masked off.
-			byte[] hash = hashstring.ComputeHash(dataToHash);
+			byte[] hash = hmac.ComputeHash(dataToHash);
 
 			// only 4 bytes of the hash are used
 			return ((hash[7] & 0x7f) << 24) + (hash[5] << 16) + (hash[3] << 8) + hash[2];

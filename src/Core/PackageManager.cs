@@ -150,10 +150,10 @@ namespace Belsavel.Core
         
         public float PackageDownloadProgress(IPackage package)
         {
-            AssetManager assetM = AssetManager.Instance;
+            AssetManager assetManager = AssetManager.Instance;
             int finished = 0;
-            foreach (string s in package.Bundles) {
-                if (assetM.IsLoaderFinishedDownloading(s)) {
+            foreach (string bundleName in package.Bundles) {
+                if (assetManager.IsLoaderFinishedDownloading(bundleName)) {
                     finished++;
                 }
             }
@@ -164,13 +164,13 @@ namespace Belsavel.Core
         
         private BatchAsyncRequest StartDownloadingPackage(IPackage package) 
         {
-            AssetManager assetM = AssetManager.Instance;
+            AssetManager assetManager = AssetManager.Instance;
             List<IAsyncRequest> requests = new List<IAsyncRequest>();
-            foreach(string s in package.Bundles) {
+            foreach(string bundleName in package.Bundles) {
                 // Bundles that have already finished downloading are skipped, so a partly
                 // downloaded package only fetches what is left.
-                if (!assetM.IsLoaderFinishedDownloading(s)) {
-                    IAsyncRequest request = assetM.CacheLoader(s);
+                if (!assetManager.IsLoaderFinishedDownloading(bundleName)) {
+                    IAsyncRequest request = assetManager.CacheLoader(bundleName);
                     // Requests that come back null are left out, so the batch only waits on real
                     // requests.
                     if (request != null) {

@@ -66,8 +66,8 @@ namespace Belsavel.Core
                 return;
             }
                
-            var fl = onObject.GetOrAddComponent<PrefabLoader>();
-            fl.InstantiateObject(prefabName, callback);
+            var prefabLoader = onObject.GetOrAddComponent<PrefabLoader>();
+            prefabLoader.InstantiateObject(prefabName, callback);
         }
 
         void InstantiateObject()

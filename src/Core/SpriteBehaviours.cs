@@ -18,8 +18,8 @@ namespace Belsavel.Core
         {
             // Reuses any existing loader on the object, so a new call replaces the pending sprite
             // name.
-            var ImageComponent = imageComponent.gameObject.GetOrAddComponent<ImageLoadingBehaviour>();
-            ImageComponent.LoadSpriteWhenActive(spriteName);
+            var imageLoader = imageComponent.gameObject.GetOrAddComponent<ImageLoadingBehaviour>();
+            imageLoader.LoadSpriteWhenActive(spriteName);
         }
 
         /// <summary>
@@ -35,8 +35,8 @@ namespace Belsavel.Core
         public static void AsyncLoadSprites(this Button buttonComponent,
             string backgroundSpriteName, string pressedSpriteName = null, string disabledSpriteName = null)
         {
-            var ImageComponent = buttonComponent.gameObject.GetOrAddComponent<ImageLoadingBehaviour>();
-            ImageComponent.LoadSpriteWhenActive(backgroundSpriteName);
+            var imageLoader = buttonComponent.gameObject.GetOrAddComponent<ImageLoadingBehaviour>();
+            imageLoader.LoadSpriteWhenActive(backgroundSpriteName);
 
             // The state-sprite loader is added only when at least one of the state sprite names is
             // set.
@@ -202,7 +202,7 @@ namespace Belsavel.Core
             // times prior to content load)
             if(_spinner == null)
             {
-                _spinner = GameObject.Instantiate(prefab) as GameObject;
+                _spinner = GameObject.Instantiate(prefab);
                 _spinner.name = _spinnerName;
                 // false keeps the prefab's local layout relative to the parent.
                 _spinner.transform.SetParent(gameObject.transform, false);

@@ -148,19 +148,19 @@ namespace Belsavel.UI
             _uguiText.color = _TMPText.color;
             _uguiText.supportRichText = _TMPText.richText;
 
-            string _uguiText_string = _TMPText.text;
-            int TMP_FontStyle = (int)_TMPText.fontStyle;
+            string uguiString = _TMPText.text;
+            int fontStyle = (int)_TMPText.fontStyle;
             // uGUI has no case styles, so the case is baked into the copied string. Lower case
             // wins when both bits are set. Only the current text is copied.
-            if ((TMP_FontStyle & 8) == 8) // Lower case style
+            if ((fontStyle & (int)FontStyles.LowerCase) == (int)FontStyles.LowerCase) // Lower case style
             {
-                _uguiText_string = _uguiText_string.ToLower();
+                uguiString = uguiString.ToLower();
             }
-            else if ((TMP_FontStyle & 16) == 16) // Upper case style
+            else if ((fontStyle & (int)FontStyles.UpperCase) == (int)FontStyles.UpperCase) // Upper case style
             {
-                _uguiText_string = _uguiText_string.ToUpper();
+                uguiString = uguiString.ToUpper();
             }
-            _uguiText.text = _uguiText_string;
+            _uguiText.text = uguiString;
 
             // Set Overflow Options
             if (_TMPText.enableWordWrapping)
@@ -193,15 +193,15 @@ namespace Belsavel.UI
             }
 
 			// Add outline component
-            bool isOn;
+            bool hasUnderlay;
 			bool applyOutline = _TMPText.outlineWidth > 0;
             if (applyOutline)
             {
-                Outline shadow = gameObject.AddComponent<Outline>();
-                shadow.effectColor = _TMPText.outlineColor;
+                Outline outline = gameObject.AddComponent<Outline>();
+                outline.effectColor = _TMPText.outlineColor;
                 float offset = _TMPText.outlineWidth;
                 // Example: an outline width of 0.2 gives an effect distance of (0.6, 0.6).
-                shadow.effectDistance = new Vector2(offset, offset) * 3f;
+                outline.effectDistance = new Vector2(offset, offset) * 3f;
             }
 
             // Add Gradient Component
@@ -222,14 +222,14 @@ namespace Belsavel.UI
             {
                 // A shadow is added only when the material has underlay on. Offsets of (1, -1)
                 // give a distance of (2, -2).
-                isOn = fontMaterial.shaderKeywords.Contains("UNDERLAY_ON");
-                if (isOn)
+                hasUnderlay = fontMaterial.shaderKeywords.Contains("UNDERLAY_ON");
+                if (hasUnderlay)
                 {
-                    Shadow smadow = gameObject.AddComponent<Shadow>();
-                    smadow.effectColor = fontMaterial.GetColor("_UnderlayColor");
-                    float x2 = fontMaterial.GetFloat("_UnderlayOffsetX");
-                    float y2 = fontMaterial.GetFloat("_UnderlayOffsetY");
-                    smadow.effectDistance = new Vector2(x2, y2) * 2f;
+                    Shadow shadow = gameObject.AddComponent<Shadow>();
+                    shadow.effectColor = fontMaterial.GetColor("_UnderlayColor");
+                    float underlayOffsetX = fontMaterial.GetFloat("_UnderlayOffsetX");
+                    float underlayOffsetY = fontMaterial.GetFloat("_UnderlayOffsetY");
+                    shadow.effectDistance = new Vector2(underlayOffsetX, underlayOffsetY) * 2f;
                 }
             }
 
@@ -237,22 +237,22 @@ namespace Belsavel.UI
             TextSimpleWaveTMP textWave = GetComponent<TextSimpleWaveTMP>();
             if (textWave != null)
             {
-                TextSimpleWaveUGUI _uguiWave = gameObject.AddComponent<TextSimpleWaveUGUI>();
-                _uguiWave.curveForText = textWave.curveForText;
-                _uguiWave.Speed = textWave.Speed;
+                TextSimpleWaveUGUI uguiWave = gameObject.AddComponent<TextSimpleWaveUGUI>();
+                uguiWave.curveForText = textWave.curveForText;
+                uguiWave.Speed = textWave.Speed;
                 // The TMP effect is destroyed once its settings are copied to the uGUI one.
                 Destroy(textWave);
             }
 
             // Swing Transform
-            TextSwingTMP TMP_Text = GetComponent<TextSwingTMP>();
-            if (TMP_Text != null)
+            TextSwingTMP textSwing = GetComponent<TextSwingTMP>();
+            if (textSwing != null)
             {
-                TextSwingUGUI _uguiSwing = gameObject.AddComponent<TextSwingUGUI>();
+                TextSwingUGUI uguiSwing = gameObject.AddComponent<TextSwingUGUI>();
                 // Example: an angle range of 2 becomes 24.
-                _uguiSwing.AngleRange = TMP_Text.AngleRange * 12f;
-                _uguiSwing.SpeedRange = TMP_Text.SpeedRange;
-                Destroy(TMP_Text);
+                uguiSwing.AngleRange = textSwing.AngleRange * 12f;
+                uguiSwing.SpeedRange = textSwing.SpeedRange;
+                Destroy(textSwing);
             }
 
             // Set last, so both early returns above leave the object on TMP.
@@ -280,19 +280,19 @@ namespace Belsavel.UI
         private FontStyle ConvertStyleTMP_To_UGUI(FontStyles style)
         {
             int style_Int = (int)style;
-            bool isUpperBitSet = (style_Int & 1) == 1;
-            bool isLowerBitSet = (style_Int & 2) == 2;
+            bool isBold = (style_Int & (int)FontStyles.Bold) == (int)FontStyles.Bold;
+            bool isItalic = (style_Int & (int)FontStyles.Italic) == (int)FontStyles.Italic;
 
             // Bit 1 maps to Bold and bit 2 to Italic. Both together give BoldAndItalic.
-            if (isUpperBitSet)
+            if (isBold)
             {
-                if (isLowerBitSet) return FontStyle.BoldAndItalic;
+                if (isItalic) return FontStyle.BoldAndItalic;
             }
-            if (isUpperBitSet)
+            if (isBold)
             {
                 return FontStyle.Bold;
             }
-            if (isLowerBitSet)
+            if (isItalic)
             {
                 return FontStyle.Italic;
             }

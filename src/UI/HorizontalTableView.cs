@@ -99,9 +99,7 @@ namespace Belsavel.UI
             
             // Both edges are found with the same search, so a cell only partly in view at either
             // side is included.
-            var range = new Range(startIndex, endIndex - startIndex + 1);
-
-            return range;
+            return new Range(startIndex, endIndex - startIndex + 1);
         }
 
         protected override float CalculateContentWidthToIndex(int index)

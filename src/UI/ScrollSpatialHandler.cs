@@ -37,10 +37,10 @@ namespace Belsavel.UI
                     // However, there is another problem here since optimally, the actual element anchors should be based to relative to the rect content width (elem's parent)
                     // For now, we must ASSUME this, and use the offsets AS IF they were rendered from the top left as opposed to the center.
                     // Otherwise, we end up with weird perpendicular offsets.
-                    var normalizedPosition = tableElement.offsetMin;
+                    var elementOffset = tableElement.offsetMin;
                     // Assumes the child offsets are measured from the content's top-left. A child
                     // 200 px in, with content 1000 wide and view 600, gives 200/400 = 0.5.
-                    normalizedPixelPositionX = normalizedPosition.x / (rectContainer.rect.width - scrollRectTransform.rect.width); 
+                    normalizedPixelPositionX = elementOffset.x / (rectContainer.rect.width - scrollRectTransform.rect.width); 
                     // The y value is flipped because 1 means the top. Content no taller than the
                     // view makes this divide by zero or less, and the clamp then sets the result.
                     normalizedPixelPositionY = 1.0f - ((-1)*tableElement.offsetMax.y) / (rectContainer.rect.height - scrollRectTransform.rect.height); 

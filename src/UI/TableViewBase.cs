@@ -112,10 +112,10 @@ namespace Belsavel.UI
 
         public GameObject GetCellAtIndex(int index)
         {
-            GameObject gameObject = null;
-            _visibleCells.TryGetValue(index, out gameObject);
+            GameObject cell = null;
+            _visibleCells.TryGetValue(index, out cell);
 
-            return gameObject;
+            return cell;
         }
 
 		public Range VisibleCellRange
@@ -357,8 +357,7 @@ namespace Belsavel.UI
         protected LayoutElement CreateEmptyScrollRectDynamicFillerElement(string name)
 		{
 			GameObject go = new GameObject( name, typeof(RectTransform), typeof(LayoutElement) );
-			LayoutElement topElement = go.GetComponent<LayoutElement>();
-			return topElement;
+			return go.GetComponent<LayoutElement>();
 		}
 		
 		protected void StoreCellForReuse( GameObject cell )

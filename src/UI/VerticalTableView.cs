@@ -98,10 +98,10 @@ namespace Belsavel.UI
             float rangeMin = _scrollY;
             float rangeMax = _scrollY + ((RectTransform)transform).rect.height;
 
-            int index0 = FindIndexOfRowAtY( rangeMin );
-            int index1 = FindIndexOfRowAtY( rangeMax );
+            int startIndex = FindIndexOfRowAtY( rangeMin );
+            int endIndex = FindIndexOfRowAtY( rangeMax );
 
-            return new Range(index0, index1 - index0 + 1);
+            return new Range(startIndex, endIndex - startIndex + 1);
         }
 
         protected override float CalculateContentHeightToIndex(int index)

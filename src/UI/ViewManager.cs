@@ -114,8 +114,8 @@ namespace Belsavel.UI
 		// Move the named view to below another named view's position in the view tree.
 		public void MoveBelowView(string bottomViewInstanceName, GameObject referenceView)
 		{
-			GameObject topView = GetChildInstance(bottomViewInstanceName);
-			MoveBelowView(topView, referenceView);
+			GameObject bottomView = GetChildInstance(bottomViewInstanceName);
+			MoveBelowView(bottomView, referenceView);
 		}
 
 		// Move the named view to the bottom of all views.

@@ -110,8 +110,8 @@ namespace Belsavel.Core.ChangeEvents {
 		public SelfDescribingProtobufMessage[] GetSelfDescribedMessageList() {
 			var retValue = new SelfDescribingProtobufMessage[_queue.Count];
 			for (int i=0; i<_queue.Count; i++) {
-				// Each event must implement ISerializableByteArray, otherwise this cast throws.
-				retValue[i] = new SelfDescribingProtobufMessage((ISerializableByteArray)_queue[i]);
+				// IChangeEvent extends ISerializableByteArray, so each event is wrapped as is.
+				retValue[i] = new SelfDescribingProtobufMessage(_queue[i]);
 			}
 			return retValue;
 		}

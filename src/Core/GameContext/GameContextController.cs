@@ -73,21 +73,21 @@ namespace Belsavel.Core.GameContext
 						return;
 					}
 					ProtobufCache<SelfDescribingProtobufMessage> protobufCache = null;
-					foreach (GameContextCacheComponent value in _gameContextController._cacheComponents.Values)
+					foreach (GameContextCacheComponent cacheComponent in _gameContextController._cacheComponents.Values)
 					{
-						if (value.ModelMessage == null || value.ShouldNotCache())
+						if (cacheComponent.ModelMessage == null || cacheComponent.ShouldNotCache())
 						{
 							continue;
 						}
-						protobufCache = new ProtobufCache<SelfDescribingProtobufMessage>(value.GetCachePathWithSDV(this.SystemDataVersion));
+						protobufCache = new ProtobufCache<SelfDescribingProtobufMessage>(cacheComponent.GetCachePathWithSDV(this.SystemDataVersion));
 						// A failure for one component is logged and does not stop the others.
 						try
 						{
-							protobufCache.WriteToCache(new SelfDescribingProtobufMessage(value.ModelMessage));
+							protobufCache.WriteToCache(new SelfDescribingProtobufMessage(cacheComponent.ModelMessage));
 						}
 						catch (ProtobufCacheException ex)
 						{
-							Debug.LogWarning("Exception caught when trying to cache message for property " + value.PropertyName + ": " + ex.ToString() + ": " + ex.StackTrace);
+							Debug.LogWarning("Exception caught when trying to cache message for property " + cacheComponent.PropertyName + ": " + ex.ToString() + ": " + ex.StackTrace);
 						}
 					}
 					_gameContextController._gameContextCache.WriteToCache(this.GameContextMessage);
@@ -239,7 +239,7 @@ namespace Belsavel.Core.GameContext
 			// The default of 1 is replaced only on the merge path, by the change-event version
 			// held before the merge. The check below then sees whether the incoming data moved
 			// that version backwards.
-			uint result = 1u;
+			uint changeEventVersionBeforeMerge = 1u;
 			if (gameContext != null)
 			{
 				// The context is replaced outright when the server asks to clear local data or
@@ -265,7 +265,7 @@ namespace Belsavel.Core.GameContext
 				}
 				else
 				{
-					result = _gameContext.ChangeEventVersion;
+					changeEventVersionBeforeMerge = _gameContext.ChangeEventVersion;
 					_gameContext.Deserialize(gameContext);
 				}
 			}
@@ -275,25 +275,25 @@ namespace Belsavel.Core.GameContext
 			}
 			else
 			{
-				Dictionary<string, ProtobufMessage> dictionary = DeserializeProtobufMessages(modelKeys, modelValues);
+				Dictionary<string, ProtobufMessage> modelMessages = DeserializeProtobufMessages(modelKeys, modelValues);
 				bool shouldUpdateServerVersion = true;
 				// Under async login, server user data is accepted only when the reply carries a
 				// UserInfo model. Bootstrapped replies skip this check.
 				if (!wasBootstrapped && global::Singleton<LoginController>.Instance.UseAsyncLogin)
 				{
-					if (dictionary.ContainsKey("UserInfo"))
+					if (modelMessages.ContainsKey("UserInfo"))
 					{
 						// If merging lowered the change-event version, the earlier, higher value
 						// is restored. Server user data is then not written, so newer local state
 						// is kept.
-						if (!clearLocalData && result > _gameContext.ChangeEventVersion)
+						if (!clearLocalData && changeEventVersionBeforeMerge > _gameContext.ChangeEventVersion)
 						{
-							UpdateChangeEventVersion(result);
+							UpdateChangeEventVersion(changeEventVersionBeforeMerge);
 							shouldUpdateServerVersion = false;
 						}
 						if (global::Singleton<UserInfo>.Instance.WasBootstrapped)
 						{
-							PatchBootstrappedUserInfoFromServerData(dictionary["UserInfo"] as IUserInfoMessage);
+							PatchBootstrappedUserInfoFromServerData(modelMessages["UserInfo"] as IUserInfoMessage);
 						}
 					}
 					else
@@ -303,7 +303,7 @@ namespace Belsavel.Core.GameContext
 						shouldUpdateServerVersion = false;
 					}
 				}
-				WriteNewGameData(dictionary, shouldUpdateServerVersion);
+				WriteNewGameData(modelMessages, shouldUpdateServerVersion);
 				// The partial patch is applied after the full model data, so patched fields win.
 				_gameContext.TryPatch(ProtobufMessage.Deserialize<GameContextMessage>(patchGameContext));
 				if (patchedModelKeys != null && patchedModelValues != null)
@@ -340,9 +340,9 @@ namespace Belsavel.Core.GameContext
 				{
 					SaveToOfflineCache();
 				}
-				if (dictionary.ContainsKey("UserInfo"))
+				if (modelMessages.ContainsKey("UserInfo"))
 				{
-					IUserInfoMessage userInfoMessage = (IUserInfoMessage)dictionary["UserInfo"];
+					IUserInfoMessage userInfoMessage = (IUserInfoMessage)modelMessages["UserInfo"];
 					if (startTime > 0f && endTime > 0f)
 					{
 						// Clock skew is the server time minus the midpoint of the request's start
@@ -455,10 +455,9 @@ namespace Belsavel.Core.GameContext
 		{
 			// The observers are copied first because OnCompleted may dispose an Unsubscriber,
 			// which removes from the set being walked.
-			IPropertyObserver<GameContextMessage>[] array = new IPropertyObserver<GameContextMessage>[_observers.Count];
-			_observers.CopyTo(array);
-			IPropertyObserver<GameContextMessage>[] array2 = array;
-			foreach (IPropertyObserver<GameContextMessage> propertyObserver in array2)
+			IPropertyObserver<GameContextMessage>[] observers = new IPropertyObserver<GameContextMessage>[_observers.Count];
+			_observers.CopyTo(observers);
+			foreach (IPropertyObserver<GameContextMessage> propertyObserver in observers)
 			{
 				if (propertyObserver != null)
 				{
@@ -507,7 +506,7 @@ namespace Belsavel.Core.GameContext
 		public bool TryLoadFromCache()
 		{
 			HasOfflineCache = true;
-			bool flag = false;
+			bool cacheUnusable = false;
 			try
 			{
 				_gameContext = _gameContextCache.ReadFromCache();
@@ -516,30 +515,30 @@ namespace Belsavel.Core.GameContext
 			{
 				Debug.LogWarning(ex.ToString() + "\n" + ex.StackTrace);
 				HasOfflineCache = false;
-				flag = true;
+				cacheUnusable = true;
 			}
 			if (HasOfflineCache)
 			{
 				ProtobufCache<SelfDescribingProtobufMessage> protobufCache = null;
-				foreach (GameContextCacheComponent value in _cacheComponents.Values)
+				foreach (GameContextCacheComponent cacheComponent in _cacheComponents.Values)
 				{
-					if (value.ShouldNotCache())
+					if (cacheComponent.ShouldNotCache())
 					{
 						continue;
 					}
 					try
 					{
-						protobufCache = new ProtobufCache<SelfDescribingProtobufMessage>(value.GetCachePathWithSDV(_gameContext.SystemDataVersion));
+						protobufCache = new ProtobufCache<SelfDescribingProtobufMessage>(cacheComponent.GetCachePathWithSDV(_gameContext.SystemDataVersion));
 						if (!protobufCache.CacheExists())
 						{
-							if (value.Optional)
+							if (cacheComponent.Optional)
 							{
 								continue;
 							}
 							HasOfflineCache = false;
-							if (value.IsVersionedSystemData())
+							if (cacheComponent.IsVersionedSystemData())
 							{
-								flag = true;
+								cacheUnusable = true;
 								break;
 							}
 							continue;
@@ -548,35 +547,35 @@ namespace Belsavel.Core.GameContext
 						ISerializableByteArray containedMessage = selfDescribingProtobufMessage.GetContainedMessage();
 						if (containedMessage != null)
 						{
-							value.ModelMessage = containedMessage;
-							_gameContext.DeserializedProperties[value.PropertyName] = containedMessage;
+							cacheComponent.ModelMessage = containedMessage;
+							_gameContext.DeserializedProperties[cacheComponent.PropertyName] = containedMessage;
 						}
 					}
-					catch (ProtobufCacheException ex2)
+					catch (ProtobufCacheException ex)
 					{
-						Debug.LogWarning(ex2.ToString() + "\n" + ex2.StackTrace);
+						Debug.LogWarning(ex.ToString() + "\n" + ex.StackTrace);
 						HasOfflineCache = false;
-						if (value.IsVersionedSystemData())
+						if (cacheComponent.IsVersionedSystemData())
 						{
-							flag = true;
+							cacheUnusable = true;
 							break;
 						}
 					}
 				}
 			}
-			if (flag && !HasOfflineCache)
+			if (cacheUnusable && !HasOfflineCache)
 			{
 				if (TryToBootstrap())
 				{
-					flag = false;
+					cacheUnusable = false;
 					HasOfflineCache = true;
 				}
 			}
-			else if (HasOfflineCache || !flag)
+			else if (HasOfflineCache || !cacheUnusable)
 			{
 				NotifyObservers();
 			}
-			if (flag && _gameContext != null)
+			if (cacheUnusable && _gameContext != null)
 			{
 				// When neither a usable cache nor bootstrap data was found, SystemDataVersion is
 				// recorded as changed with an empty value.
@@ -624,13 +623,13 @@ namespace Belsavel.Core.GameContext
 			{
 				return;
 			}
-			foreach (GameContextCacheComponent value in _cacheComponents.Values)
+			foreach (GameContextCacheComponent cacheComponent in _cacheComponents.Values)
 			{
-				if (userDataOnly && !value.IsUserData())
+				if (userDataOnly && !cacheComponent.IsUserData())
 				{
 					continue;
 				}
-				ProtobufCache<SelfDescribingProtobufMessage> protobufCache = new ProtobufCache<SelfDescribingProtobufMessage>(value.GetCachePathWithSDV(_gameContext.SystemDataVersion));
+				ProtobufCache<SelfDescribingProtobufMessage> protobufCache = new ProtobufCache<SelfDescribingProtobufMessage>(cacheComponent.GetCachePathWithSDV(_gameContext.SystemDataVersion));
 				if (protobufCache.CacheExists())
 				{
 					protobufCache.DeleteCache();

@@ -20,7 +20,7 @@ namespace Belsavel.Core.GameContext
 		void Start ()
 		{
 			GameContextController.OnGameContextUpdated+=GameContextUpadated;
-			StormAPI.OnSyncError+=OnReceiveAPIRequest;
+			StormAPI.OnSyncError+=HandleSyncError;
 			SharedInit.OnAdvancedToGame += HandleOnAdvancedToGame;
 		}
 		
@@ -42,7 +42,7 @@ namespace Belsavel.Core.GameContext
 			}
 		}
 				
-		void OnReceiveAPIRequest (IAPIRequest request, ResponseMessage response)
+		void HandleSyncError (IAPIRequest request, ResponseMessage response)
 		{
 			if (reloadSceneOnSyncError && response.callResult.clearLocalData) {
 				RefreshScene();
@@ -58,7 +58,7 @@ namespace Belsavel.Core.GameContext
 			// These events are static, so unsubscribing keeps them from calling into a destroyed
 			// component.
 			GameContextController.OnGameContextUpdated-=GameContextUpadated;
-			StormAPI.OnSyncError-=OnReceiveAPIRequest;
+			StormAPI.OnSyncError-=HandleSyncError;
 			SharedInit.OnAdvancedToGame -= HandleOnAdvancedToGame;
 		}
 	}

@@ -78,11 +78,11 @@ namespace Belsavel.Core.Initialization
         /// </summary>
         void SetupWithDefaultValues()
         {
-            fields.environment = AppConfig.BuildEnvironment.PROD;
-            fields.gameName = "bakery2";
-            fields.gameBrand = AppConfig.Brand.BELSAVEL_STUDIOS;
-            fields.version = "1.0.4";
-            fields.points = 0;
+            fields.environment = AppConfigDefaults.DEFAULT_ENVIRONMENT;
+            fields.gameName = AppConfigDefaults.DEFAULT_GAME_NAME;
+            fields.gameBrand = AppConfigDefaults.DEFAULT_GAME_BRAND;
+            fields.version = AppConfigDefaults.DEFAULT_VERSION;
+            fields.points = AppConfigDefaults.DEFAULT_POINTS;
             fields.customDeviceIdentifier = string.Empty;
             fields.customConnectUrl = string.Empty;
         }

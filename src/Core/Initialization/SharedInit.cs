@@ -214,8 +214,7 @@ namespace Belsavel.Core.Initialization {
         {
             if (PerformanceTracker.PerfTracker != null)
             {
-                PerformanceTracker perfTracker = PerformanceTracker.PerfTracker;
-                perfTracker.StartTrackingKey(SharedTrackingKeys.kStartupTrackingKey);
+                PerformanceTracker.PerfTracker.StartTrackingKey(SharedTrackingKeys.kStartupTrackingKey);
             }
         }
 
@@ -223,8 +222,7 @@ namespace Belsavel.Core.Initialization {
         {
             if (PerformanceTracker.PerfTracker != null)
             {
-                PerformanceTracker perfTracker = PerformanceTracker.PerfTracker;
-                perfTracker.EndTrackingKey(SharedTrackingKeys.kStartupTrackingKey);
+                PerformanceTracker.PerfTracker.EndTrackingKey(SharedTrackingKeys.kStartupTrackingKey);
             }
         }
 
