@@ -16,7 +16,7 @@ namespace Belsavel.Game
 		/// </summary>
 		public static Func<AppCellMessage, bool> FilterByApplianceType(int applianceType)
 		{
-			Func<AppCellMessage, bool> filter = new Func<AppCellMessage, bool>(
+			return new Func<AppCellMessage, bool>(
 				cellMessage =>
 				{
 					// The item is looked up again for every cell tested.
@@ -28,8 +28,6 @@ namespace Belsavel.Game
 					}
 					return false;
 				});
-
-			return filter;
 		}
 		
 		public AppCellMessage[] GetCellsWithApplianceType(int applianceType)

@@ -52,7 +52,7 @@ namespace Belsavel.Game
 
             if (buildingCompleteEffect != null)
             {
-                GameObject newParticleBurst = Instantiate(buildingCompleteEffect) as GameObject;
+                GameObject newParticleBurst = Instantiate(buildingCompleteEffect);
                 newParticleBurst.transform.position = BuildingBehaviour.transform.position;
             }
 

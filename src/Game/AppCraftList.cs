@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using S = Belsavel.Core;
 using Belsavel.CellBoard;
 using Belsavel.Crafting;
 using Belsavel.Loot;

@@ -3,7 +3,6 @@ using Belsavel.Core.GameContext;
 using Belsavel.Core.Protobuf;
 using Belsavel.CellBoard;
 using Belsavel.Crafting;
-using S = Belsavel.Core;
 using ProtoBuf;
 
 namespace Belsavel.Game {

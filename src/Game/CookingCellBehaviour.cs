@@ -65,11 +65,11 @@ namespace Belsavel.Game
       var itemId = CellMessage.BaseCell.craftId;
       notifications.Add(
           new AppScheduleLocalNotification(
-              5,
-              0,
+              LocalNotificationPriority.kItemCooked,
+              LocalNotificationCategory.kCooking,
               CookingCraftModel.CraftTimeRemaining,
               itemId,
-              "LN:COOKING:ITEM",
+              AppNotificationStringKeys.kCookingItem,
               CookingCraftModel.GetCraftName(itemId)));
 
       return notifications;

@@ -176,9 +176,7 @@ namespace Belsavel.Game
 
         // Stock is always 1, so the cost is the base cost prorated by remaining over total time.
         var cost = base.FertilizeCost * Stock;
-        var proratedCost = CellBoardUtils.ProratedFertilizeCost(CraftMaturity, cost, CraftTimeRemaining, 1);
-
-        return proratedCost;
+        return CellBoardUtils.ProratedFertilizeCost(CraftMaturity, cost, CraftTimeRemaining, 1);
       }
     }
 

@@ -26,11 +26,11 @@ namespace Belsavel.Game
     protected override void OnCraftCellSelected()
     {
       // Read before harvesting because HarvestCraft resets craftId to 0.
-      int cid = Cell.CellInfo.BaseCell.craftId;
+      int craftId = Cell.CellInfo.BaseCell.craftId;
       // The learned dialog appears only when the harvest succeeded and the craft was a discovery.
-      if (CraftCellBehaviour.HarvestCraft() && DiscoveryManager.Instance.IsDiscoveryCraft(cid))
+      if (CraftCellBehaviour.HarvestCraft() && DiscoveryManager.Instance.IsDiscoveryCraft(craftId))
       {
-        var recipeResultController = new CookingRecipeLearnedViewController(cid);
+        var recipeResultController = new CookingRecipeLearnedViewController(craftId);
         CookingRecipeLearnedViewController.Present(recipeResultController, ViewPresentation.Immediate);
       }
     }

@@ -26,8 +26,8 @@ namespace Belsavel.Game
 
       // The stage follows progress: with 4 prefabs, 30 s elapsed and 90 s left, 4*30/120 gives
       // stage 1.
-      int remainingTime = (int)CraftCellBehaviour.CraftTimeRemaining;
-      int elapsedTime = (int)CraftCellBehaviour.CraftTimeElapsed;
+      int remainingTime = CraftCellBehaviour.CraftTimeRemaining;
+      int elapsedTime = CraftCellBehaviour.CraftTimeElapsed;
 
       int stageIndex = 0;
       // Avoids dividing by zero when both times are 0.

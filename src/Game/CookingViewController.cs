@@ -45,10 +45,10 @@ namespace Belsavel.Game
 
     #region public
 
-    public CookingViewController(List<AppCraftMessage> craftList, Func<int, bool> inDelegate, Func<int, bool> learnDelegate, Action onDismissAction, int initialIndex = -1, bool shouldShowCloseButton = true)
+    public CookingViewController(List<AppCraftMessage> craftList, Func<int, bool> startCraftDelegate, Func<int, bool> learnDelegate, Action onDismissAction, int initialIndex = -1, bool shouldShowCloseButton = true)
     {
       _craftList = craftList;
-      _StartCraftDelegate = inDelegate;
+      _StartCraftDelegate = startCraftDelegate;
 			_LearnCraftDelegate = learnDelegate;
       _onDismissAction = onDismissAction;
       SelectedCraftIndex = initialIndex;
@@ -196,8 +196,7 @@ namespace Belsavel.Game
     /// </summary>
     public CookingIngredientViewController MakePoolableViewController(int index)
     {
-      var controller = new CookingIngredientViewController (_ingredientContainer.gameObject, _craftList [SelectedCraftIndex].BaseCraft.parts [index]);
-      return controller;
+      return new CookingIngredientViewController (_ingredientContainer.gameObject, _craftList [SelectedCraftIndex].BaseCraft.parts [index]);
     }
 
     public void RefreshPoolableViewController(CookingIngredientViewController viewController, int index)
@@ -313,8 +312,7 @@ namespace Belsavel.Game
           return null;
         }
 
-        AppCraftMessage discoveryCraft = Singleton<DiscoveryManager>.Instance.DiscoveryCraftForRecipe (SelectedCraftId);
-        return discoveryCraft;
+        return Singleton<DiscoveryManager>.Instance.DiscoveryCraftForRecipe (SelectedCraftId);
       }
 
       return null;
@@ -388,13 +386,13 @@ namespace Belsavel.Game
     /// </summary>
     public void GetMissingIngredient()
     {
-      List<ConstructablePart> availableParts = _partsForCooking.GetMissingParts ();
-      if (!availableParts.IsEmpty ()) 
+      List<ConstructablePart> missingParts = _partsForCooking.GetMissingParts ();
+      if (!missingParts.IsEmpty ()) 
       {
         //Sort the list so we get the highest maturity first
         List<AppItemMessage> itemListForMissingIngredients = new List<AppItemMessage> ();
 
-        foreach (ConstructablePart part in availableParts) {
+        foreach (ConstructablePart part in missingParts) {
           AppItemMessage missingItem = Singleton<AppItemList>.Instance.LoadById (part.PartId);
           itemListForMissingIngredients.Add (missingItem);  
         }
@@ -429,9 +427,9 @@ namespace Belsavel.Game
         StorageCellBehaviour storageCell = BoardStorageManager.Instance.GetStorageCellForType (storageCellType);
         // The grocer check uses the id returned by the storage cell, not the missing item's own
         // id.
-        int lowerItemId = storageCell.GetMoreItemId (missingItemId);
+        int grocerItemId = storageCell.GetMoreItemId (missingItemId);
 
-        if (GrocerInventoryModel.IsItemInGrocers (lowerItemId)) {
+        if (GrocerInventoryModel.IsItemInGrocers (grocerItemId)) {
 
           OpenGrocerDialogForItem (missingItemMessage);
 

@@ -245,7 +245,7 @@ namespace Belsavel.Game
         /// </summary>
         public int FertilizeCost()
         {
-            var userLevel = (int)UserInfo.Instance.Level;
+            var userLevel = UserInfo.Instance.Level;
             
             int greatestLevel = -1;
             var servingsPerGemSchedule = AppConstants.Instance.ServingsPerGemSchedule;

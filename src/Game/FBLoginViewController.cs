@@ -69,7 +69,7 @@ namespace Belsavel.Game {
 		#endregion
 		
 		// FB Login callbacks
-		public void FBLoginSuccess(FBUserProfile Profiler) {
+		public void FBLoginSuccess(FBUserProfile profile) {
 			CloseDialog();
 			FBLoginRewardViewController.Present(new FBLoginRewardViewController(), ViewPresentation.Immediate);
 		}

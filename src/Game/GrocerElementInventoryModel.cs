@@ -129,10 +129,10 @@ namespace Belsavel.Game
                 if (grocerItem.GetTimeUntilRestock() > 0)
                     schedules.Add(new AppScheduleLocalNotification(
                         (int)AppLocalNotificationCategory.Game,
-                        1,
+                        LocalNotificationCategory.kGrocer,
                         (int)grocerItem.GetTimeUntilRestock(),
                         grocerItem.ItemId, 
-                        "LN:GROCER:ITEM", 
+                        AppNotificationStringKeys.kGrocerItemRestocked, 
                         new object[]{grocerItem.name} ));
             }
             

@@ -112,8 +112,8 @@ namespace Belsavel.Game
             {
                 _cachedGrocerModels = new Dictionary<int, GrocerElementInventoryModel>();
 
-                int building = BoardStorageManager.Instance.GetStorageTypeForItem(ingredientItemId);
-                StorageCellBehaviour storage = BoardStorageManager.Instance.GetStorageCellForType(building);
+                int storageType = BoardStorageManager.Instance.GetStorageTypeForItem(ingredientItemId);
+                StorageCellBehaviour storage = BoardStorageManager.Instance.GetStorageCellForType(storageType);
 
                 int grocerId = storage.GetMoreItemId(ingredientItemId);
                 int grocerIndex = IndexOfGrocerOrder(grocerId);
@@ -303,8 +303,8 @@ namespace Belsavel.Game
                     return null;
 
                 int itemId = CurrentGrocerModel.GrocerItems[0].ItemId;
-                int building = BoardStorageManager.Instance.GetStorageTypeForItem(itemId);
-                return BoardStorageManager.Instance.GetStorageCellForType(building);
+                int storageType = BoardStorageManager.Instance.GetStorageTypeForItem(itemId);
+                return BoardStorageManager.Instance.GetStorageCellForType(storageType);
             }
 
             /// <summary>

@@ -168,8 +168,7 @@ namespace Belsavel.Game
         {
             get
             {
-                long elapsedTime = TimeUtils.Now - LastRestockTime;
-                return elapsedTime;
+                return TimeUtils.Now - LastRestockTime;
             }
         }
 

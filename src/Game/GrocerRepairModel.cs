@@ -61,7 +61,7 @@ namespace Belsavel.Game
         {
             get
             {
-                return (int) CellBoardUtils.ProratedFertilizeCost((int)BuildMaturity, BuildFertilizeCost, (int)TimeLeft, 1);
+                return CellBoardUtils.ProratedFertilizeCost((int)BuildMaturity, BuildFertilizeCost, (int)TimeLeft, 1);
             }
         }
 
@@ -138,7 +138,7 @@ namespace Belsavel.Game
         {
             get
             {
-                return string.Format("{0}", _grocerInventoryItem.GrocerItem.NpcFullFileName);
+                return _grocerInventoryItem.GrocerItem.NpcFullFileName;
             }
         }
 

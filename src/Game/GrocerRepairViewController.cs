@@ -157,11 +157,7 @@ namespace Belsavel.Game {
 
 			// _partsContainer must already be set by InitializeItemViews before the pool builds
 			// any item.
-			var controller = new PartsNeededItemViewController(_partsContainer.gameObject, _behaviour.PartsForRepair[index], "GrocerPartsNeededItemCell"); 
-
-
-
-			return controller;
+			return new PartsNeededItemViewController(_partsContainer.gameObject, _behaviour.PartsForRepair[index], "GrocerPartsNeededItemCell");
 
 		}
 

@@ -153,11 +153,7 @@ namespace Belsavel.Game {
 
             // Requires _partsContainer to be set by InitializeItemViewControllers before the pool
             // builds items.
-            var controller = new PartsNeededItemViewController(_partsContainer.gameObject, _upgradeModel.PartsForUpgrade[index], "GrocerPartsNeededItemCell"); 
-
-
-
-            return controller;
+            return new PartsNeededItemViewController(_partsContainer.gameObject, _upgradeModel.PartsForUpgrade[index], "GrocerPartsNeededItemCell");
 
         }
 

@@ -67,8 +67,7 @@ namespace Belsavel.Game
             // Only the flag is set and the parent data recorded here; the actual reparent waits
             // for the animator, so several stack changes before the next transition collapse into
             // one refresh.
-            var actionType = action;
-            switch (actionType)
+            switch (action)
             {
                 // Pop and Remove both drop the parent data at the affected index and defer the
                 // move back to the next state exit.

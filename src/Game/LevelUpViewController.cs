@@ -61,8 +61,7 @@ namespace Belsavel.Game
         
         HashSet<AppItemMessage> GetLevelRewards()
         {
-            HashSet<AppItemMessage> set = Singleton<AppItemList>.Instance.GetItemsUnlockedForLevel(Singleton<UserInfo>.Instance.Level);
-            return set;
+            return Singleton<AppItemList>.Instance.GetItemsUnlockedForLevel(Singleton<UserInfo>.Instance.Level);
         }
         
         /// <summary>

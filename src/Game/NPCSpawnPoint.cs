@@ -98,10 +98,10 @@ namespace Belsavel.Game
 
 			// get the happiness again in case it changed
 			// Grab our current Happiness
-			float UIHappiness;
+			float happiness;
 
-			UIHappiness = baseNPCHappinessRating;
-			UIHappiness = UserInfo.Instance.Happiness;
+			happiness = baseNPCHappinessRating;
+			happiness = UserInfo.Instance.Happiness;
 
 			// Get the variable amount of happiness. This ISN'T the overall happiness, but just
 			//  the amount between the base happiness rating and the maximum happiness rating
@@ -109,7 +109,7 @@ namespace Belsavel.Game
 			// Guards against division by zero when both ratings are equal; the happiness fraction
 			// then stays 0.
 			if(maxNPCHappinessRating != baseNPCHappinessRating)
-				variableHappiness = ((UIHappiness - baseNPCHappinessRating) / (maxNPCHappinessRating - baseNPCHappinessRating));
+				variableHappiness = ((happiness - baseNPCHappinessRating) / (maxNPCHappinessRating - baseNPCHappinessRating));
 
 			// Use this value to interpolate between the two frequencies
 			float newSpawnFrequency = baseNPCSpawnFrequency - (((baseNPCSpawnFrequency) - maxNPCSpawnFrequency) * variableHappiness);

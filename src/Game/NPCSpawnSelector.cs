@@ -66,12 +66,12 @@ namespace Belsavel.Game
 
 		public List<int> ExistingLootCustomerItemIds()
 		{
-			var npcLoaders = gameObject.GetComponentsInImmediateChildren<LootCustomer>();
+			var lootCustomers = gameObject.GetComponentsInImmediateChildren<LootCustomer>();
 
 			var taken = new List<int>();
 
-			foreach(var npcLoader in npcLoaders) {
-				taken.Add(npcLoader.customerItemId);
+			foreach(var lootCustomer in lootCustomers) {
+				taken.Add(lootCustomer.customerItemId);
 			}
 
 			return taken;

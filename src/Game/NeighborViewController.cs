@@ -269,7 +269,7 @@ namespace Belsavel.Game
 			}
 		}
 		
-		public void FBLoginSuccess(FBUserProfile Profiler)
+		public void FBLoginSuccess(FBUserProfile profile)
 		{
 		}
 	

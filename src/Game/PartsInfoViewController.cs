@@ -10,7 +10,7 @@ namespace Belsavel.Game
 {
 	public class PartsInfoViewController : IViewEventSubscriber, IViewDismissSubscriber
 	{
-		private PartsInfoView					_levelUpView;
+		private PartsInfoView					_partsInfoView;
 
 		public static void Present(PartsInfoViewController controller, ViewPresentation type)
 		{
@@ -25,8 +25,8 @@ namespace Belsavel.Game
 				// undone in OnViewDismiss, so keep them paired.
 				Singleton<HUDStack>.Instance.Push(HUDStack.State.Hidden);
 			
-				_levelUpView = dialog.GetComponent<PartsInfoView>();
-				_levelUpView.Configure(this);
+				_partsInfoView = dialog.GetComponent<PartsInfoView>();
+				_partsInfoView.Configure(this);
 				
 				dialog.SubscribeToViewEvents(this);
 				
@@ -58,8 +58,8 @@ namespace Belsavel.Game
 		
 		public void CloseDialog()
 		{		
-			// Requires ShowView's callback to have run, since _levelUpView is set there.
-			_levelUpView.GetComponent<Dialog>().Hide();
+			// Requires ShowView's callback to have run, since _partsInfoView is set there.
+			_partsInfoView.GetComponent<Dialog>().Hide();
 		}
 	}
 }

@@ -104,8 +104,7 @@ namespace Belsavel.Game
 
         public void ForceSelectQuestById(int questId)
         {
-            int ind = FindIndexById(questId);
-            OnActiveQuestSelected(ind);
+            OnActiveQuestSelected(FindIndexById(questId));
         }
 
         public void OnActiveQuestSelected(int index)
@@ -125,14 +124,14 @@ namespace Belsavel.Game
             }
             else
             {
-                int searcherId = 0;
+                int index = 0;
                 foreach (IQuest quest in ActiveQuests)
                 {
                     if (quest.Id == questId)
                     {
-                        return searcherId;
+                        return index;
                     }
-                    searcherId++;
+                    index++;
                 }
                 return 0;
             }
@@ -254,8 +253,7 @@ namespace Belsavel.Game
         public RewardViewController MakePoolableViewController(int index)
         {
             IReward reward = SelectedQuest.Rewards[index];
-            var controller = new RewardViewController(_rewardsParent, "QuestRewardView", reward);
-            return controller;
+            return new RewardViewController(_rewardsParent, "QuestRewardView", reward);
         }
 
         /// <summary>

@@ -94,9 +94,9 @@ namespace Belsavel.Game
             {   
                 schedules.Add(new AppScheduleLocalNotification(
                     (int)AppLocalNotificationCategory.System,
-                    2,
+                    LocalNotificationCategory.kConstruction,
                     (int)TimeLeft,
-                    0, "LN:GROCER:CONSTRUCTED", new object[]{ItemName} ));
+                    0, AppNotificationStringKeys.kGrocerConstructed, new object[]{ItemName} ));
             } 
             else 
             {
@@ -158,7 +158,7 @@ namespace Belsavel.Game
             _animator = this.gameObject.GetOrAddComponent<Animator>();
             // Each shop gets its own instantiated copy of the controller instead of sharing the
             // loaded asset.
-            _animator.runtimeAnimatorController = (RuntimeAnimatorController) GameObject.Instantiate((RuntimeAnimatorController) Resources.Load(AnimatorControllerName));
+            _animator.runtimeAnimatorController = GameObject.Instantiate((RuntimeAnimatorController) Resources.Load(AnimatorControllerName));
             // The checks run in priority order and only the first match sets a trigger. For
             // example, a locked shop never shows a build state.
             if(!_repairModel.IsUnlocked)

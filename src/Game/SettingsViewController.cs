@@ -136,7 +136,7 @@ namespace Belsavel.Game
             }
         }
 
-        public void FBLoginSuccess(Belsavel.Social.FBUserProfile Profiler)
+        public void FBLoginSuccess(Belsavel.Social.FBUserProfile profile)
         {
         }
 

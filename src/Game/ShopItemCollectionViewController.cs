@@ -299,9 +299,7 @@ public class ShopItemLockedViewController
 
     void ShowView()
     {
-        var mviewManager = ViewManagerRegistry.MainViewManager;
-
-        ViewManagerExtensions.Create<Belsavel.UI.Dialog>(mviewManager, "ShopItemLockedDialog",
+        ViewManagerExtensions.Create<Belsavel.UI.Dialog>(ViewManagerRegistry.MainViewManager, "ShopItemLockedDialog",
         dialog =>
             {
                 // The dialog prefab must carry a ShopItemLockedView; otherwise configuration fails

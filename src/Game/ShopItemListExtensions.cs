@@ -15,9 +15,9 @@ namespace Belsavel.Game
     /// </summary>
     const int kFeaturedCategory = 0;
 
-    public static List<AppItemMessage> GetShopItemsForCategorySlot(this AppCategorySlotList _slotList, int category)
+    public static List<AppItemMessage> GetShopItemsForCategorySlot(this AppCategorySlotList slotList, int category)
     {
-      List<AppItemMessage> itemList = GetItemsForCategorySlot(_slotList, category);
+      List<AppItemMessage> itemList = GetItemsForCategorySlot(slotList, category);
 
       if (category == kFeaturedCategory)
       {
@@ -33,19 +33,19 @@ namespace Belsavel.Game
                      .ToList();
     }
 
-    public static bool IsFeaturedItem(this AppCategorySlotList _slotList, AppItemMessage itemMessage)
+    public static bool IsFeaturedItem(this AppCategorySlotList slotList, AppItemMessage itemMessage)
     {
       // Builds the featured list again on every call, and Contains uses the id-based Equals.
-      return GetFeaturedItems(_slotList).Contains(itemMessage);
+      return GetFeaturedItems(slotList).Contains(itemMessage);
     }
       
     /// <summary>
     /// Position in the same sorted list the shop shows, so it fits as a scroll index; -1 when
     /// absent.
     /// </summary>
-    public static int GetItemIndex(this AppCategorySlotList _slotList, int category, int itemId)
+    public static int GetItemIndex(this AppCategorySlotList slotList, int category, int itemId)
     {
-      var itemList = GetShopItemsForCategorySlot(_slotList, category);
+      var itemList = GetShopItemsForCategorySlot(slotList, category);
       var index = 0;
       foreach (var appItemMessage in itemList)
       {
@@ -56,18 +56,18 @@ namespace Belsavel.Game
       return -1;
     }
 
-    private static List<AppItemMessage> GetFeaturedItems(this AppCategorySlotList _slotList)
+    private static List<AppItemMessage> GetFeaturedItems(this AppCategorySlotList slotList)
     {
       //Featured category is always at index 0
-      return GetItemsForCategorySlot(_slotList, kFeaturedCategory);
+      return GetItemsForCategorySlot(slotList, kFeaturedCategory);
     }
 
-    private static List<AppItemMessage> GetItemsForCategorySlot(this AppCategorySlotList _slotList, int category)
+    private static List<AppItemMessage> GetItemsForCategorySlot(this AppCategorySlotList slotList, int category)
     {
       AppItemList appItemList    = Singleton<AppItemList>.Instance;
       var itemList               = new List<AppItemMessage>();
       // Fails for a category index with no slot.
-      AppCategorySlotMessage appCategorySlotMessage = _slotList[category];
+      AppCategorySlotMessage appCategorySlotMessage = slotList[category];
 
       if (appCategorySlotMessage.itemIds != null && appCategorySlotMessage.itemIds.Count > 0)
       {

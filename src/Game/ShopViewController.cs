@@ -59,10 +59,7 @@ public class ShopViewController : IViewEventSubscriber, IViewShowBeginSubscriber
         {
             if(_selectedCategoryIndex >= 0)
             {
-                var slotList = Singleton<AppCategorySlotList>.Instance;
-                List<AppItemMessage> itemList = slotList.GetShopItemsForCategorySlot(_selectedCategoryIndex);
-
-                return itemList;
+                return Singleton<AppCategorySlotList>.Instance.GetShopItemsForCategorySlot(_selectedCategoryIndex);
             }
             else
             {

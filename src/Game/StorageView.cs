@@ -38,7 +38,7 @@ namespace Belsavel.Game
 
         void Awake()
         {
-            _showHideDelegate = (StorageViewShowHideDelegate)gameObject.GetRequiredComponent<StorageViewShowHideDelegate>();
+            _showHideDelegate = gameObject.GetRequiredComponent<StorageViewShowHideDelegate>();
             this.GetRequiredComponent<ViewShowHideHelper>().Subscribe(this);
         }
 

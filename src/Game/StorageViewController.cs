@@ -216,8 +216,7 @@ namespace Belsavel.Game
         /// </summary>
         public PartsNeededItemViewController MakePoolableViewController(int index)
         {
-            PartsNeededItemViewController viewController = new PartsNeededItemViewController(_partsContainer.gameObject, _behaviour.PartsForUpgrade[index], "PartsNeededItemCell");
-            return viewController;
+            return new PartsNeededItemViewController(_partsContainer.gameObject, _behaviour.PartsForUpgrade[index], "PartsNeededItemCell");
         }
 
         public void RefreshPoolableViewController(PartsNeededItemViewController viewController, int index)

@@ -42,8 +42,8 @@ namespace Belsavel.Game.Tutorials.Actions
 
 			if (this._cookingBehaviour == null) return;
 
-			var coocing = Singleton<AppCraftList>.Instance.LoadById(this._craftId);
-			if(coocing == null)
+			var craft = Singleton<AppCraftList>.Instance.LoadById(this._craftId);
+			if(craft == null)
 				return;
 
 			List<AppCraftMessage> tutorialCraftList = MakeTutorialCraftList(this._cookingBehaviour);
@@ -97,9 +97,9 @@ namespace Belsavel.Game.Tutorials.Actions
 			return false;
 		}
 
-		List<AppCraftMessage> MakeTutorialCraftList(CookingCellBehaviour _cookingBehaviour)
+		List<AppCraftMessage> MakeTutorialCraftList(CookingCellBehaviour cookingBehaviour)
 		{
-			List<AppCraftMessage> fullList = Singleton<ApplianceCraftList>.Instance.GetCraftListForApplianceType(_cookingBehaviour.GetApplianceType());
+			List<AppCraftMessage> fullList = Singleton<ApplianceCraftList>.Instance.GetCraftListForApplianceType(cookingBehaviour.GetApplianceType());
 
 			
 			List<AppCraftMessage> tutorialCraftList = new List<AppCraftMessage>();
