@@ -147,20 +147,20 @@ public class FastSimulationManager : BoardFeature
 			return 0f;
 		}
 		
-		Vector3 gridPosition = waypoint.transform.position;
+		Vector3 doorPosition = waypoint.transform.position;
 		float totalDistance = 0;
 		foreach(Cell tableCell in validTableCells)
 		{
 			TableCellBehaviour table = tableCell.GetComponent<TableCellBehaviour>();
 			if (table && table.HasChair) {
-				totalDistance += Vector3.Distance(gridPosition, table.transform.position);
+				totalDistance += Vector3.Distance(doorPosition, table.transform.position);
 			}
 		}
 		
 		return totalDistance / validTableCells.Count;
 	}
 
-	private bool SecondaryItemIsValidFoodForCounterCell(CounterCellBehaviour counter)
+	private bool CounterHasFood(CounterCellBehaviour counter)
 	{
 		return counter.TotalOrderQuantity > 0;
 	}
@@ -269,7 +269,7 @@ public class FastSimulationManager : BoardFeature
 				continue;
 			}
 			
-			if (!SecondaryItemIsValidFoodForCounterCell(counter)) {
+			if (!CounterHasFood(counter)) {
 				continue;
 			}
 
@@ -297,7 +297,7 @@ public class FastSimulationManager : BoardFeature
 				continue;
 			}
 			
-			if (!SecondaryItemIsValidFoodForCounterCell(counter)) {
+			if (!CounterHasFood(counter)) {
 				continue;
 			}
 

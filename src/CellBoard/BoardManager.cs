@@ -142,7 +142,7 @@ namespace Belsavel.CellBoard
 				cell.InitWithMessage(cellMessage, this, this);
 				
 				// if we find cells with an id greater than the current max, update max
-				ulong cellId = (ulong)cellMessage.BaseCell.cellId;
+				ulong cellId = cellMessage.BaseCell.cellId;
 				if(cellId > _highestCellId) {
 					_highestCellId = cellId;
 				}
@@ -209,7 +209,7 @@ namespace Belsavel.CellBoard
 		}
 
 		GameObject InstantiateBoardElement(GameObject prefab) {
-			GameObject gameObject_ = GameObject.Instantiate(prefab) as GameObject;
+			GameObject gameObject_ = GameObject.Instantiate(prefab);
 			gameObject_.transform.parent = _boardView.transform;
 			return gameObject_;
 		}
@@ -295,13 +295,13 @@ namespace Belsavel.CellBoard
 				return false;
 			}
 
-			CellBoardItemList cellBoardItemList = Singleton<CellBoardItemList>.Instance as CellBoardItemList;
+			CellBoardItemList cellBoardItemList = Singleton<CellBoardItemList>.Instance;
 			// Items with no board entry cannot be priced, so the sale is refused before any cash
 			// is paid.
 			if(!cellBoardItemList.ContainsKey(cell.item.ItemId)) {
 				return false;
 			}
-			ICellBoardItemMessage cellBoardItemMessage = cellBoardItemList[cell.item.ItemId] as ICellBoardItemMessage;
+			ICellBoardItemMessage cellBoardItemMessage = cellBoardItemList[cell.item.ItemId];
 			Singleton<CurrencyManager>.Instance.AddCurrency(cellBoardItemMessage.CellBoardItem.sellingPrice, CurrencyManager.CurrencyType.CASH);
 
 			var sellCellEv = new SellCellChangeEventMessage(cell.CellId);
@@ -324,11 +324,11 @@ namespace Belsavel.CellBoard
 				return false;
 			}
 
-			var cellBoardItemList = Singleton<CellBoardItemList>.Instance as CellBoardItemList;
+			var cellBoardItemList = Singleton<CellBoardItemList>.Instance;
 			if(!cellBoardItemList.ContainsKey(cell.item.ItemId)) {
 				return false;
 			}
-			var cellBoardItemMessage = cellBoardItemList[cell.item.ItemId] as ICellBoardItemMessage;
+			var cellBoardItemMessage = cellBoardItemList[cell.item.ItemId];
 
 			bool canAfford = Singleton<CurrencyManager>.Instance.CheckIfUserCanAfford(cellBoardItemMessage.CellBoardItem);
 			// An item already in storage can be placed without being affordable.
@@ -506,18 +506,18 @@ namespace Belsavel.CellBoard
 			// A stored item is unstored and not charged; otherwise the item is bought, charged and
 			// recorded as purchased.
 			if(BoardStorageManager.Instance.HasItem(cell.item.ItemId)) {
-				UnstoreCellChangeEventMessage storeCellEv = new UnstoreCellChangeEventMessage(cell.CellId, Mathf.RoundToInt(serverPosition.x), Mathf.RoundToInt(serverPosition.z), Mathf.RoundToInt(rotation), cell.item.ItemId);
-				Singleton<ChangeEventController>.Instance.AddChangeEvent(storeCellEv);
+				UnstoreCellChangeEventMessage unstoreCellEv = new UnstoreCellChangeEventMessage(cell.CellId, Mathf.RoundToInt(serverPosition.x), Mathf.RoundToInt(serverPosition.z), rotation, cell.item.ItemId);
+				Singleton<ChangeEventController>.Instance.AddChangeEvent(unstoreCellEv);
 				BoardStorageManager.Instance.UnstoreItem(cell.item.ItemId);
 			}
 			else {
 				// Log out the add event.
-				AddCellChangeEventMessage addCellEv = new AddCellChangeEventMessage(cell.CellId, Mathf.RoundToInt(serverPosition.x), Mathf.RoundToInt(serverPosition.z), Mathf.RoundToInt(rotation), cell.item.ItemId);
+				AddCellChangeEventMessage addCellEv = new AddCellChangeEventMessage(cell.CellId, Mathf.RoundToInt(serverPosition.x), Mathf.RoundToInt(serverPosition.z), rotation, cell.item.ItemId);
 				Singleton<ChangeEventController>.Instance.AddChangeEvent(addCellEv);
 
 				// Remove the currency.
-				CellBoardItemList cellBoardItemList = Singleton<CellBoardItemList>.Instance as CellBoardItemList;
-				ICellBoardItemMessage cellBoardItemMessage = cellBoardItemList[cell.item.ItemId] as ICellBoardItemMessage;
+				CellBoardItemList cellBoardItemList = Singleton<CellBoardItemList>.Instance;
+				ICellBoardItemMessage cellBoardItemMessage = cellBoardItemList[cell.item.ItemId];
 				Singleton<CurrencyManager>.Instance.SpendCurrency(cellBoardItemMessage.CellBoardItem);
 				
 				//remember that this was purchased

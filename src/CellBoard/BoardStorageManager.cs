@@ -315,17 +315,17 @@ namespace Belsavel.CellBoard
                     return false;
             }
 
-            UserItemMessage itemCount;
-            // A missing key leaves itemCount null, and that creates a new entry.
-            UserItems.TryGetValue(itemId, out itemCount);
-            if (itemCount == null)
+            UserItemMessage userItem;
+            // A missing key leaves userItem null, and that creates a new entry.
+            UserItems.TryGetValue(itemId, out userItem);
+            if (userItem == null)
             {
-                itemCount = new UserItemMessage(itemId, quantity);
-                UserItems[itemId] = itemCount;
+                userItem = new UserItemMessage(itemId, quantity);
+                UserItems[itemId] = userItem;
             }
             else
             {
-                itemCount.count += quantity;
+                userItem.count += quantity;
             }
             OnStorageChanged();
             return true;
@@ -350,9 +350,9 @@ namespace Belsavel.CellBoard
             if (!HasItem(itemId, quantity))
                 return false;
 
-            UserItemMessage itemCount = UserItems[itemId];
-            itemCount.count -= quantity;
-            if (itemCount.count <= 0)
+            UserItemMessage userItem = UserItems[itemId];
+            userItem.count -= quantity;
+            if (userItem.count <= 0)
             {
                 UserItems.Remove(itemId);
             }
@@ -374,8 +374,8 @@ namespace Belsavel.CellBoard
             }
             else
             {
-                UserItemMessage itemCount = UserItems[itemId];
-                return itemCount.count;
+                UserItemMessage userItem = UserItems[itemId];
+                return userItem.count;
             }
         }
 

@@ -120,7 +120,7 @@ namespace Belsavel.CellBoard
 		{
 			_animator = gameObject.GetOrAddComponent<Animator>();
 			// Each building gets its own copy of the controller.
-			_animator.runtimeAnimatorController = (RuntimeAnimatorController)Instantiate((RuntimeAnimatorController)Resources.Load(AnimatorControllerName));
+			_animator.runtimeAnimatorController = Instantiate((RuntimeAnimatorController)Resources.Load(AnimatorControllerName));
 			foreach (CellBuildingStateMachineBehaviour state in _animator.GetBehaviours<CellBuildingStateMachineBehaviour>())
 			{
 				state.BuildingBehaviour = this;

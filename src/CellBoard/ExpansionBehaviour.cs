@@ -45,7 +45,7 @@ namespace Belsavel.CellBoard
 
 			_animator = gameObject.GetOrAddComponent<Animator>();
 			// Each expansion gets its own copy of the controller.
-			_animator.runtimeAnimatorController = (RuntimeAnimatorController)Instantiate((RuntimeAnimatorController)Resources.Load(AnimatorControllerName));
+			_animator.runtimeAnimatorController = Instantiate((RuntimeAnimatorController)Resources.Load(AnimatorControllerName));
 			foreach (ExpansionStateMachineBehaviour state in _animator.GetBehaviours<ExpansionStateMachineBehaviour>())
 			{
 				state.ExpansionBehaviour = this;

@@ -115,7 +115,7 @@ namespace Belsavel.CellBoard
 		
 		public void SetToFollow(Transform targetTransform)
 		{
-			FollowTransformUIObject follow = _itemEditView.gameObject.AddComponent<FollowTransformUIObject>() as FollowTransformUIObject;
+			FollowTransformUIObject follow = _itemEditView.gameObject.AddComponent<FollowTransformUIObject>();
 			follow.TargetTransform = targetTransform;
 		}
 		

@@ -131,7 +131,7 @@ namespace Belsavel.CellBoard
 
         public void SetToFollow(Transform targetTransform)
         {
-			FollowTransformUIObject follow = _itemMoveView.gameObject.AddComponent<FollowTransformUIObject>() as FollowTransformUIObject;
+			FollowTransformUIObject follow = _itemMoveView.gameObject.AddComponent<FollowTransformUIObject>();
 			follow.TargetTransform = targetTransform;
         }
 		

@@ -21,10 +21,10 @@ namespace Belsavel.Crafting {
     }
 
 
-    public T LoadById(int itemId) {
+    public T LoadById(int craftId) {
       // Returns default(T), which is null for reference types, when the id is missing.
-      if (!Data.data.ContainsKey(itemId)) return default(T);
-      return this[itemId];
+      if (!Data.data.ContainsKey(craftId)) return default(T);
+      return this[craftId];
     }
 
 

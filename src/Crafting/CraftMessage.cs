@@ -59,15 +59,14 @@ namespace Belsavel.Crafting {
     /// throws an InvalidCastException.
     /// </summary>
     public int CompareTo(object obj) {
-      CraftMessage item = (CraftMessage)obj;
+      CraftMessage other = (CraftMessage)obj;
       
-      int reqLevelCompare = minLevel.CompareTo(item.minLevel);
+      int reqLevelCompare = minLevel.CompareTo(other.minLevel);
       if (reqLevelCompare != 0) { 
         return reqLevelCompare; 
       }
       
-      int itemIdCompare = craftId.CompareTo(item.craftId);
-      return itemIdCompare;
+      return craftId.CompareTo(other.craftId);
     }
 
   }

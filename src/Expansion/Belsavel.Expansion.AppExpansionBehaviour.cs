@@ -141,17 +141,17 @@ namespace Belsavel.Expansion
 
         public void ShowExpansion()
         {
-            ExpansionProgressDisplay expansionPreviewDisplay = gameObject.AddComponent<ExpansionProgressDisplay>();
-            expansionPreviewDisplay.ShowExpansionBlock(ExpansionModel);
+            ExpansionProgressDisplay progressDisplay = gameObject.AddComponent<ExpansionProgressDisplay>();
+            progressDisplay.ShowExpansionBlock(ExpansionModel);
         }
 
         public void HideExpansion()
         {
-            ExpansionProgressDisplay expansionPreviewDisplay = gameObject.GetComponent<ExpansionProgressDisplay>();
-            if (expansionPreviewDisplay)
+            ExpansionProgressDisplay progressDisplay = gameObject.GetComponent<ExpansionProgressDisplay>();
+            if (progressDisplay)
             {
-                expansionPreviewDisplay.hideExpansionBlock(ExpansionModel);
-                Destroy(expansionPreviewDisplay);
+                progressDisplay.hideExpansionBlock(ExpansionModel);
+                Destroy(progressDisplay);
             }
         }
     }

@@ -89,7 +89,7 @@ namespace Belsavel.Expansion
             SelectToCompleteExpansionBehaviour.RemoveSelectToCompleteExpansionBehaviour(AppExpansionBehaviour);
             if (expansionCompleteEffect != null)
             {
-                var effect = (GameObject)Instantiate(expansionCompleteEffect);
+                var effect = Instantiate(expansionCompleteEffect);
                 // The effect is placed once at the expansion's position and not parented to it.
                 effect.transform.position = ExpansionBehaviour.transform.position;
             }

@@ -43,8 +43,7 @@ namespace Belsavel.Expansion
 
         public override bool CanStartUserExpansion()
         {
-            bool baseCanStart = base.CanStartUserExpansion();
-            if(!baseCanStart)
+            if(!base.CanStartUserExpansion())
             {
                 return false;
             }
@@ -72,11 +71,11 @@ namespace Belsavel.Expansion
 
         protected void CommitUserExpansion()
         {
-            AddExpansionChangeEventMessage cc = new AddExpansionChangeEventMessage(ExpansionId, false);
+            AddExpansionChangeEventMessage changeEvent = new AddExpansionChangeEventMessage(ExpansionId, false);
             // Recovers the start time from the mature time: 4600 - 3600 = 1000.
-            cc.ChangeEventMessage.time = _userExpansion.matureTime - ExpansionMessage.maturity;
+            changeEvent.ChangeEventMessage.time = _userExpansion.matureTime - ExpansionMessage.maturity;
 
-            ChangeEventController.Instance.AddChangeEvent(cc);
+            ChangeEventController.Instance.AddChangeEvent(changeEvent);
             EventManager.BroadcastEvent(new ExpandBlockEvent(ExpansionId));
         }
 
@@ -119,7 +118,7 @@ namespace Belsavel.Expansion
                 {
                     if (task.GetTaskType() == QuestTaskType.QuestTaskSpendInventoryItems)
                     {
-                        var data = (Belsavel.Core.GameContext.QuestTaskMessage)task.GetData();
+                        var data = task.GetData();
                         var itemId = 0;
                         var numItems = data.value;
                         if (data.criteria.Length > 0)

@@ -24,8 +24,7 @@ namespace Belsavel.Expansion
             // Destroys every instance on the object, not just one.
             foreach (var behaviour in behaviours)
             {
-                SelectToCompleteExpansionBehaviour cachedBehaviour = behaviour;
-                Destroy(cachedBehaviour);
+                Destroy(behaviour);
             }
         }
 

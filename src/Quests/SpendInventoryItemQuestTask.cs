@@ -21,21 +21,21 @@ namespace Belsavel.Quests
 
         protected override bool HandleReceivedEvent(IEvent eventReceived)
         {
-            SpendInventoryItemOnQuestEvent event2 = eventReceived as SpendInventoryItemOnQuestEvent;
-            if (event2 == null)
+            SpendInventoryItemOnQuestEvent spendEvent = eventReceived as SpendInventoryItemOnQuestEvent;
+            if (spendEvent == null)
             {
                 return false;
             }
             // The shared event reaches every listening task, so only the task the event names may
             // remove the items and count them.
-            if ((event2.questId != this.QuestId) || (event2.taskIndex != this.TaskIndex))
+            if ((spendEvent.questId != this.QuestId) || (spendEvent.taskIndex != this.TaskIndex))
             {
                 return false;
             }
             // Items leave storage before progress is added, and progress grows by the quantity,
             // not by one.
-            BoardStorageManager.Instance.UnstoreItem(event2.itemId, event2.itemQuantity);
-            base.AddToProgress((float) event2.itemQuantity);
+            BoardStorageManager.Instance.UnstoreItem(spendEvent.itemId, spendEvent.itemQuantity);
+            base.AddToProgress((float) spendEvent.itemQuantity);
             return true;
         }
 

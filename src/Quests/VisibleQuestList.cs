@@ -52,10 +52,10 @@ namespace Belsavel.Quests
             Dictionary<int, IQuest> activeQuests = Singleton<QuestManager>.Instance.GetActiveQuests();
             foreach (KeyValuePair<int, IQuest> pair in activeQuests)
             {
-                IQuest item = pair.Value;
-                if (item.IsVisible || item.IsGuided || item.IsTutorial)
+                IQuest quest = pair.Value;
+                if (quest.IsVisible || quest.IsGuided || quest.IsTutorial)
                 {
-                    this._questList.Add(item);
+                    this._questList.Add(quest);
                 }
             }
             this.SortCurrentQuestList();

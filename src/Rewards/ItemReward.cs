@@ -46,23 +46,23 @@ namespace Belsavel.Rewards
 
         public string DisplaySpriteName()
         {
-            var board = CellBoardItemList.Instance.LoadById(_itemId);
-            if (board != null)
+            var boardItem = CellBoardItemList.Instance.LoadById(_itemId);
+            if (boardItem != null)
             {
-                return board.CellBoardItem.thumbnail;
+                return boardItem.CellBoardItem.thumbnail;
             }
             return string.Empty;
         }
 
         public string DisplayInteractiveSpriteName()
         {
-            var board = CellBoardItemList.Instance.LoadById(_itemId);
-            if (board != null)
+            var boardItem = CellBoardItemList.Instance.LoadById(_itemId);
+            if (boardItem != null)
             {
                 // Only a null interactive thumbnail falls back to the regular one.
-                if (board.CellBoardItem.interactiveThumbnail != null)
+                if (boardItem.CellBoardItem.interactiveThumbnail != null)
                 {
-                    return board.CellBoardItem.interactiveThumbnail;
+                    return boardItem.CellBoardItem.interactiveThumbnail;
                 }
                 return DisplaySpriteName();
             }

@@ -29,10 +29,10 @@ namespace Belsavel.Rewards
         {
             // The sprite comes from CellBoardItemList, but the key and name come from ItemList, so
             // both lists need the id for a complete reward.
-            ICellBoardItemMessage board = CellBoardItemList.Instance.LoadById(this._itemId);
-            if (board != null)
+            ICellBoardItemMessage boardItem = CellBoardItemList.Instance.LoadById(this._itemId);
+            if (boardItem != null)
             {
-                return board.CellBoardItem.thumbnail;
+                return boardItem.CellBoardItem.thumbnail;
             }
             return string.Empty;
         }

@@ -30,8 +30,7 @@ namespace Belsavel.Shop
         {
             get
             {
-                int favorCost = Price;
-                return favorCost.ToString();
+                return Price.ToString();
             }
         }
 

@@ -142,18 +142,18 @@ namespace Belsavel.Shop
         private StoreProduct[] MergeStoreProductsWithIAPProducts(StoreProductMessage[] storeProducts, List<IAPProduct> iapProducts)
         {
             // ToDictionary throws ArgumentException if the server list repeats a productId.
-            var dictionary = storeProducts.ToDictionary(p => p.productId);
-            var productsDictionary = new HashSet<StoreProduct>();
+            var serverProductsById = storeProducts.ToDictionary(p => p.productId);
+            var mergedProducts = new HashSet<StoreProduct>();
             // Products missing from either the server list or Google Play are dropped.
             foreach (var iapProduct in iapProducts)
             {
-                if (dictionary.ContainsKey(iapProduct.productId))
+                if (serverProductsById.ContainsKey(iapProduct.productId))
                 {
-                    productsDictionary.Add(new StoreProduct(dictionary[iapProduct.productId], iapProduct));
+                    mergedProducts.Add(new StoreProduct(serverProductsById[iapProduct.productId], iapProduct));
                 }
             }
 
-            return productsDictionary.ToArray();
+            return mergedProducts.ToArray();
         }
 
         /// <summary>

@@ -100,11 +100,11 @@ namespace Belsavel.Shop
         /// <summary>
         /// These productType codes come from server data and must match its numbering.
         /// </summary>
-        public bool IsBundle { get { return _productType == 2; } }
-        public bool IsFavorPackage { get { return _productType == 10; } }
-        public bool IsCoinPackage { get { return _productType == 11; } }
-        public bool IsEnergyPackage { get { return _productType == 12; } }
-        public bool IsFoodPackage { get { return _productType == 13; } }
+        public bool IsBundle { get { return _productType == (int)StoreProductType.Bundle; } }
+        public bool IsFavorPackage { get { return _productType == (int)StoreProductType.FavorPackage; } }
+        public bool IsCoinPackage { get { return _productType == (int)StoreProductType.CoinPackage; } }
+        public bool IsEnergyPackage { get { return _productType == (int)StoreProductType.EnergyPackage; } }
+        public bool IsFoodPackage { get { return _productType == (int)StoreProductType.FoodPackage; } }
         public bool IsPackage { get { return IsCoinPackage || IsEnergyPackage || IsFavorPackage || IsFoodPackage; } }
         #endregion
 

@@ -135,15 +135,15 @@ namespace Belsavel.Social
 		/// </summary>
 		public string GetElementName (int index)
 		{
-			int section1End = 0;
-			int section2End = section1End + section1Length;
-			int section3End = section2End + section2Length;
+			int section1Start = 0;
+			int section2Start = section1Start + section1Length;
+			int section3Start = section2Start + section2Length;
 
 			// An empty section has length 0, so its start equals the next section's start and the
 			// next section's header takes that index.
-			if(index < section2End)
+			if(index < section2Start)
 			{
-				if (index == section1End)
+				if (index == section1Start)
 				{
 					return headerCellName;
 				}
@@ -152,9 +152,9 @@ namespace Belsavel.Social
 					return cellName;
 				}
 			}
-			else if(index < section3End)
+			else if(index < section3Start)
 			{
-				if (index == section2End)
+				if (index == section2Start)
 				{
 					return headerCellName;
 				}
@@ -165,11 +165,11 @@ namespace Belsavel.Social
 			}
 			else
 			{
-				if(index == section3End)
+				if(index == section3Start)
 				{
 					return headerCellName;
 				}
-				else if(index == section3End + 1)
+				else if(index == section3Start + 1)
 				{
 					// The row directly after the friends header is the search cell.
 					return searchCellName;
@@ -188,13 +188,13 @@ namespace Belsavel.Social
 		
 		public Size GetElementSize (int index)
 		{
-			int section1End = 0;
-			int section2End = section1End + section1Length;
-			int section3End = section2End + section2Length;
+			int section1Start = 0;
+			int section2Start = section1Start + section1Length;
+			int section3Start = section2Start + section2Length;
 			
-			if(index < section2End)
+			if(index < section2Start)
 			{
-				if (index == section1End)
+				if (index == section1Start)
 				{
 					return headerSize;
 				}
@@ -203,9 +203,9 @@ namespace Belsavel.Social
 					return cellSize;
 				}
 			}
-			else if(index < section3End)
+			else if(index < section3Start)
 			{
-				if (index == section2End)
+				if (index == section2Start)
 				{
 					return headerSize;
 				}
@@ -216,7 +216,7 @@ namespace Belsavel.Social
 			}
 			else {
 				// The search cell uses headerSize, not cellSize.
-				if(index == section3End || index == section3End + 1)
+				if(index == section3Start || index == section3Start + 1)
 				{
 					return headerSize;
 				}
@@ -253,12 +253,12 @@ namespace Belsavel.Social
 		/// </summary>
 		public void OnSetupElement (ICollectionViewElement element)
 		{
-			int section1End = 0;
-			int section2End = section1End + section1Length;
-			int section3End = section2End + section2Length;
-			if(element.Index < section2End)
+			int section1Start = 0;
+			int section2Start = section1Start + section1Length;
+			int section3Start = section2Start + section2Length;
+			if(element.Index < section2Start)
 			{
-				if (element.Index == section1End)
+				if (element.Index == section1Start)
 				{
 					SetupHeaderView(element, SocialSectionType.Gifts);
 				}
@@ -267,9 +267,9 @@ namespace Belsavel.Social
 					SetupRowView(element, SocialSectionType.Gifts);
 				}
 			}
-			else if(element.Index < section3End)
+			else if(element.Index < section3Start)
 			{
-				if (element.Index == section2End)
+				if (element.Index == section2Start)
 				{
 					SetupHeaderView(element, SocialSectionType.Requests);
 				}
@@ -280,11 +280,11 @@ namespace Belsavel.Social
 			}
 			else
 			{
-				if(element.Index == section3End)
+				if(element.Index == section3Start)
 				{
 					SetupHeaderView(element, SocialSectionType.Friends);
 				}
-				else if(element.Index == section3End + 1)
+				else if(element.Index == section3Start + 1)
 				{
 					SetupSearchFriendsView(element);
 				}
@@ -333,9 +333,9 @@ namespace Belsavel.Social
 			SocialRowView view = element as SocialRowView;
 			view.Configure(this);
 			
-			int section1End = 0;
-			int section2End = section1End + section1Length;
-			int section3End = section2End + section2Length;
+			int section1Start = 0;
+			int section2Start = section1Start + section1Length;
+			int section3Start = section2Start + section2Length;
 			
 			switch(type)
 			{
@@ -343,7 +343,7 @@ namespace Belsavel.Social
 				// Each row shows items 2r and 2r+1 of its list; the second slot stays null when
 				// the list count is odd.
 				GiftMessage[] gifts = new GiftMessage[2] {null,null}; // must do this in the beginning
-				var giftIndex = element.Index - section1End - 1; // always take the row into account (-1)
+				var giftIndex = element.Index - section1Start - 1; // always take the row into account (-1)
 				// Example: with 3 gifts, row index 2 gives giftIndex 1, which reads _gifts[2] and
 				// leaves the second slot null.
 				gifts[0] = _gifts[giftIndex*2];
@@ -359,7 +359,7 @@ namespace Belsavel.Social
 				break;
 			case SocialSectionType.Requests:
 				ReceivedRequestMessage[] requests = new ReceivedRequestMessage[2] {null,null}; // must do this in the beginning
-				var requestIndex = element.Index - section2End - 1; // always take the row into account (-1)
+				var requestIndex = element.Index - section2Start - 1; // always take the row into account (-1)
 				requests[0] = _requests[requestIndex*2];
 				if(_requests.Count > requestIndex*2+1)
 				{
@@ -373,7 +373,7 @@ namespace Belsavel.Social
 				break;
 			case SocialSectionType.Friends:
 				FBUserProfile[] friends = new FBUserProfile[2] {null,null}; // must do this in the beginning
-				var friendIndex = element.Index - section3End - 2; // always take the row and the search button into account (-2)
+				var friendIndex = element.Index - section3Start - 2; // always take the row and the search button into account (-2)
 				friends[0] = _friends[friendIndex*2];
 				if(_friends.Count > friendIndex*2+1)
 				{

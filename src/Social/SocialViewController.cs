@@ -70,7 +70,7 @@ namespace Belsavel.Social
 				Refresh();
 		}
 
-		public void FBLoginSuccess(FBUserProfile Profiler)
+		public void FBLoginSuccess(FBUserProfile profile)
 		{
 		}
 		
