@@ -37,8 +37,8 @@ namespace Belsavel.Shop.Internal
 				{
 					line = line.Trim();
 					if (line.Length == 0 || line.StartsWith("#")) continue;
-					string[] f = line.Split('|').Select(s => s.Trim()).ToArray();
-					_catalogue.Add(new IAPProduct { productId = f[0], price = f[1], currencyCode = f[2], description = f[3] });
+					string[] fields = line.Split('|').Select(s => s.Trim()).ToArray();
+					_catalogue.Add(new IAPProduct { productId = fields[0], price = fields[1], currencyCode = fields[2], description = fields[3] });
 				}
 			}
 		}

@@ -18,8 +18,8 @@ namespace GameServer
 		public static object Read(JsonElement json, Type type, object existing = null)
 		{
 			if (json.ValueKind == JsonValueKind.Null) return null;
-			Type nullable = Nullable.GetUnderlyingType(type);
-			if (nullable != null) type = nullable;
+			Type underlying = Nullable.GetUnderlyingType(type);
+			if (underlying != null) type = underlying;
 			if (type == typeof(string)) return json.GetString();
 			if (type == typeof(bool)) return json.GetBoolean();
 			if (type.IsEnum) return json.ValueKind == JsonValueKind.String ? Enum.Parse(type, json.GetString()) : Enum.ToObject(type, json.GetInt64());

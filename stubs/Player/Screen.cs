@@ -24,8 +24,8 @@ namespace Player
 			string line = new string(' ', depth * 2) + t.name;
 			var text = t.GetComponent<Text>();
 			if (text != null && !string.IsNullOrEmpty(text.text)) line += " \"" + text.text + "\"";
-			var tmp = t.GetComponent<TMPro.TMP_Text>();
-			if (tmp != null && !string.IsNullOrEmpty(tmp.text)) line += " \"" + tmp.text + "\"";
+			var meshText = t.GetComponent<TMPro.TMP_Text>();
+			if (meshText != null && !string.IsNullOrEmpty(meshText.text)) line += " \"" + meshText.text + "\"";
 			var input = t.GetComponent<InputField>();
 			if (input != null) line += " [input \"" + input.text + "\"]";
 			var slider = t.GetComponent<Slider>();

@@ -27,8 +27,8 @@ namespace Soomla.Profile
 					line = line.Trim();
 					if (line.Length == 0 || line.StartsWith("#")) continue;
 					int colon = line.IndexOf(':');
-					string[] f = line.Substring(colon + 1).Split('|');
-					var profile = new UserProfile(f[0].Trim(), f[1].Trim(), f[2].Trim(), f[3].Trim(), f[4].Trim());
+					string[] fields = line.Substring(colon + 1).Split('|');
+					var profile = new UserProfile(fields[0].Trim(), fields[1].Trim(), fields[2].Trim(), fields[3].Trim(), fields[4].Trim());
 					if (line.Substring(0, colon).Trim() == "user") _settingsUser = profile;
 					else _friends.Add(profile);
 				}

@@ -100,7 +100,7 @@ namespace Game.Tests
 				var board = new GameObject("PuzzleBoard").AddComponent<TestBoard>();
 				board.Width = 3;
 				board.Height = 2;
-				board.Initialize(null, null, null, new AdjacentMoves(), new TestSlots(), new TestTiles(), new Vector2(0.5f, 0.5f));
+				board.Initialize(null, null, null, new AdjacentMoves(), new TestSlotFactory(), new TestTileFactory(), new Vector2(0.5f, 0.5f));
 				var corner = board.SlotAtPosition<TestSlot>(0, 0);
 				Assert.Equal(new Vector3(0.5f, 2.5f, 0), corner.WorldPosition);
 				Assert.Null(board.SlotAtPosition<TestSlot>(3, 0));
@@ -165,13 +165,13 @@ namespace Game.Tests
 			public int SlotY { get; set; }
 		}
 
-		class TestSlots : ITileSlotFactory
+		class TestSlotFactory : ITileSlotFactory
 		{
 			public ITileSlot MakeTileSlot(Vector3 worldPosition, int x, int y) { return new TestSlot { X = x, Y = y, WorldPosition = worldPosition }; }
 			public void SetActive(bool active) { }
 		}
 
-		class TestTiles : ITileFactory
+		class TestTileFactory : ITileFactory
 		{
 			public ITile MakeTileForSlot(ProtobufMessage message, ITileSlot slot)
 			{

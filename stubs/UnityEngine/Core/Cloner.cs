@@ -45,7 +45,7 @@ namespace UnityEngine
 
 		static GameObject CreateShell(GameObject source, Dictionary<object, object> map)
 		{
-			var go = new GameObject(source.name, source.transform.GetType(), new Type[0]);
+			var go = new GameObject(source.name, source.transform.GetType(), Type.EmptyTypes);
 			go._activeSelf = source._activeSelf;
 			go.tag = source.tag;
 			go.layer = source.layer;

@@ -243,7 +243,7 @@ namespace UnityEngine
 
 		internal static void CancelInvoke(MonoBehaviour target, string method)
 		{
-			_invocations.RemoveAll(i => i.Target == (Object)target && (method == null || i.Method == method));
+			_invocations.RemoveAll(i => i.Target == target && (method == null || i.Method == method));
 		}
 
 		internal static bool IsInvoking(MonoBehaviour target, string method)

@@ -15,7 +15,7 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 
-		public GameObject(string name) : this(name, new Type[0]) { }
+		public GameObject(string name) : this(name, Type.EmptyTypes) { }
 
 		public GameObject(string name, params Type[] components)
 			: this(name, components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform), components.Where(t => t != typeof(RectTransform)).ToArray()) { }

@@ -25,7 +25,7 @@ namespace TMPro
 
 		public float outlineWidth { get; set; }
 
-		public Color outlineColor { get; set; } = new Color(0f, 0f, 0f, 1f);
+		public Color outlineColor { get; set; } = Color.black;
 
 		public bool enableVertexGradient { get; set; }
 
