@@ -172,7 +172,8 @@ namespace Belsavel.Core.Initialization
                         host = host + ":8888";
                     }
 
-                    _apiConnectUrl = "http://" + host + "/api.php";
+                    // Only LOCAL's development server on :8888 speaks plain HTTP.
+                    _apiConnectUrl = (Environment == BuildEnvironment.LOCAL ? "http://" : "https://") + host + "/api.php";
                 }
 
                 return _apiConnectUrl;
