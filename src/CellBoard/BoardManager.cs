@@ -182,8 +182,6 @@ namespace Belsavel.CellBoard
 		void UpdateItemLoadProgress() {
 			_totalCellsLoaded++;
 
-			// If the board has zero cells no report ever arrives, so ProgressCompleteEvent is
-			// never raised.
 			float progress = (float)_totalCellsLoaded / _totalCellsToLoad;
 
 			ProgressUpdatedEvent(this, progress);
@@ -361,8 +359,8 @@ namespace Belsavel.CellBoard
 			      currentTestPosition.x < 0 || 
 			      currentTestPosition.z < 0)) {
 
-				// This first check uses the cell's current position, not firstAttributedPosition,
-				// since the cell has not yet been moved.
+				cell.UpdatePosition(currentTestPosition, cell.transform.rotation);
+				
 				if(IsCellPlacementValid(cell)) {
 					break;
 				}

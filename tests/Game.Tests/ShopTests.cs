@@ -1,4 +1,5 @@
 using System.Text.Json.Nodes;
+using Belsavel.CellBoard;
 using Belsavel.Core;
 using Belsavel.Core.ChangeEvents;
 using Belsavel.Core.Initialization;
@@ -67,6 +68,9 @@ namespace Game.Tests
 				Assert.NotNull(Player.Screen.Find("MainCanvas/ItemMoveView/BuyButton"));
 				Assert.True(Player.Screen.Find(Shop).GetComponent<ShopView>().IsInEditState());
 				Assert.Equal(500, UserInfo.Instance.Cash);
+				// It starts beside the board's other decoration, the Flower Pot at 7,5.
+				CellMessage rose = Object.FindObjectsOfType<Cell>().Single(c => c.ItemId == 163).CellInfo.BaseCell;
+				Assert.Equal("8,5", rose.ServerX + "," + rose.ServerZ);
 				Click(session, Shop + "/CloseButton");
 			}
 		}
