@@ -16,13 +16,13 @@ namespace Belsavel.Game
 	{
 		private NeighborAddFriendsView _neighborAddFriendsView;
 		private List<FBUserProfile> _friendList;
-		private List<FBUserProfile> _filteredFriendList;
+		private List<FBUserProfile> _filteredFriendList = new List<FBUserProfile>();
 		/// <summary>
 		/// Ids of the rows currently shown after filtering. RefreshSelectAll compares the selection
 		/// against this set.
 		/// </summary>
-		private HashSet<string> _filteredFriendIdList;
-		private HashSet<string> _selectedFriendIds;
+		private HashSet<string> _filteredFriendIdList = new HashSet<string>();
+		private HashSet<string> _selectedFriendIds = new HashSet<string>();
 		private bool _showGameFriends;
 		
 		public static Size cellSize = new Size(420, 100);
@@ -179,7 +179,7 @@ namespace Belsavel.Game
 		}
 		
 		/// <summary>
-		/// Returns 0 until the first ContactsSuccess, because the filtered list is still null then.
+		/// Returns 0 until the first ContactsSuccess, because the filtered list is still empty then.
 		/// </summary>
 		public int GetElementsCount()
 		{
@@ -324,13 +324,14 @@ namespace Belsavel.Game
 		}
 		
 		/// <summary>
-		/// Select-all adds every filtered row without checking FBRequestLimit. Deselect clears the
-		/// whole selection, including friends hidden by the filter.
+		/// Select-all adds filtered rows in list order until FBRequestLimit ids are selected. Deselect
+		/// clears the whole selection, including friends hidden by the filter.
 		/// </summary>
 		public void SelectAll(bool selectAll)
 		{
 			if(selectAll) {
 				foreach(FBUserProfile friend in _filteredFriendList) {
+					if(_selectedFriendIds.Count >= FBRequestLimit) break;
 					_selectedFriendIds.Add(friend.Fbuid);
 				}
 			} else {

@@ -171,6 +171,9 @@ namespace Game.Tests
 					session.Wait(0.5f);
 					Assert.Equal("Sorry, you can only select 3 Facebook friends at once.", Label("MessageDialog/Message"));
 					Press(session, Canvas + "MessageDialog/OkButton");
+					Player.Screen.Toggle(Canvas + friends + "SelectAll", false);
+					Player.Screen.Toggle(Canvas + friends + "SelectAll", true);
+					Assert.Equal(new[] { true, true, true, false }, Enumerable.Range(0, 4).Select(i => ToggleAt(friends + "List/" + i + "/Selection").isOn));
 
 					Player.Screen.Type(Canvas + friends + "Search", "o");
 					session.Wait(0.5f);
@@ -222,6 +225,17 @@ namespace Game.Tests
 				Assert.False(Shown(Canvas + "FBLoginProcessingDialog"));
 				Assert.Equal("Rosa", Label("NeighborSlider/Neighbors/0/Name"));
 				Assert.Equal("Lee", Label("NeighborSlider/Neighbors/3/Name"));
+				// Add Friends: the invitable friends can't be had, and a search then lists none without an error.
+				Press(session, Canvas + "NeighborSlider/AddFriendsButton");
+				Assert.True(Shown(Canvas + "NeighborAddDialog/ConnectionFailed"));
+				int thrown = 0;
+				System.Action<LogType, string> heard = (type, text) => { if (type == LogType.Exception) thrown++; };
+				UnityEngine.Debug.LogReceived += heard;
+				Player.Screen.Type(Canvas + "NeighborAddDialog/Friends/Search", "o");
+				UnityEngine.Debug.LogReceived -= heard;
+				Assert.Equal(0, thrown);
+				Assert.False(Shown(Canvas + "NeighborAddDialog/Friends/List/0"));
+				Press(session, Canvas + "NeighborAddDialog/CloseButton");
 				QueueBackgroundMessage(session);
 				Press(session, Canvas + "NeighborSlider/CloseButton");
 				Assert.False(Shown(Canvas + "NeighborSlider"));
