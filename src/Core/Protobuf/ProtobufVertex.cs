@@ -20,7 +20,7 @@ namespace Belsavel.Core.Protobuf
 		/// Inits the serializer. This is called by the template manager using reflection
 		/// to avoid bleeding internal method to public.
 		/// </summary>
-		protected new static void InitSerializer(System.Type type)
+		protected new static void InitSerializer(System.Type type, bool isDynamic)
 		{
 			RuntimeTypeModel model = RuntimeTypeModel.Default;
 			MetaType metaType = model.Add(type, true);
